@@ -1,0 +1,20 @@
+using System;
+using UnityEngine;
+
+public class BackButton : MonoBehaviour
+{
+    private void ButtonUpEvent()
+    {
+        string SQuestLine = GLOBAL.SQuestLine;
+        // Quiz quest lines return to the menu scene; every other quest line returns to the quest
+        // scene.
+        if (SQuestLine.Contains("QuizQuest"))
+        {
+            E.e.EventCheck("MenuScene");
+        }
+        else
+        {
+            E.e.EventCheck("QuestScene");
+        }
+    }
+}

@@ -1,0 +1,120 @@
+using UnityEngine;
+
+public class GLOBAL_SHOOTER : MonoBehaviour 
+{
+	public static int iLevel;
+	public static bool SoundOn;
+	public static bool MusicOn;
+	public static bool VibrateOn;
+	
+	/// <summary>
+	/// Lock state and best score are kept in PlayerPrefs as strings, with keys such as "level3" and
+	/// "BestScore3".
+	/// </summary>
+	public static void SetLevelLock(int level, string state)
+	{
+		PlayerPrefs.SetString("level" + level, state);
+	}
+	public static string GetLevelLock(int level)
+	{
+		return PlayerPrefs.GetString("level" + level);
+	}
+	
+	public static void SetBestScore(int level, int score)
+	{
+		PlayerPrefs.SetString("BestScore" + level, string.Empty + score);
+	}
+	public static string GetBestScore(int level)
+	{
+		return PlayerPrefs.GetString("BestScore" + level);
+	}
+	
+	//int to bool
+	public static bool BSoundOn
+	{
+		get
+		{
+			switch(PlayerPrefs.GetInt("SoundOn_SHOOTER"))
+			{
+				case 0:
+					SoundOn = false;
+					break;
+				case 1:
+					SoundOn = true;
+					break;
+			}
+			return SoundOn;
+		}
+		set
+		{
+			SoundOn = value;
+			if (value == false)
+			{
+				PlayerPrefs.SetInt("SoundOn_SHOOTER", 0);
+			}
+			else if (value == true)
+			{
+				PlayerPrefs.SetInt("SoundOn_SHOOTER", 1);
+			}
+		}
+	}
+	/// <summary>
+	/// Music and vibrate read and write SoundOn rather than their own fields.
+	/// </summary>
+	public static bool BMusicOn
+	{
+		get
+		{
+			switch(PlayerPrefs.GetInt("MusicOn_SHOOTER"))
+			{
+				case 0:
+					SoundOn = false;
+					break;
+				case 1:
+					SoundOn = true;
+					break;
+			}
+			return SoundOn;
+		}
+		set
+		{
+			SoundOn = value;
+			if (value == false)
+			{
+				PlayerPrefs.SetInt("MusicOn_SHOOTER", 0);
+			}
+			else if (value == true)
+			{
+				PlayerPrefs.SetInt("MusicOn_SHOOTER", 1);
+			}
+		}
+	}
+	public static bool BVibrateOn
+	{
+		get
+		{
+			switch(PlayerPrefs.GetInt("VibrateOn_SHOOTER"))
+			{
+				case 0:
+					SoundOn = false;
+					break;
+				case 1:
+					SoundOn = true;
+					break;
+			}
+			return SoundOn;
+		}
+		set
+		{
+			SoundOn = value;
+			if (value == false)
+			{
+				PlayerPrefs.SetInt("VibrateOn_SHOOTER", 0);
+			}
+			else if (value == true)
+			{
+				PlayerPrefs.SetInt("VibrateOn_SHOOTER", 1);
+			}
+		}
+	}
+}

@@ -1,0 +1,709 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+
+[System.Serializable]
+public class WordLetter{
+	public string	sLetter;
+	public int		iCount;
+	public int		iTotalCount;
+}
+
+/// <summary>
+/// Loads comma-separated word lists and finds every dictionary word of three to twelve letters that
+/// the given letters can spell, each letter used no more often than it appears.
+/// </summary>
+public class MyDictionary : MonoBehaviour {
+	public static MyDictionary MD;
+
+	public TextAsset taDictionary;
+
+	public TextAsset taAWords;
+	public TextAsset taBWords;
+	public TextAsset taCWords;
+	public TextAsset taDWords;
+	public TextAsset taEWords;
+	public TextAsset taFWords;
+	public TextAsset taGWords;
+	public TextAsset taHWords;
+	public TextAsset taIWords;
+	public TextAsset taJWords;
+	public TextAsset taKWords;
+	public TextAsset taLWords;
+	public TextAsset taMWords;
+	public TextAsset taNWords;
+	public TextAsset taOWords;
+	public TextAsset taPWords;
+	public TextAsset taQWords;
+	public TextAsset taRWords;
+	public TextAsset taSWords;
+	public TextAsset taTWords;
+	public TextAsset taUWords;
+	public TextAsset taVWords;
+	public TextAsset taWWords;
+	public TextAsset taXWords;
+	public TextAsset taYWords;
+	public TextAsset taZWords;
+
+	public WordLetter[]			wl;
+	public string[] 			sPossibleWords;
+
+	public IList<string>	lDictionary;
+	public IList<string>	AWords = new List<string>();
+	public IList<string>	BWords = new List<string>();
+	public IList<string>	CWords = new List<string>();
+	public IList<string>	DWords = new List<string>();
+	public IList<string>	EWords = new List<string>();
+	public IList<string>	FWords = new List<string>();
+	public IList<string>	GWords = new List<string>();
+	public IList<string>	HWords = new List<string>();
+	public IList<string>	IWords = new List<string>();
+	public IList<string>	JWords = new List<string>();
+	public IList<string>	KWords = new List<string>();
+	public IList<string>	LWords = new List<string>();
+	public IList<string>	MWords = new List<string>();
+	public IList<string>	NWords = new List<string>();
+	public IList<string>	OWords = new List<string>();
+	public IList<string>	PWords = new List<string>();
+	public IList<string>	QWords = new List<string>();
+	public IList<string>	RWords = new List<string>();
+	public IList<string>	SWords = new List<string>();
+	public IList<string>	TWords = new List<string>();
+	public IList<string>	UWords = new List<string>();
+	public IList<string>	VWords = new List<string>();
+	public IList<string>	WWords = new List<string>();
+	public IList<string>	XWords = new List<string>();
+	public IList<string>	YWords = new List<string>();
+	public IList<string>	ZWords = new List<string>();
+
+
+	public string	sTestWord;
+
+	IList<string>	lGetWordsThatStartWith = new List<string>();
+	IList<string>	lGetWordsContinued = new List<string>();
+
+	IList<string>	lCheckedWordBefore3 = new List<string>();
+	IList<string>	lCheckedWordBefore4 = new List<string>();
+	IList<string>	lCheckedWordBefore5 = new List<string>();
+	IList<string>	lCheckedWordBefore6 = new List<string>();
+	IList<string>	lCheckedWordBefore7 = new List<string>();
+	IList<string>	lCheckedWordBefore8 = new List<string>();
+	IList<string>	lCheckedWordBefore9 = new List<string>();
+	IList<string>	lCheckedWordBefore10 = new List<string>();
+	IList<string>	lCheckedWordBefore11 = new List<string>();
+	IList<string>	lCheckedWordBefore12 = new List<string>();
+
+
+	void Awake(){
+		MD = this;
+
+		CreateWordList();
+	}
+
+	/// <summary>
+	/// Split keeps a trailing empty entry when a file ends with a comma, as ToFile writes it; an
+	/// empty entry never matches a three-letter prefix.
+	/// </summary>
+	void CreateWordList(){
+		string s = taDictionary.text;
+		lDictionary = s.Split(',');
+		s = taAWords.text;
+		AWords = s.Split(',');
+		s = taBWords.text;
+		BWords = s.Split(',');
+		s = taCWords.text;
+		CWords = s.Split(',');
+		s = taDWords.text;
+		DWords = s.Split(',');
+		s = taEWords.text;
+		EWords = s.Split(',');
+		s = taFWords.text;
+		FWords = s.Split(',');
+		s = taGWords.text;
+		GWords = s.Split(',');
+		s = taHWords.text;
+		HWords = s.Split(',');
+		s = taIWords.text;
+		IWords = s.Split(',');
+		s = taJWords.text;
+		JWords = s.Split(',');
+		s = taKWords.text;
+		KWords = s.Split(',');
+		s = taLWords.text;
+		LWords = s.Split(',');
+		s = taMWords.text;
+		MWords = s.Split(',');
+		s = taNWords.text;
+		NWords = s.Split(',');
+		s = taOWords.text;
+		OWords = s.Split(',');
+		s = taPWords.text;
+		PWords = s.Split(',');
+		s = taQWords.text;
+		QWords = s.Split(',');
+		s = taRWords.text;
+		RWords = s.Split(',');
+		s = taSWords.text;
+		SWords = s.Split(',');
+		s = taTWords.text;
+		TWords = s.Split(',');
+		s = taUWords.text;
+		UWords = s.Split(',');
+		s = taVWords.text;
+		VWords = s.Split(',');
+		s = taWWords.text;
+		WWords = s.Split(',');
+		s = taXWords.text;
+		XWords = s.Split(',');
+		s = taYWords.text;
+		YWords = s.Split(',');
+		s = taZWords.text;
+		ZWords = s.Split(',');
+	}
+
+
+
+	/// <summary>
+	/// Writes only the words starting with "A", appending to AWords, which CreateWordList has
+	/// already replaced with a fixed-size array, so Add would throw.
+	/// </summary>
+	void SeparateWordsToFile(){
+		for(int words = 0; words < lDictionary.Count; words++){
+			if( lDictionary[words].StartsWith("A") )
+				AWords.Add(lDictionary[words]);
+		}
+		ToFile(AWords, "AWords");
+	}
+
+	public void ToFile(IList<string> words, string fileName){
+		// Checks the name without ".txt" but creates the name with it, so an existing .txt file is
+		// overwritten.
+		if(File.Exists(fileName)){
+			Debug.Log(fileName+" already exists.");
+			return;
+		}
+
+		var sr = File.CreateText(string.Empty+fileName+".txt");
+		for(int i=0; i<words.Count; i++){
+			sr.Write(string.Empty+words[i]+",");
+		}
+
+		sr.Close ();
+	}
+
+
+
+
+	/// <summary>
+	/// The reset must run before the search: found words fill the first empty slot of
+	/// sPossibleWords, and the checked lists skip any prefix already tried.
+	/// </summary>
+	public void GetPossibleWords(string word){
+		// Reset
+		for(int i=0; i<sPossibleWords.Length; i++){
+			if(sPossibleWords[i] != string.Empty)
+				sPossibleWords[i] = string.Empty;
+		}
+		lGetWordsThatStartWith.Clear();
+		lGetWordsContinued.Clear();
+		lCheckedWordBefore3.Clear();
+		lCheckedWordBefore4.Clear();
+		lCheckedWordBefore5.Clear();
+		lCheckedWordBefore6.Clear();
+		lCheckedWordBefore7.Clear();
+		lCheckedWordBefore8.Clear();
+		lCheckedWordBefore9.Clear();
+		lCheckedWordBefore10.Clear();
+		lCheckedWordBefore11.Clear();
+		lCheckedWordBefore12.Clear();
+
+
+		SetWordLetters(word);
+		GetWords(word);
+	}
+
+	/// <summary>
+	/// Builds one entry per distinct letter with its count; for "ALPHA", A gets 2, and L, P and H
+	/// get 1 each. wl must hold at least as many entries as there are distinct letters.
+	/// </summary>
+	void SetWordLetters(string word){
+		char[] carray = word.ToCharArray();
+
+		for(int i=0; i<wl.Length; i++){
+			wl[i].sLetter = string.Empty;
+			wl[i].iCount = 0;
+			wl[i].iTotalCount = 0;
+		}
+
+		int countIndex = 0;
+		for(int letterIndex = 0; letterIndex<carray.Length; letterIndex++){
+			string currentLetter = carray[letterIndex].ToString();
+			int letterCount = 1;
+			for(int secondLetterIndex = 0; secondLetterIndex<carray.Length; secondLetterIndex++){
+				if(letterIndex == secondLetterIndex)
+					continue;
+				if(carray[letterIndex] == carray[secondLetterIndex]){
+					letterCount++;
+				}
+			}
+			if(letterCount == 1){
+				wl[countIndex].sLetter = currentLetter;
+				wl[countIndex].iCount = letterCount;
+				wl[countIndex].iTotalCount = letterCount;
+				countIndex++;
+			}
+			// A repeated letter is recorded only the first time it is seen, so later copies do not
+			// take another slot.
+			if(letterCount > 1){
+				var selected = false;
+				for(int i=0; i<wl.Length; i++){
+					if(currentLetter == wl[i].sLetter)
+						selected = true;
+				}
+				if(!selected){
+					wl[countIndex].sLetter = currentLetter;
+					wl[countIndex].iCount = letterCount;
+					wl[countIndex].iTotalCount = letterCount;
+					countIndex++;
+				}
+			}
+		}
+	}
+
+
+	/// <summary>
+	/// Each nesting level picks one more letter, reserving it through SetLetter and giving it back
+	/// with UnUseLetter once its subtree is done, so counts in wl are restored after every branch.
+	/// </summary>
+	public void GetWords(string word){
+		print("GetWords() "+word+" "+word.Length);
+
+		char[] carray = word.ToCharArray();
+		for(int FirstLetterIndex = 0; FirstLetterIndex<carray.Length; FirstLetterIndex++){
+			string firstLetter = string.Empty;
+			SetLetter(word, out firstLetter, FirstLetterIndex);
+
+			for(int SecondLetterIndex = 0; SecondLetterIndex<carray.Length; SecondLetterIndex++){
+				string secondLetter = string.Empty;
+				SetLetter(word, out secondLetter, SecondLetterIndex);
+
+				for(int ThirdLetterIndex = 0; ThirdLetterIndex<carray.Length; ThirdLetterIndex++){
+					string thirdLetter = string.Empty;
+					SetLetter(word, out thirdLetter, ThirdLetterIndex);
+
+					var firstLetters = firstLetter+secondLetter+thirdLetter;
+					// Three letters fix the first-letter list and fill the candidate list; deeper
+					// levels filter only that candidate list.
+					if(GetWordsThatStartWith(firstLetters, firstLetter)){
+
+						FoundWord(firstLetters, 3);
+
+
+						for(int FourthLetterIndex = 0; FourthLetterIndex<carray.Length; FourthLetterIndex++){
+							string fourthLetter = string.Empty;
+							SetLetter(word, out fourthLetter, FourthLetterIndex);
+
+							var fourLetters = firstLetters+fourthLetter;
+							if(GetWordsContinued(fourLetters, 4)){
+								
+								FoundWord(fourLetters, 4);
+								
+								// A longer word than the given letters cannot be spelled, so
+								// deeper levels are skipped when the input is too short.
+								if(carray.Length >= 5)
+									for(int FifthLetterIndex = 0; FifthLetterIndex<carray.Length; FifthLetterIndex++){
+										string fifthLetter = string.Empty;
+										SetLetter(word, out fifthLetter, FifthLetterIndex);
+
+										var fiveLetters = fourLetters+fifthLetter;
+										if(GetWordsContinued(fiveLetters, 5)){
+											
+											FoundWord(fiveLetters, 5);
+											
+											if(carray.Length >= 6)
+											for(int SixthLetterIndex = 0; SixthLetterIndex<carray.Length; SixthLetterIndex++){
+												string sixthLetter = string.Empty;
+												SetLetter(word, out sixthLetter, SixthLetterIndex);
+												
+												var sixLetters = fiveLetters+sixthLetter;
+												if(GetWordsContinued(sixLetters, 6)){
+													
+													FoundWord(sixLetters, 6);
+
+													if(carray.Length >= 7)
+													for(int SeventhLetterIndex = 0; SeventhLetterIndex<carray.Length; SeventhLetterIndex++){
+														string seventhLetter = string.Empty;
+														SetLetter(word, out seventhLetter, SeventhLetterIndex);
+														
+														var sevenLetters = sixLetters+seventhLetter;
+														if(GetWordsContinued(sevenLetters, 7)){
+
+															FoundWord(sevenLetters, 7);
+															
+															if(carray.Length >= 8)
+															for(int EightLetterIndex = 0; EightLetterIndex<carray.Length; EightLetterIndex++){
+																string eightLetter = string.Empty;
+																SetLetter(word, out eightLetter, EightLetterIndex);
+																
+																var eightLetters = sevenLetters+eightLetter;
+																if(GetWordsContinued(eightLetters, 8)){
+																	
+																	FoundWord(eightLetters, 8);
+
+																	if(carray.Length >= 9)
+																	for(int NineLetterIndex = 0; NineLetterIndex<carray.Length; NineLetterIndex++){
+																		string nineLetter = string.Empty;
+																		SetLetter(word, out nineLetter, NineLetterIndex);
+																		
+																		var nineLetters = eightLetters+nineLetter;
+																		if(GetWordsContinued(nineLetters, 9)){
+																			
+																			FoundWord(nineLetters, 9);
+																			
+																			if(carray.Length >= 10)
+																			for(int TenLetterIndex = 0; TenLetterIndex<carray.Length; TenLetterIndex++){
+																				string tenLetter = string.Empty;
+																				SetLetter(word, out tenLetter, TenLetterIndex);
+																				
+																				var tenLetters = nineLetters+tenLetter;
+																				if(GetWordsContinued(tenLetters, 10)){
+																					
+																					FoundWord(tenLetters, 10);
+
+																					if(carray.Length >= 11)
+																					for(int ElevenLetterIndex = 0; ElevenLetterIndex<carray.Length; ElevenLetterIndex++){
+																						string elevenLetter = string.Empty;
+																						SetLetter(word, out elevenLetter, ElevenLetterIndex);
+																						
+																						var elevenLetters = tenLetters+elevenLetter;
+																						if(GetWordsContinued(elevenLetters, 11)){
+
+																							FoundWord(elevenLetters, 11);
+																							
+																							if(carray.Length >= 12)
+																							for(int TwelveLetterIndex = 0; TwelveLetterIndex<carray.Length; TwelveLetterIndex++){
+																								string twelveLetter = string.Empty;
+																								SetLetter(word, out twelveLetter, TwelveLetterIndex);
+																								
+																								var twelveLetters = elevenLetters+twelveLetter;
+																								if(GetWordsContinued(twelveLetters, 12))
+																									FoundWord(twelveLetters, 12);
+
+																								// UnUseLetter ignores an empty string, so a level
+																								// where SetLetter found no usable letter gives
+																								// nothing back.
+																								UnUseLetter(twelveLetter);
+																							}
+																						}
+																						
+																						UnUseLetter(elevenLetter);
+																					}
+																				}
+
+																				UnUseLetter(tenLetter);
+																			}
+																		}
+
+																		UnUseLetter(nineLetter);
+																	}
+																}
+																
+																UnUseLetter(eightLetter);
+															}
+														}
+														
+														UnUseLetter(seventhLetter);
+													}
+												}
+												
+												UnUseLetter(sixthLetter);
+											}
+										}
+
+										UnUseLetter(fifthLetter);
+									}
+							}
+
+							UnUseLetter(fourthLetter);
+						}
+					}
+
+
+					UnUseLetter(thirdLetter);
+				}
+
+				UnUseLetter(secondLetter);
+			}
+
+			UnUseLetter(firstLetter);
+		}
+	}
+
+
+	/// <summary>
+	/// Returns true only on the first visit of a three-letter prefix that starts some word; a
+	/// repeated prefix returns false, so its subtree is searched once.
+	/// </summary>
+	bool GetWordsThatStartWith(string firstLetters, string firstLetter){
+		if(firstLetters.Length == 3 && !CheckedWordBefore(firstLetters, 3)){
+			print("GetWordsThatStartWith "+firstLetters.Length+" "+firstLetters);
+			// Overwrites the candidates for the previous prefix; the whole deeper search relies on
+			// this list staying fixed until the next three-letter prefix.
+			lGetWordsThatStartWith.Clear();
+
+			IList<string>	worlList = new List<string>();
+			// Letters outside A to Z leave the list empty, so no words are found for them.
+			switch(firstLetter){
+			case "A":
+				worlList = AWords;
+				break;
+			case "B":
+				worlList = BWords;
+				break;
+			case "C":
+				worlList = CWords;
+				break;
+			case "D":
+				worlList = DWords;
+				break;
+			case "E":
+				worlList = EWords;
+				break;
+			case "F":
+				worlList = FWords;
+				break;
+			case "G":
+				worlList = GWords;
+				break;
+			case "H":
+				worlList = HWords;
+				break;
+			case "I":
+				worlList = IWords;
+				break;
+			case "J":
+				worlList = JWords;
+				break;
+			case "K":
+				worlList = KWords;
+				break;
+			case "L":
+				worlList = LWords;
+				break;
+			case "M":
+				worlList = MWords;
+				break;
+			case "N":
+				worlList = NWords;
+				break;
+			case "O":
+				worlList = OWords;
+				break;
+			case "P":
+				worlList = PWords;
+				break;
+			case "Q":
+				worlList = QWords;
+				break;
+			case "R":
+				worlList = RWords;
+				break;
+			case "S":
+				worlList = SWords;
+				break;
+			case "T":
+				worlList = TWords;
+				break;
+			case "U":
+				worlList = UWords;
+				break;
+			case "V":
+				worlList = VWords;
+				break;
+			case "W":
+				worlList = WWords;
+				break;
+			case "X":
+				worlList = XWords;
+				break;
+			case "Y":
+				worlList = YWords;
+				break;
+			case "Z":
+				worlList = ZWords;
+				break;
+			}
+
+			for(int wordIndex = 0; wordIndex<worlList.Count; wordIndex++){
+				if(worlList[wordIndex].StartsWith(firstLetters)){
+					lGetWordsThatStartWith.Add(worlList[wordIndex]); 
+				}
+			}
+			if(lGetWordsThatStartWith.Count > 0){
+				return true;
+			}
+		}
+		return false;
+	}
+	/// <summary>
+	/// Narrows the current candidates to those starting with the prefix; like the three-letter
+	/// check, a prefix already seen at this length returns false.
+	/// </summary>
+	bool GetWordsContinued(string firstLetters, int letterCount){
+		if(firstLetters.Length == letterCount && !CheckedWordBefore(firstLetters, letterCount)){
+			print("GetWordsContinued "+firstLetters.Length+" "+firstLetters);
+			lGetWordsContinued.Clear();
+			
+			for(int wordIndex = 0; wordIndex<lGetWordsThatStartWith.Count; wordIndex++){
+				if(lGetWordsThatStartWith[wordIndex].StartsWith(firstLetters)){
+					lGetWordsContinued.Add(lGetWordsThatStartWith[wordIndex]); 
+				}
+			}
+			if(lGetWordsContinued.Count > 0){
+				return true;
+			}
+		}
+		return false;
+	}
+
+
+	/// <summary>
+	/// Starting at index, reserves the first letter that still has a count left and returns it; if
+	/// none remains up to the end of the word, letter stays empty.
+	/// </summary>
+	void SetLetter(string word, out string letter, int index){
+		var repeat = true;
+		letter = string.Empty;
+		while(index < word.Length){
+			var repeatStop = false;
+			char otherChar = word[index];
+			var can = CanUseLetter(otherChar.ToString());
+			if(!can){
+				letter = string.Empty;
+				index++;
+			}
+			// repeat is always true, so this stops as soon as a letter is reserved.
+			if(can == repeat){
+				letter = word[index].ToString();
+				repeatStop = true;
+			}
+			if(repeatStop)
+				break;
+		}
+	}
+
+	/// <summary>
+	/// Decrements the count as a side effect, so every true result must be matched by an
+	/// UnUseLetter call.
+	/// </summary>
+	bool CanUseLetter(string letter){
+		for(int i=0; i<wl.Length; i++){
+			if(letter == wl[i].sLetter){
+				if(wl[i].iCount == 0)
+					return false;
+				if(wl[i].iCount > 0){
+					wl[i].iCount--;
+					return true;
+				}
+			}
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// Increments every entry with that letter, which is one entry because SetWordLetters stores
+	/// each letter once.
+	/// </summary>
+	void UnUseLetter(string letter){
+		if(letter != string.Empty)
+		for(int i=0; i<wl.Length; i++){
+			if(letter == wl[i].sLetter){
+				wl[i].iCount++;
+				continue;
+			}
+		}
+	}
+
+
+	/// <summary>
+	/// A prefix counts as a word only if it exactly matches a candidate; letterCount is not used.
+	/// </summary>
+	public bool FoundWord(string word, int letterCount){
+		for(int i=0; i<lGetWordsThatStartWith.Count; i++){
+			if(word == lGetWordsThatStartWith[i]){
+				NotInList(lGetWordsThatStartWith[i]);
+				return true;
+			}
+		}
+		return false;
+	}
+
+	/// <summary>
+	/// Records the word as seen when it is new, so the first call returns false and every later
+	/// call at that length returns true.
+	/// </summary>
+	bool CheckedWordBefore(string word, int letterCount){
+		IList<string> list = new List<string>();
+		var reset = false;
+		switch(letterCount){
+			case 3:
+				list = lCheckedWordBefore3;
+				break;
+			case 4:
+				list = lCheckedWordBefore4;
+				break;
+			case 5:
+				list = lCheckedWordBefore5;
+				break;
+			case 6:
+				list = lCheckedWordBefore6;
+				break;
+			case 7:
+				list = lCheckedWordBefore7;
+				break;
+			case 8:
+				list = lCheckedWordBefore8;
+				break;
+			case 9:
+				list = lCheckedWordBefore9;
+				break;
+			case 10:
+				list = lCheckedWordBefore10;
+				break;
+			case 11:
+				list = lCheckedWordBefore11;
+				break;
+			case 12:
+				list = lCheckedWordBefore12;
+				break;
+		}
+		for(int i=0; i<list.Count; i++){
+			if(word == list[i]){
+				reset = true;
+				return true;
+			}
+		}
+		if(!reset)
+			list.Add(word);
+		return false;
+	}
+
+	/// <summary>
+	/// Adds the word to the first empty slot unless an earlier slot already holds it; when the
+	/// array is full, the word is dropped.
+	/// </summary>
+	public bool NotInList(string word){
+		for(int i=0; i<sPossibleWords.Length; i++){
+			if(sPossibleWords[i] == string.Empty){
+				sPossibleWords[i] = word;
+				break;
+			}
+			if(sPossibleWords[i] != string.Empty && word == sPossibleWords[i]){
+				return true;
+			}
+		}
+		return false;
+	}
+
+}

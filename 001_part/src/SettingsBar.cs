@@ -1,0 +1,57 @@
+using UnityEngine;
+
+public class SettingsBar : MonoBehaviour {
+	
+	public GameObject goSettingsBar;
+	public bool	bOn = false;
+	
+	public Renderer reSoundOn;
+	public Renderer reSoundOff;
+	
+	void Start () {
+		
+		// If sound is off at startup, it is switched back on here, so each scene start re-enables
+		// sound.
+		if(GLOBAL.BSoundOn == false){
+			this.SoundOn();	
+		}
+	}
+	
+	void ButtonUpEvent(){
+		// Each tap flips the bar between shown and hidden.
+		this.bOn = !bOn;
+		bool _flag = this.bOn;
+		switch(_flag){
+			case false:
+				SettingsBarOff();
+				break;
+			case true:
+				SettingsBarOn();
+				break;	
+		}
+	}
+	
+	
+	void SettingsBarOn () {
+		this.goSettingsBar.SetActive(true);
+	}
+	
+	void SettingsBarOff () {
+		this.goSettingsBar.SetActive(false);
+	}
+	
+	
+	public void SoundOn () {
+		print("SoundOn()");
+		GLOBAL.BSoundOn = true;
+		// The _1 texture marks the active option and _0 the inactive one.
+		this.reSoundOn.material.mainTexture = Resources.Load("Sound_on_1") as Texture;
+		this.reSoundOff.material.mainTexture = Resources.Load("Sound_off_0") as Texture;
+	}
+	public void SoundOff () {
+		print("SoundOff()");
+		GLOBAL.BSoundOn = false;
+		this.reSoundOn.material.mainTexture = Resources.Load("Sound_on_0") as Texture;
+		this.reSoundOff.material.mainTexture = Resources.Load("Sound_off_1") as Texture;
+	}
+}

@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class ShowObjectDebug : MonoBehaviour {
+
+	public GameObject goDebugObject;
+	
+	void Start () {
+		// Shows the object only in non-debug builds.
+		goDebugObject.SetActive ( !Debug.isDebugBuild );
+	}
+}

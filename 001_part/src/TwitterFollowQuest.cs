@@ -1,0 +1,92 @@
+using UnityEngine;
+
+public class TwitterFollowQuest : SpawnedQuest {
+	public MyTwitter myTwitter;
+	public GameObject goLoadingBar;
+	// Use this for initialization
+	void OnEnable () {
+		closeButton.dButtonUp += new Button3D.DButtonUp (Close);
+		loginButton.dButtonUp += new Button3D.DButtonUp (LoginButtonUp);
+		startButton.dButtonUp += new Button3D.DButtonUp (WebsiteButtonUp);
+		verifyButton.dButtonUp += new Button3D.DButtonUp (VerifyButtonUp);
+
+		JSON.J.dOnQuestComplete += new JSON.DJSONParsed(Completed);
+		JSON.J.dOnQuestFailed += new JSON.DJSONParsed(NotCompleted);
+		JSON.J.dOnQuestNotComplete += new JSON.DJSONParsed(NotCompleted);
+	}
+	void OnDisable () {
+		closeButton.dButtonUp -= new Button3D.DButtonUp (Close);
+		loginButton.dButtonUp -= new Button3D.DButtonUp (LoginButtonUp);
+		startButton.dButtonUp -= new Button3D.DButtonUp (WebsiteButtonUp);
+		verifyButton.dButtonUp -= new Button3D.DButtonUp (VerifyButtonUp);
+
+		JSON.J.dOnQuestComplete -= new JSON.DJSONParsed(Completed);
+		JSON.J.dOnQuestFailed -= new JSON.DJSONParsed(NotCompleted);
+		JSON.J.dOnQuestNotComplete -= new JSON.DJSONParsed(NotCompleted);
+	}
+	// Use this for initialization
+	void Start () {
+		// Initialize the twitter plugin
+		TwitterAndroid.init("YOUR_TWITTER_CONSUMER_KEY", "YOUR_TWITTER_CONSUMER_SECRET","twitterplugin");
+		// State check
+		StateCheck ();
+	}
+	public void StateCheck(){
+		// Constant
+		bool _bLoggedIn = true;
+
+		print ("StateCheck()");
+		print ("logged in = " +TwitterAndroid.isLoggedIn());
+		
+		bool _statusRes = TwitterAndroid.isLoggedIn();
+		
+		// Not logged IN
+		if (_statusRes == false)
+		{
+			LoginState ();
+		}
+		
+		// Logged IN
+		else if (_statusRes == _bLoggedIn)
+		{
+			StartState ();
+		}
+	}
+	#region Login
+	void LoginButtonUp(){
+		TwitterAndroid.showLoginDialog(false);
+	}
+	#endregion
+	#region Website
+
+	void WebsiteButtonUp(){
+		print ("Go to Website");
+
+		VerifyState ();
+		
+		Application.OpenURL(GLOBAL.CurrentQuest.url);
+	}
+	
+	void VerifyButtonUp(){
+		// Grab Following
+		myTwitter.GetFollowing();
+		// Show the loading bar
+		goLoadingBar.SetActive(true);
+	}
+	#endregion
+	#region Completed
+	void Completed(){
+		// Hide the loading bar
+		goLoadingBar.SetActive(false);
+		// Go to Completed state
+		CompletedState();
+	}
+	
+	void NotCompleted(){
+		// Hide the loading bar
+		goLoadingBar.SetActive(false);
+		print ("Not Complete");
+	}
+	#endregion
+
+}
