@@ -1,0 +1,119 @@
+// Stand-in for Unity's device services: TouchScreenKeyboard (the host types its text), WebCamTexture devices, the
+// TextEditor clipboard, GUIContent, and Social with a local user and leaderboards that keep the scores reported to them (engine stand-in).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+	public enum TouchScreenKeyboardType { Default = 0, ASCIICapable = 1, NumbersAndPunctuation = 2, URL = 3, NumberPad = 4, PhonePad = 5, NamePhonePad = 6, EmailAddress = 7 }
+
+	public class TouchScreenKeyboard
+	{
+		internal static TouchScreenKeyboard kbLast;
+		public static bool hideInput;
+		public string text;
+		public bool active = true;
+		public bool done;
+		public bool wasCanceled;
+		public bool secure { get; private set; }
+		public TouchScreenKeyboardType type { get; private set; }
+
+		public static TouchScreenKeyboard Open(string text) { return Open(text, TouchScreenKeyboardType.Default, true, false, false); }
+		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType) { return Open(text, keyboardType, true, false, false); }
+		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType, bool autocorrection) { return Open(text, keyboardType, autocorrection, false, false); }
+		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType, bool autocorrection, bool multiline) { return Open(text, keyboardType, autocorrection, multiline, false); }
+		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType, bool autocorrection, bool multiline, bool secure)
+		{
+			kbLast = new TouchScreenKeyboard { text = text ?? "", secure = secure, type = keyboardType };
+			return kbLast;
+		}
+		public static bool visible { get { return kbLast != null && kbLast.active; } }
+		// The host part's typing: sets the text and closes the keyboard as the user's Done does.
+		public void Type(string typed) { text = typed; done = true; active = false; }
+		internal static void Reset() { kbLast = null; hideInput = false; }
+	}
+
+	public struct WebCamDevice
+	{
+		public string name { get; internal set; }
+		public bool isFrontFacing { get; internal set; }
+	}
+
+	public class WebCamTexture : Texture
+	{
+		static WebCamDevice[] aDevices = new WebCamDevice[0];
+		public static WebCamDevice[] devices { get { return (WebCamDevice[])aDevices.Clone(); } }
+		internal static void SetDevices(string[] names)
+		{
+			aDevices = Array.ConvertAll(names, n => new WebCamDevice { name = n });
+		}
+		public bool isPlaying { get; private set; }
+		public void Play() { isPlaying = true; }
+		public void Stop() { isPlaying = false; }
+	}
+
+	public class GUIContent
+	{
+		public string text = "";
+		public GUIContent() { }
+		public GUIContent(string text) { this.text = text; }
+	}
+
+	public class TextEditor
+	{
+		internal static string sClipboard = "";
+		public GUIContent content = new GUIContent();
+		int iSelectStart, iSelectEnd;
+		public void SelectAll() { iSelectStart = 0; iSelectEnd = content.text.Length; }
+		public void Copy() { if (iSelectEnd > iSelectStart) sClipboard = content.text.Substring(iSelectStart, iSelectEnd - iSelectStart); }
+		public bool Paste()
+		{
+			content.text = content.text.Substring(0, iSelectStart) + sClipboard + content.text.Substring(Math.Min(iSelectEnd, content.text.Length));
+			iSelectStart = iSelectEnd = iSelectStart + sClipboard.Length;
+			return true;
+		}
+	}
+}
+
+namespace UnityEngine.SocialPlatforms
+{
+	public interface ILocalUser
+	{
+		void Authenticate(Action<bool> callback);
+		bool authenticated { get; }
+		string userName { get; }
+		string id { get; }
+	}
+}
+
+namespace UnityEngine
+{
+	using UnityEngine.SocialPlatforms;
+
+	public static class Social
+	{
+		internal static Dictionary<string, List<long>> dScores = new Dictionary<string, List<long>>();
+		static LocalUser luUser = new LocalUser();
+		internal static int iLeaderboardShown;
+
+		class LocalUser : ILocalUser
+		{
+			internal bool bAuthenticated;
+			public void Authenticate(Action<bool> callback) { bAuthenticated = true; callback?.Invoke(true); }
+			public bool authenticated { get { return bAuthenticated; } }
+			public string userName { get { return "Player"; } }
+			public string id { get { return "local"; } }
+		}
+
+		public static ILocalUser localUser { get { return luUser; } }
+		public static void ReportScore(long score, string board, Action<bool> callback)
+		{
+			if (!luUser.bAuthenticated) { callback?.Invoke(false); return; }
+			if (!dScores.TryGetValue(board, out List<long> l)) dScores[board] = l = new List<long>();
+			l.Add(score);
+			callback?.Invoke(true);
+		}
+		public static void ShowLeaderboardUI() { iLeaderboardShown++; }
+		internal static void Reset() { dScores.Clear(); luUser = new LocalUser(); iLeaderboardShown = 0; }
+	}
+}
