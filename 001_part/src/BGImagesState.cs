@@ -1,0 +1,6 @@
+public enum BGImagesState
+{
+	MainImage,
+	Layer1,
+	Layer2
+}

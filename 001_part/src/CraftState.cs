@@ -1,0 +1,7 @@
+public enum CraftState
+{
+	Inventory,
+	RecipeBook,
+	IngredientFinder,
+	ViewRecipe
+}

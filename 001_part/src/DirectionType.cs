@@ -1,0 +1,7 @@
+public enum DirectionType
+{
+	Up,
+	Down,
+	Left,
+	Right
+}

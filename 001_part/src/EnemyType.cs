@@ -1,0 +1,9 @@
+public enum EnemyType
+{
+	None,
+	Skeleton,
+	Orc,
+	Barbarian,
+	DarkElf,
+	Dragon
+}

@@ -1,0 +1,7 @@
+public enum FallerType
+{
+	Gnome,
+	WoodElf,
+	Healer,
+	Giant
+}

@@ -1,0 +1,6 @@
+public enum HutStateType
+{
+	Off,
+	Waiting,
+	On
+}

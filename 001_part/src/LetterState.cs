@@ -1,0 +1,5 @@
+public enum LetterState
+{
+	NotUsed,
+	Used
+}

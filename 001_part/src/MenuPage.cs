@@ -1,0 +1,6 @@
+public enum MenuPage
+{
+	LevelSelect,
+	BalanceMenu1,
+	BalanceMenu2
+}

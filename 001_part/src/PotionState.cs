@@ -1,0 +1,9 @@
+public enum PotionState
+{
+	NotUsed,
+	MoveTo,
+	Used,
+	MoveBack,
+	Created,
+	Die
+}

@@ -1,0 +1,6 @@
+public enum RecipeState
+{
+	Locked,
+	Unlocked,
+	Crafted
+}

@@ -1,0 +1,8 @@
+public enum ShooterAbilityType
+{
+	None,
+	NormalShot,
+	ChargeShot,
+	LandMine,
+	TimeFreeze
+}

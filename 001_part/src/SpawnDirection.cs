@@ -1,0 +1,5 @@
+public enum SpawnDirection
+{
+	Left,
+	Right
+}

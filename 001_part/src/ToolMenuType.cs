@@ -1,0 +1,12 @@
+public enum ToolMenuType
+{
+	Work,
+	Play,
+	EnemyStats,
+	TowerStats,
+	LevelStats,
+	GlobalStats,
+	Save,
+	No,
+	Cancel
+}

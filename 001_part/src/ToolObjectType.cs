@@ -1,0 +1,6 @@
+public enum ToolObjectType
+{
+	None,
+	TowerPost,
+	PathObstacle
+}

@@ -1,0 +1,7 @@
+public enum TowerType
+{
+	Magic,
+	Cannon,
+	Archer,
+	Melee
+}

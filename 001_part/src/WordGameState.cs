@@ -1,0 +1,10 @@
+public enum WordGameState
+{
+	StartScreen,
+	StartGame,
+	PlayGame,
+	Pause,
+	ShowScore,
+	GameOver,
+	Results
+}
