@@ -11,13 +11,13 @@ public class Current_QuestLine : MonoBehaviour
 	{
 		switch(GLOBAL.SQuestLine)
 		{
-			case "SOELive_Q1_":
+			case "QUAMEVIKLive_Q1_":
 			{
-				return GLOBAL.SOELive_Q1_NumOfMissions;
+				return GLOBAL.QUAMEVIKLive_Q1_NumOfMissions;
 			}
-			case "SOELive_Q2_":
+			case "QUAMEVIKLive_Q2_":
 			{
-				return GLOBAL.SOELive_Q2_NumOfMissions;
+				return GLOBAL.QUAMEVIKLive_Q2_NumOfMissions;
 			}	
 			case "WebQuests_Q1_":
 			{

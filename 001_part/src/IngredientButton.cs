@@ -30,7 +30,7 @@ public class IngredientButton : MonoBehaviour
 	
 	void ButtonUp ()
 	{
-        Control.print("ButtonUp()");
+        print("ButtonUp()");
         // Tapping does nothing once every entry is found.
         if (AmountLeftToFind() > 0)
         {
@@ -115,7 +115,7 @@ public class IngredientButton : MonoBehaviour
 		// Waits for the download to finish before reading its texture.
 		yield return www;
 		
-		Control.print ("Done Getting Texture");
+		print ("Done Getting Texture");
 		txThumbnail = www.texture;
 	
 		reThumbnail.material.mainTexture = txThumbnail;

@@ -1,2 +1,93 @@
-// Stand-in for the Vuforia AR library's namespace; the AR scan issue fills in the members the scan scripts call.
-namespace Vuforia { }
+// Stand-in for the Vuforia AR library: the camera and tracker are a device, so the host part registers data sets with
+// their targets and "shows" a target to the camera (ShowToCamera), which raises the status change as the tracker would.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace Vuforia
+{
+	public interface ITrackableEventHandler
+	{
+		void OnTrackableStateChanged(TrackableBehaviour.Status previousStatus, TrackableBehaviour.Status newStatus);
+	}
+
+	public class Trackable
+	{
+		public string Name { get; internal set; }
+		public string DataSetName { get; internal set; }
+	}
+
+	// An image target in the scene: the host sets sDataSet and sTrackableName as the scene file does.
+	public class TrackableBehaviour : MonoBehaviour
+	{
+		public enum Status { UNKNOWN = -1, UNDEFINED = -1, NOT_FOUND = -1, DETECTED = 1, TRACKED = 2, EXTENDED_TRACKED = 3, NO_POSE = 0 }
+
+		public string sDataSet;
+		public string sTrackableName;
+		Status stCurrent = Status.NO_POSE;
+		List<ITrackableEventHandler> lHandlers = new List<ITrackableEventHandler>();
+
+		public Trackable Trackable { get { return new Trackable { Name = sTrackableName, DataSetName = sDataSet }; } }
+		public string TrackableName { get { return sTrackableName; } }
+		public Status CurrentStatus { get { return stCurrent; } }
+
+		public void RegisterTrackableEventHandler(ITrackableEventHandler handler) { if (!lHandlers.Contains(handler)) lHandlers.Add(handler); }
+		public bool UnregisterTrackableEventHandler(ITrackableEventHandler handler) { return lHandlers.Remove(handler); }
+
+		// The user points the camera at this target (true) or away from it (false).
+		public void ShowToCamera(bool bInView)
+		{
+			Status previous = stCurrent;
+			stCurrent = bInView ? Status.TRACKED : Status.NO_POSE;
+			foreach (ITrackableEventHandler h in lHandlers.ToArray()) h.OnTrackableStateChanged(previous, stCurrent);
+		}
+	}
+
+	public class DataSet
+	{
+		static HashSet<string> hsKnown = new HashSet<string>();
+		internal string sName;
+
+		// The host part's data set files: names that DataSet.Load can find.
+		public static void Register(string name) { hsKnown.Add(name); }
+		public static void ResetAll() { hsKnown.Clear(); }
+
+		public static bool Exists(string name) { return name != null && hsKnown.Contains(name); }
+		public bool Load(string name)
+		{
+			if (!Exists(name)) return false;
+			sName = name;
+			return true;
+		}
+		public bool Contains(Trackable trackable) { return trackable != null && sName != null && trackable.DataSetName == sName; }
+	}
+
+	public abstract class Tracker { }
+
+	public class ImageTracker : Tracker
+	{
+		internal List<DataSet> lActive = new List<DataSet>();
+		public DataSet CreateDataSet() { return new DataSet(); }
+		public bool ActivateDataSet(DataSet dataSet) { if (dataSet == null || dataSet.sName == null) return false; lActive.Add(dataSet); return true; }
+		public bool DeactivateDataSet(DataSet dataSet) { return lActive.Remove(dataSet); }
+		public IEnumerable<DataSet> GetActiveDataSets() { return lActive.ToArray(); }
+	}
+
+	public class StateManager
+	{
+		public IEnumerable<TrackableBehaviour> GetTrackableBehaviours()
+		{
+			return (TrackableBehaviour[])System.Array.ConvertAll(Object.FindObjectsOfType(typeof(TrackableBehaviour)), o => (TrackableBehaviour)o);
+		}
+	}
+
+	public class TrackerManager
+	{
+		static TrackerManager tmInstance = new TrackerManager();
+		ImageTracker itTracker = new ImageTracker();
+		StateManager smState = new StateManager();
+		public static TrackerManager Instance { get { return tmInstance; } }
+		public T GetTracker<T>() where T : Tracker { return itTracker as T; }
+		public StateManager GetStateManager() { return smState; }
+		public static void ResetAll() { tmInstance = new TrackerManager(); }
+	}
+}
