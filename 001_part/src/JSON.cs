@@ -260,6 +260,7 @@ public class JSON : MonoBehaviour
 					goButtonGroup.SetActive (false);
 					goCheckInteret.SetActive (true);
 				}
+				yield break;
 			}
 			if (www.text != string.Empty && Application.loadedLevelName == "0_MainMenu") {
 				Push_SetUp.EnablePush ();
@@ -493,7 +494,9 @@ public class JSON : MonoBehaviour
 				Debug.Log ( "ERROR + " + www.error);
 			}
 			iIndex_QUAMEVIKLive_Q1 = 0;
-			ParseJson ( www.text, false );
+			if (www.text != string.Empty) {
+				ParseJson ( www.text, false );
+			}
 		}
 	}
 

@@ -178,7 +178,7 @@ public class RoadFoundation : MonoBehaviour
 		//now I have the distance from the start
 		distancePlacement = totalPathDistance - fDistFromStart[start];
 
-		float percentAgain = distancePlacement * fDist[start];
+		float percentAgain = distancePlacement / fDist[start + 1];
 		
 		// Vector3.Lerp clamps the factor to 0..1, so the clone stays between those two markers.
 		clone.transform.position = Vector3.Lerp (trMarker[start].position, trMarker[start+1].position, percentAgain);

@@ -505,9 +505,7 @@ namespace UnityEngine
 		{
 			if (dPrefabs.TryGetValue(path, out GameObject go) && go != null) return go;
 			if (!dPrefabBuilders.TryGetValue(path, out Func<GameObject> build)) return null;
-			iPrefabDepth++;
-			try { go = build(); }
-			finally { iPrefabDepth--; }
+			go = Host.MakePrefab(build);
 			dPrefabs[path] = go;
 			return go;
 		}

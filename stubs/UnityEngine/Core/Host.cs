@@ -24,6 +24,7 @@ namespace UnityEngine
 		}
 
 		// Everything back to a fresh launch. playerPrefsPath: a file, or "" (the default) to keep PlayerPrefs in memory.
+		// playerPrefsPath null: the PLAYERPREFS_PATH file (or the default file), as on the device.
 		public static void Reset(string playerPrefsPath = "")
 		{
 			Engine.Reset();
@@ -39,8 +40,22 @@ namespace UnityEngine
 		}
 
 		public static void AddResourcesFolder(string path) { Resources.lFolders.Add(path); }
-		public static void RegisterScene(string name, Action build) { Engine.lScenes.Add(name); Engine.dSceneBuilders[name] = build; }
+		public static void RegisterScene(string name, Action build) { if (!Engine.lScenes.Contains(name)) Engine.lScenes.Add(name); Engine.dSceneBuilders[name] = build; }
 		public static void RegisterPrefab(string resourcePath, Func<GameObject> build) { Engine.dPrefabBuilders[resourcePath] = build; Engine.dPrefabs.Remove(resourcePath); }
+		// An asset that a scene's inspector field points at (a prefab): built apart from the scene, never awake itself.
+		public static GameObject MakePrefab(Func<GameObject> build)
+		{
+			Engine.iPrefabDepth++;
+			try { return build(); }
+			finally { Engine.iPrefabDepth--; }
+		}
+		// A [Serializable] value as a scene file holds it: strings "", arrays and lists empty.
+		public static T Serialized<T>() where T : new()
+		{
+			T value = new T();
+			Engine.ApplySerializerDefaults(value, 0);
+			return value;
+		}
 		public static void LoadLevel(string name) { Application.LoadLevel(name); Engine.DoPendingLevel(); }
 
 		// Creates objects as a scene file does: inspector fields are set before Awake and OnEnable run.

@@ -28,7 +28,24 @@ namespace UnityEngine
 		public Material[] materials { get { return new Material[] { material }; } set { material = value != null && value.Length > 0 ? value[0] : null; } }
 		public Material[] sharedMaterials { get { return new Material[] { mShared }; } set { sharedMaterial = value != null && value.Length > 0 ? value[0] : null; } }
 		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
-		public bool isVisible { get { return bEnabled && gameObject.activeInHierarchy; } }
+		// In the view of an enabled camera (its bounds overlap the camera's viewport, in front of it).
+		public bool isVisible
+		{
+			get
+			{
+				if (!bEnabled || !gameObject.activeInHierarchy) return false;
+				Bounds b = bounds;
+				foreach (GameObject go in Engine.lObjects)
+				{
+					Camera cam = go.activeInHierarchy ? go.GetComponent<Camera>() : null;
+					if (cam == null || !cam.enabled) continue;
+					Vector3 lo = cam.WorldToViewportPoint(b.min), hi = cam.WorldToViewportPoint(b.max);
+					if (Mathf.Max(lo.z, hi.z) > 0f && Mathf.Min(lo.x, hi.x) <= 1f && Mathf.Max(lo.x, hi.x) >= 0f
+						&& Mathf.Min(lo.y, hi.y) <= 1f && Mathf.Max(lo.y, hi.y) >= 0f) return true;
+				}
+				return false;
+			}
+		}
 		internal override void OnCloned() { bInstanced = false; }
 	}
 
