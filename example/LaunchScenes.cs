@@ -14,6 +14,8 @@ public static class LaunchScenes
 
 	public static void Register()
 	{
+		// The art the quest screens load: blank placeholders, the real pictures are not here.
+		Host.AddResourcesFolder(System.IO.Path.Combine(AppContext.BaseDirectory, "Resources"));
 		foreach (string scene in BuildOrder)
 		{
 			string s = scene;
@@ -174,7 +176,7 @@ public static class LaunchScenes
 	}
 
 	// ---- 2_QuestRoad: the road map, its marker path, the quest buttons and the drag controls ----
-	static void Road()
+	public static void Road()
 	{
 		GameObject road = Obj("RoadMap", Vector3.zero);
 		Rigidbody rb = road.AddComponent<Rigidbody>();

@@ -18,6 +18,8 @@ public class QuestionButton : MonoBehaviour {
 	}
 	
 	void SetImage(){
+		// An answered question keeps its mark when the quest completes.
+		if(bLocked) return;
 		this.renderer.material.mainTexture = Resources.Load("Question") as Texture;
 	}
 

@@ -18,6 +18,8 @@ public class QuestionButtonClient : MonoBehaviour {
 	}
 	
 	void SetImage(){
+		// An answered question keeps its mark when the quest completes.
+		if(bLocked) return;
 		this.renderer.material.mainTexture = Resources.Load("Question") as Texture;
 	}
 
