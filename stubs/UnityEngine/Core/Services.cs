@@ -12,8 +12,9 @@ namespace UnityEngine
 		internal static TouchScreenKeyboard kbLast;
 		public static bool hideInput;
 		public string text;
-		public bool active = true;
-		public bool done;
+		int iCloseFrame = int.MaxValue;
+		public bool active { get { return Time.frameCount < iCloseFrame; } set { iCloseFrame = value ? int.MaxValue : Time.frameCount; } }
+		public bool done { get { return !active && !wasCanceled; } }
 		public bool wasCanceled;
 		public bool secure { get; private set; }
 		public TouchScreenKeyboardType type { get; private set; }
@@ -28,8 +29,8 @@ namespace UnityEngine
 			return kbLast;
 		}
 		public static bool visible { get { return kbLast != null && kbLast.active; } }
-		// The host part's typing: sets the text and closes the keyboard as the user's Done does.
-		public void Type(string typed) { text = typed; done = true; active = false; }
+		// The host part's typing: the text shows on the open keyboard for a frame, then the user's Done closes it.
+		public void Type(string typed) { text = typed; iCloseFrame = Time.frameCount + 2; }
 		internal static void Reset() { kbLast = null; hideInput = false; }
 	}
 
