@@ -2,5 +2,8 @@
 public enum FROGGER_State
 {
 	PreLoadEnemies,
-	Play
+	Play,
+	Menu,
+	Pause,
+	GameOver
 }
