@@ -33,7 +33,7 @@ public class SpawnMiniGames : MonoBehaviour {
         GameObject spawned = Instantiate(goMiniGameButton, trSpawnPos.position -
             new Vector3(0, fOffSet * index, 0), goMiniGameButton.transform.rotation)
                 as GameObject;
-        spawned.GetComponent<LeaderboardButton>().myQuestLine = ql;
+        spawned.GetComponent<MiniGameButton>().myQuestLine = ql;
         spawned.transform.parent = trSpawnPos;
         // The bumper follows the last button, fBumperOffset below it, and marks the bottom of the
         // list.
