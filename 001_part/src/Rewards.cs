@@ -221,13 +221,13 @@ public class RewardButton : MonoBehaviour
 
 						print ("QuizQuest_7 " + GLOBAL.NewRewardQuizQuest_Q1_7);
 
-						bool hasBeenSeenQ1R7 = GLOBAL.NewRewardQuizQuest_Q1_7;
+						bool hasBeenSeenQ1R7 = GLOBAL.BNewRewardQuizQuest_Q1_7;
 						
 						if(hasBeenSeenQ1R7 == false)
 						{	
 							print ("New Reward QuizQuest_7");
 							goNewReward.SetActive(true);
-							GLOBAL.NewRewardQuizQuest_Q1_7 = true;
+							GLOBAL.BNewRewardQuizQuest_Q1_7 = true;
 						}
 						else if(hasBeenSeenQ1R7 == go)
 						{
@@ -240,13 +240,13 @@ public class RewardButton : MonoBehaviour
 
 						print ("QuizQuest_8 " + GLOBAL.NewRewardQuizQuest_Q1_8);
 
-						bool hasBeenSeenQ1R8 = GLOBAL.NewRewardQuizQuest_Q1_8;
+						bool hasBeenSeenQ1R8 = GLOBAL.BNewRewardQuizQuest_Q1_8;
 						
 						if(hasBeenSeenQ1R8 == false)
 						{	
 							print ("New Reward QuizQuest_8");
 							goNewReward.SetActive(true);
-							GLOBAL.NewRewardQuizQuest_Q1_8 = true;
+							GLOBAL.BNewRewardQuizQuest_Q1_8 = true;
 						}
 						else if(hasBeenSeenQ1R8 == go)
 						{
@@ -259,13 +259,13 @@ public class RewardButton : MonoBehaviour
 
 						print ("QuizQuest_9 " + GLOBAL.NewRewardQuizQuest_Q1_9);
 
-						bool hasBeenSeenQ1R9 = GLOBAL.NewRewardQuizQuest_Q1_9;
+						bool hasBeenSeenQ1R9 = GLOBAL.BNewRewardQuizQuest_Q1_9;
 						
 						if(hasBeenSeenQ1R9 == false)
 						{	
 							print ("New Reward QuizQuest_9");
 							goNewReward.SetActive(true);
-							GLOBAL.NewRewardQuizQuest_Q1_9 = true;
+							GLOBAL.BNewRewardQuizQuest_Q1_9 = true;
 						}
 						else if(hasBeenSeenQ1R9 == go)
 						{
@@ -278,13 +278,13 @@ public class RewardButton : MonoBehaviour
 
 						print ("QuizQuest_10 " + GLOBAL.NewRewardQuizQuest_Q1_10);
 
-						bool hasBeenSeenQ1R10 = GLOBAL.NewRewardQuizQuest_Q1_10;
+						bool hasBeenSeenQ1R10 = GLOBAL.BNewRewardQuizQuest_Q1_10;
 						
 						if(hasBeenSeenQ1R10 == false)
 						{	
 							print ("New Reward QuizQuest_10");
 							goNewReward.SetActive(true);
-							GLOBAL.NewRewardQuizQuest_Q1_10 = true;
+							GLOBAL.BNewRewardQuizQuest_Q1_10 = true;
 						}
 						else if(hasBeenSeenQ1R10 == go)
 						{
@@ -306,13 +306,13 @@ public class RewardButton : MonoBehaviour
 
 						print ("QuizQuest_7 " + GLOBAL.NewRewardQuizQuest_Q2_7);
 
-						bool hasBeenSeenQ2R7 = GLOBAL.NewRewardQuizQuest_Q2_7;
+						bool hasBeenSeenQ2R7 = GLOBAL.BNewRewardQuizQuest_Q2_7;
 						
 						if(hasBeenSeenQ2R7 == false)
 						{	
 							print ("New Reward QuizQuest_7");
 							goNewReward.SetActive(true);
-							GLOBAL.NewRewardQuizQuest_Q2_7 = true;
+							GLOBAL.BNewRewardQuizQuest_Q2_7 = true;
 						}
 						else if(hasBeenSeenQ2R7 == go)
 						{
@@ -325,13 +325,13 @@ public class RewardButton : MonoBehaviour
 
 						print ("QuizQuest_8 " + GLOBAL.NewRewardQuizQuest_Q2_8);
 
-						bool hasBeenSeenQ2R8 = GLOBAL.NewRewardQuizQuest_Q2_8;
+						bool hasBeenSeenQ2R8 = GLOBAL.BNewRewardQuizQuest_Q2_8;
 						
 						if(hasBeenSeenQ2R8 == false)
 						{	
 							print ("New Reward QuizQuest_8");
 							goNewReward.SetActive(true);
-							GLOBAL.NewRewardQuizQuest_Q2_8 = true;
+							GLOBAL.BNewRewardQuizQuest_Q2_8 = true;
 						}
 						else if(hasBeenSeenQ2R8 == go)
 						{
@@ -344,13 +344,13 @@ public class RewardButton : MonoBehaviour
 
 						print ("QuizQuest_9 " + GLOBAL.NewRewardQuizQuest_Q2_9);
 
-						bool hasBeenSeenQ2R9 = GLOBAL.NewRewardQuizQuest_Q2_9;
+						bool hasBeenSeenQ2R9 = GLOBAL.BNewRewardQuizQuest_Q2_9;
 						
 						if(hasBeenSeenQ2R9 == false)
 						{	
 							print ("New Reward QuizQuest_9");
 							goNewReward.SetActive(true);
-							GLOBAL.NewRewardQuizQuest_Q2_9 = true;
+							GLOBAL.BNewRewardQuizQuest_Q2_9 = true;
 						}
 						else if(hasBeenSeenQ2R9 == go)
 						{
@@ -363,13 +363,13 @@ public class RewardButton : MonoBehaviour
 
 						print ("QuizQuest_10 " + GLOBAL.NewRewardQuizQuest_Q2_10);
 
-						bool hasBeenSeenQ2R10 = GLOBAL.NewRewardQuizQuest_Q2_10;
+						bool hasBeenSeenQ2R10 = GLOBAL.BNewRewardQuizQuest_Q2_10;
 						
 						if(hasBeenSeenQ2R10 == false)
 						{	
 							print ("New Reward QuizQuest_10");
 							goNewReward.SetActive(true);
-							GLOBAL.NewRewardQuizQuest_Q2_10 = true;
+							GLOBAL.BNewRewardQuizQuest_Q2_10 = true;
 						}
 						else if(hasBeenSeenQ2R10 == go)
 						{
