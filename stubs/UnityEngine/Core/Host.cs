@@ -112,5 +112,6 @@ namespace UnityEngine
 		public static void ApplicationFocus(bool focus) { Engine.SendToAll("OnApplicationFocus", focus); }
 		public static string Clipboard { get { return TextEditor.sClipboard; } set { TextEditor.sClipboard = value; } }
 		public static IReadOnlyDictionary<string, List<long>> ReportedScores { get { return Social.dScores; } }
+		public static int LeaderboardsShown { get { return Social.iLeaderboardShown; } }
 	}
 }
