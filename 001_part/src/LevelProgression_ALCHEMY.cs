@@ -11,6 +11,7 @@ public class LevelProgression_ALCHEMY : MonoBehaviour
 	void Start () 
 	{
 		LPA = this;
+		CheckLocks ();
 	}
 
 	public void CheckLocks () 

@@ -25,7 +25,7 @@ namespace UnityEngine
 	[Serializable]
 	public class AnimationCurve
 	{
-		Keyframe[] kfKeys = new Keyframe[0];
+		[SerializeField] Keyframe[] kfKeys = new Keyframe[0];
 
 		public AnimationCurve() { }
 
