@@ -16,6 +16,11 @@ public class ScanButton : MonoBehaviour {
 	private static Dictionary<string, int> jr;
 	
 	
+	// The Button3D on this object sends ButtonUpEvent when the button is tapped.
+	void ButtonUpEvent () {
+		ActionCheck();
+	}
+	
 	public void ActionCheck () {
 		print("ActionCheck()");
 		// Checks current quest.
@@ -38,7 +43,7 @@ public class ScanButton : MonoBehaviour {
 		// do this on specific levels
 		switch(level){ 
 
-			case "SOELive_Q1_":
+			case "QUAMEVIKLive_Q1_":
 				if(i != 51){	//non webquests
 					if(lockState == 0){
 							LoadScene ("3_ARCamera");
@@ -49,7 +54,7 @@ public class ScanButton : MonoBehaviour {
 				}
 				break;
 			
-			case "SOELive_Q2_":
+			case "QUAMEVIKLive_Q2_":
 				if(i != 51){ 	//non webquests
 					if(lockState == 0){
 							LoadScene ("3_ARCamera");
