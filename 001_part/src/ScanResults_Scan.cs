@@ -36,7 +36,7 @@ public class ScanResults_Scan : MonoBehaviour {
 		print ("name = " + name);
 		print ("quest_id = " + GLOBAL.CurrentQuest.quest_id);
 		
-		if(name.Contains(GLOBAL.CurrentQuest.quest_id) || name.Contains(GLOBAL.CurrentQuest.target_id)){
+		if(HoldsId(name, GLOBAL.CurrentQuest.quest_id) || HoldsId(name, GLOBAL.CurrentQuest.target_id)){
 			TargetFound.TF.FoundTarget();
 			
 			if(GLOBAL.CurrentQuest.type == "Scan3D") Load3DScene();
@@ -44,6 +44,11 @@ public class ScanResults_Scan : MonoBehaviour {
 			JSON.J.CompleteQuest();
 		}
 	}//Success
+	
+	// The id as a whole number in the name: quest "1" is not found in "Target_12".
+	bool HoldsId(string name, string id){
+		return System.Text.RegularExpressions.Regex.IsMatch(name, "(?<![0-9])" + System.Text.RegularExpressions.Regex.Escape(id) + "(?![0-9])");
+	}//HoldsId
 	
 	public void Completed(){
 		if(GLOBAL.CurrentQuest.type == "Scan"){
