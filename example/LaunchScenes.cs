@@ -235,6 +235,18 @@ public static class LaunchScenes
 		Set(c, "goLoadingBar", Hidden("LoadingBar", go.transform));
 		Set(c, "tmDescription", Text("Description", new Vector3(0f, 2f, -1f), go.transform));
 		Set(c, "reBadge", Art("Badge", new Vector3(0f, 5f, -1f), go.transform));
+		Set(c, "tmLoginName", Text("LoginName", new Vector3(0f, 0f, -1f), go.transform));
+		Set(c, "goTypeInUserName", Hidden("TypeInUserName", go.transform));
+		Set(c, "goNotFollowing", Hidden("NotFollowing", go.transform));
+		Set(c, "loginAsNewButton", Button("LoginAsNew", new Vector3(-5f, 7f, -1f), go.transform));
+		Set(c, "push", go.AddComponent<Push_SetUp>());
+		if (c.GetType().GetField("myTwitter") != null)
+		{
+			MyTwitter mt = go.AddComponent<MyTwitter>();
+			Set(mt, "tfq", c);
+			Set(mt, "tpq", c);
+			Set(c, "myTwitter", mt);
+		}
 		return go;
 	}
 

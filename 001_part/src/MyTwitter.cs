@@ -21,6 +21,7 @@ public class MyTwitter : MonoBehaviour {
     public string twitter_str_id;
 
     public string[] post;
+    bool bDoubleChecked;
     #endregion
 
     #region Delegates
@@ -140,10 +141,16 @@ public class MyTwitter : MonoBehaviour {
         }
         if (followed == false) {
             Debug.Log("NOT Followed!");
-            // A miss retries the whole fetch after 2 seconds, and it keeps retrying until the
-            // follow shows up.
-            DoubleCheck();
+            // A miss retries the whole fetch once, after 2 seconds; a second miss asks JSON.J for
+            // the quest's state, which reports it not completed.
+            if (!bDoubleChecked) {
+                bDoubleChecked = true;
+                DoubleCheck();
+                return;
+            }
+            JSON.J.CheckCompleted();
         }
+        bDoubleChecked = false;
     }
 
     public void DoubleCheck() {
@@ -188,7 +195,7 @@ public class MyTwitter : MonoBehaviour {
         } else {
             url = "http://quests.example/BadgeCheck/?sid=" +
                 JSON.J.sid + "&qID=" + GLOBAL.CurrentQuest.quest_id +
-                    "&twid=&device=" + JSON.J.deviceType;
+                    "&twid=" + twitter_str_id + "&device=" + JSON.J.deviceType;
         }
 
         print("BadgeCheck for quest " + GLOBAL.CurrentQuest.quest_id);

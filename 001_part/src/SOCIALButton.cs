@@ -142,6 +142,18 @@ Debug.Log("PostUpdate() = " + update);
 		 Debug.Log("CheckAction()" );
 		
 		 QuestType QT = AMW.QT;
+		switch (QT) {
+			case QuestType.Website:
+				if (this.bBeenToWebsite) {
+					CheckQuest();
+				} else {
+					GoToWebsite();
+				}
+				break;
+			case QuestType.TwitterPost:
+				FinishPost();
+				break;
+		}
 		}
 	
 	void FacebookInit(){

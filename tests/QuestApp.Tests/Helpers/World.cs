@@ -12,6 +12,7 @@ public static class World
 		Host.Reset();
 		Vuforia.DataSet.ResetAll();
 		Vuforia.TrackerManager.ResetAll();
+		Prime31.TwitterManager.ResetAll();
 		foreach (Type t in typeof(GLOBAL).Assembly.GetTypes())
 		{
 			if (t.IsGenericTypeDefinition) continue;
