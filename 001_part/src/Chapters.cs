@@ -19,8 +19,9 @@ public class Chapters : MonoBehaviour {
 		int iLock = GLOBAL.BOM_ChapterLock[i];
 		
 		
-			// Chapters with any value other than 0, 1 or 2 keep their current active state.
-			if(iLock == 0)
+			// Chapters with any value other than 0, 1 or 2 keep their current active state. A locked
+			// chapter 1 stays shown: its own OnEnable unlocks it on first view.
+			if(iLock == 0 && i != 1)
 			{
 			goChapter[i].SetActive(false);		
 			}

@@ -312,7 +312,7 @@ public class GLOBAL : MonoBehaviour
 		public static int BOMComplete = 0;
 		public static int BBOMComplete {
 			get {
-				// A stored value other than 0 or 1 leaves BOMComplete unchanged, and a missing key
+				// A stored value other than 0, 1 or 2 leaves BOMComplete unchanged, and a missing key
 				// reads as 0.
 				switch (PlayerPrefs.GetInt("BOMComplete"))
 				{
@@ -321,6 +321,9 @@ public class GLOBAL : MonoBehaviour
 					break;
 				case 1:
 					BOMComplete=1;
+					break;
+				case 2:
+					BOMComplete=2;
 					break;
 				}
 				return BOMComplete;

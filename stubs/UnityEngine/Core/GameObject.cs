@@ -56,7 +56,18 @@ namespace UnityEngine
 
 		public bool CompareTag(string tag) { return this.tag == tag; }
 
-		public Component AddComponent(Type type) { return Engine.AddComponent(this, type); }
+		public Component AddComponent(Type type) { return type == typeof(RectTransform) ? ToRectTransform() : Engine.AddComponent(this, type); }
+		// As for a UI object: the Transform becomes a RectTransform in the same place of the tree.
+		RectTransform ToRectTransform()
+		{
+			if (tTransform is RectTransform rt) return rt;
+			rt = new RectTransform { goOwner = this, tParent = tTransform.tParent, lChildren = tTransform.lChildren, v3LocalPosition = tTransform.v3LocalPosition, qLocalRotation = tTransform.qLocalRotation, v3LocalScale = tTransform.v3LocalScale };
+			if (rt.tParent != null) rt.tParent.lChildren[rt.tParent.lChildren.IndexOf(tTransform)] = rt;
+			foreach (Transform c in rt.lChildren) c.tParent = rt;
+			lComponents[lComponents.IndexOf(tTransform)] = rt;
+			tTransform = rt;
+			return rt;
+		}
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
 
 		public Component GetComponent(Type type)
