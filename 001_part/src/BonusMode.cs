@@ -32,6 +32,16 @@ public class BonusMode : MonoBehaviour {
 		iInitialTimer = iTimer;
 	}
 	
+	void OnEnable ()
+	{
+		E.OnStartBonusGameEvent += BonusOn;
+	}
+	
+	void OnDisable ()
+	{
+		E.OnStartBonusGameEvent -= BonusOn;
+	}
+	
 	/// <summary>
 	/// goPegs must hold at least five entries, because index 4 is the one peg left visible.
 	/// </summary>
@@ -52,8 +62,11 @@ public class BonusMode : MonoBehaviour {
 		trWinGem.localPosition = v3WinGemBonusPos;
 	}
 	
+	//Bonus page turned to the game (BOM_Pages fires StartBonusGame): bonus art and the countdown
 	void BonusOn()
 	{
+		ChangeToBonusArt();
+		InvokeRepeating("Timer", 1f, 1f);
 	}
 	
 	void PauseTimer()

@@ -193,6 +193,9 @@ public class E : MonoBehaviour {
 	public delegate void ShuffleLettersEvent();
 	public static event ShuffleLettersEvent OnShuffleLettersEvent;
 
+	public delegate void StartBonusGameEvent();
+	public static event StartBonusGameEvent OnStartBonusGameEvent;
+
 	public delegate void StartCraftEvent(int type);
 	public static event StartCraftEvent OnStartCraftEvent;
 

@@ -1,6 +1,7 @@
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
+using GameServer;
 using Xunit;
 
 // B1-B4: the Book of Magic (4_BookOfMagic): pages and chapters, the code-breaking board, lore, bonus mode.
@@ -104,11 +105,12 @@ public class BookOfMagicTests
 		lore.goNextButton = Button("LoreNext", 5f, -10f, lore.transform, "NextPage").gameObject;
 		lore.sLore = Enumerable.Range(0, 15).Select(i => "Lore of chapter " + i).ToArray();
 
-		// The board: 8 rows of 4 holes with their pegs and next buttons, the secret code above.
+		// The board page: 8 rows of 4 holes with their pegs and next buttons, the secret code above. The
+		// game's logic sits on an object of its own that stays active.
 		pages.goGameBoard = Obj("Board", 0, 0, p);
 		pages.goGameBoard.AddComponent<MeshRenderer>();
-		board = pages.goGameBoard.AddComponent<BOM_Gameboard>();
-		Transform t = board.transform;
+		Transform t = pages.goGameBoard.transform;
+		board = World.Add<BOM_Gameboard>("Gameboard");
 		board.Code_GT = new GemType[4]; board.Row_GT = new GemType[4];
 		board.bRightColor = new bool[4]; board.bRightPosition = new bool[4];
 		board.iTooMany = new int[6]; board.iUsedNumbers = new int[4];
@@ -143,6 +145,15 @@ public class BookOfMagicTests
 			}
 			pegs.txRightPlace = txPlace; pegs.txRightColor = txColor;
 		}
+		BonusMode bm = pages.goGameBoard.AddComponent<BonusMode>();
+		bm.BOM_Gameboard = board;
+		bm.goBonus = Obj("Bonus", 0, 0, t, false);
+		bm.goPegs = board.Pegs.Select(x => x.gameObject).ToArray();
+		bm.trCodeGem = Obj("CodeGem", 0, 12, t).transform; bm.v3CodeGemBonusPos = new Vector3(0f, 5f, 0f);
+		bm.trWinGem = Obj("WinGem", 0, 14, t).transform; bm.v3WinGemBonusPos = new Vector3(0f, 7f, 0f);
+		bm.v3PegBonusPos = new Vector3(0f, 3f, 0f);
+		bm.tmTimer = World.Text("Timer", t);
+		bm.iTimer = 30;
 	}
 
 	static void Open()
@@ -223,5 +234,182 @@ public class BookOfMagicTests
 		Assert.True(pages.goReward.activeSelf);
 		Assert.True(Find("Rewards").activeSelf);
 		Assert.False(pages.goChapterText.activeSelf);
+	}
+
+	[Fact]
+	public void B2_PlayAroundRoundWonUnlocksNextChapterReportsScoresAndQuest()
+	{
+		using (Server server = new Server())
+		{
+			World.Fresh();
+			LaunchScenes.Register();
+			Host.LoadLevel("0_MainMenu");
+			Assert.True(Host.Until(() => JSON.J.iQuestCount > 0));
+			GLOBAL.SQuestLine = "Book Of Magic";
+			Host.LoadLevel("2_QuestRoad");
+			Assert.True(Host.Until(() => Find("QuestButton(Clone)") != null && !JSON.J.bDownloading));
+			Host.Frames(2);
+			Host.RegisterScene("4_BookOfMagic", Scene);
+			Host.Tap(Object.FindObjectsOfType(typeof(QuestButton)).Cast<QuestButton>().First(q => q.myQuest.quest_id == "73").gameObject);
+			Host.Frames(2);
+			Host.Tap(Find("Start"));
+			Host.Frames(2);
+			Assert.Equal("4_BookOfMagic", Application.loadedLevelName);
+
+			PlayChapter(1);
+			int[] code = Code();
+			Guess(code);
+			Assert.Equal("2222", PegsOf(0));
+			Assert.Equal(code, board.CodeGems.Select(c => Gem.gem.GetGemInt(c.GT)));
+			Host.Seconds(1f);
+			Assert.True(Find("WinLoose").activeSelf);
+			Assert.Equal("Congrats!", board.tmWinLoose.text);
+			Assert.Equal("Chapter 1 lore unlocked!", board.tmWhatNext.text);
+			Assert.Equal(new long[] { 4000 }, Host.ReportedScores["4"]);
+			Assert.True(Host.Until(() => server.App.GetState().Player(SystemInfo.deviceUniqueIdentifier).Completed.Contains("73")));
+
+			Host.Seconds(3f);
+			Assert.Equal(PageState.Chapters, pages.PS_Current);
+			Assert.False(Find("WinLoose") != null);
+			Assert.Equal(ChapterState.ReadLore, chapter[1].GetComponent<Chapter>().CS);
+			Assert.True(chapter[2].activeInHierarchy);
+			Assert.Equal(ChapterState.Unlocked, chapter[2].GetComponent<Chapter>().CS);
+			Assert.Empty(Host.Errors);
+		}
+	}
+
+	[Fact]
+	public void B2_EightWrongRowsLoseWithPegsForPlaceColourAndRepeats()
+	{
+		World.Fresh();
+		GLOBAL.iPlayARoundQuest = -1;
+		Open();
+		PlayChapter(1);
+		int[] c = Code();
+		Assert.Equal(4, c.Distinct().Count());
+		int[] absent = Enumerable.Range(1, 6).Except(c).ToArray();
+		Guess(c[3], c[2], c[1], c[0]);
+		Guess(c[0], c[0], c[0], c[0]);
+		for (int r = 2; r < 8; r++) Guess(absent[0], absent[1], absent[0], absent[1]);
+		Assert.Equal("1111", PegsOf(0));
+		Assert.Equal("2000", PegsOf(1));
+		Assert.Equal("0000", PegsOf(7));
+		Host.Seconds(1f);
+		Assert.True(Find("WinLoose").activeSelf);
+		Assert.Equal("Try Again", board.tmWinLoose.text);
+		Assert.Equal(0, GLOBAL.BOM_ChapterLock[2]);
+
+		Host.Seconds(3f);
+		Assert.Null(Find("WinLoose"));
+		Assert.Equal(0, board.iRowIndex);
+		Assert.True(board.goRows[0].activeSelf && !board.goRows[1].activeSelf);
+		Assert.Equal("0000", PegsOf(0));
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void B2_LastChapterWonCompletesTheBookItsQuestAndShowsTheReward()
+	{
+		using (Server server = new Server())
+		{
+			World.Fresh();
+			LaunchScenes.Register();
+			Host.LoadLevel("0_MainMenu");
+			Assert.True(Host.Until(() => JSON.J.iQuestCount > 0));
+			GLOBAL.BOM_ChapterLock[14] = 1;
+			Open();
+			PlayChapter(14);
+			Guess(Code());
+			Assert.True(Host.Until(() => server.App.GetState().Player(SystemInfo.deviceUniqueIdentifier).Completed.Contains("65")));
+			Assert.Equal(2, PlayerPrefs.GetInt("BOMComplete"));
+			Host.Seconds(4f);
+			Assert.Equal(PageState.Chapters, pages.PS_Current);
+			Assert.True(pages.goReward.activeSelf);
+			Assert.True(Find("Rewards").activeSelf);
+		}
+	}
+
+	[Fact]
+	public void B3_ReadLoreChapterPagesThroughReadExcerpts()
+	{
+		World.Fresh();
+		GLOBAL.BOM_ChapterLock[1] = 2; GLOBAL.BOM_ChapterLock[2] = 2;
+		Open();
+		Tap("Next");
+		Host.Tap(chapter[1]); Host.Frames(2);
+		TextMesh title = Find("LoreChapter").GetComponent<TextMesh>();
+		Assert.Equal("Excerpt 1", title.text);
+		Assert.Equal("Lore of chapter 1", Find("LoreText").GetComponent<TextMesh>().text);
+		Assert.Null(Find("LoreBack"));
+		Tap("LoreNext");
+		Assert.Equal("Excerpt 2", title.text);
+		Assert.Equal(PageState.Lore, pages.PS_Current);
+		Assert.Null(Find("LoreNext"));
+		Tap("LoreBack");
+		Assert.Equal("Excerpt 1", title.text);
+		Tap("ReturnLore");
+		Assert.Equal(PageState.Chapters, pages.PS_Current);
+		Assert.False(pages.goLore.activeSelf);
+	}
+
+	[Fact]
+	public void B3_LoreButtonOpensTheScrollAreaOnAChapterSizedToIt()
+	{
+		World.Fresh();
+		LoreController lc = null; RectTransform content = null; RectTransform[] rt = new RectTransform[3];
+		Host.Build(() =>
+		{
+			World.Camera();
+			lc = World.Add<LoreController>("Lore");
+			lc.loreButton = World.Button("LoreButton", Vector3.zero);
+			lc.goCanvas = World.Hidden("Canvas");
+			lc.chapterText = World.Add<Text>("ChapterText", lc.goCanvas.transform);
+			content = lc.rtScrollContent = World.Object("Content", Vector3.zero, lc.goCanvas.transform).AddComponent<RectTransform>();
+			for (int i = 0; i < 3; i++)
+			{
+				rt[i] = World.Object("Chapter" + i, Vector3.zero, lc.transform).AddComponent<RectTransform>();
+				rt[i].sizeDelta = new Vector2(600f, 400f * (i + 1));
+			}
+			lc.rtChapter = rt;
+		});
+		Host.Tap(lc.loreButton.gameObject);
+		Assert.True(lc.goCanvas.activeSelf);
+		Assert.False(lc.loreButton.gameObject.activeSelf);
+		Assert.Equal("Chapters", lc.chapterText.text);
+		Assert.Equal(content, rt[0].parent);
+		Assert.Equal(400f, content.sizeDelta.y);
+		Assert.Equal(-200f, content.localPosition.y);
+
+		// The canvas's chapter buttons.
+		lc.ShowChapter(2);
+		lc.ChangeChapterText("Chapter 3");
+		Assert.Equal(content, rt[2].parent);
+		Assert.True(rt[2].gameObject.activeSelf && !rt[0].gameObject.activeSelf);
+		Assert.Equal(lc.transform, rt[0].parent);
+		Assert.Equal(-600f, content.localPosition.y);
+		Assert.Equal("Chapter 3", lc.chapterText.text);
+		lc.ShowLoreButton();
+		Assert.False(lc.goCanvas.activeSelf);
+		Assert.True(lc.loreButton.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void B4_BonusModeGoesThroughItsTutorialToTheBonusBoardAndClock()
+	{
+		World.Fresh();
+		Open();
+		Host.Build(() => Button("BonusButton", 0f, 17f, null, "BonusMode"));
+		Tap("BonusButton");
+		Assert.Equal(PageState.Tutorial3, pages.PS_Current);
+		Assert.True(pages.goTutorial3.activeSelf && pages.goGameBoard.activeSelf);
+		Tap("NextTutorial");
+		Assert.Equal(PageState.Game, pages.PS_Current);
+		Assert.True(Find("Bonus").activeSelf);
+		Assert.Equal(new[] { 4 }, Enumerable.Range(0, 8).Where(i => board.Pegs[i].gameObject.activeSelf));
+		Assert.Equal(new Vector3(0f, 3f, 0f), board.Pegs[4].transform.localPosition);
+		Assert.Equal(new Vector3(0f, 5f, 0f), Find("CodeGem").transform.localPosition);
+		Host.Seconds(2f);
+		Assert.Equal(":28", Find("Timer").GetComponent<TextMesh>().text);
+		Assert.DoesNotContain(Host.Log, l => l.Contains("no event named"));
 	}
 }
