@@ -115,10 +115,11 @@ public class Inventory : MonoBehaviour
 
 		switch (GLOBAL.SScanType)
 		{
-		// After a recipe scan the recipe book opens in place of the inventory.
+		// After a recipe scan the recipe book opens in place of the inventory, once.
 		case "Ingredient":
 			break;
 		case "Recipe":
+			GLOBAL.SScanType = string.Empty;
 			CraftingStates.CS.RecipeBook ();
 			break;
 		}

@@ -126,7 +126,7 @@ public class RecipeBook : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Counts by sId, the ingredient's own id, not by sRecipe_id, unlike SetNeededIngredients.
+	/// Counts the needed ingredients of recipe id by sRecipe_id, as SetNeededIngredients fills them.
 	/// </summary>
 	public int GetNeededIngredientsLength (string id)
 	{
@@ -134,7 +134,7 @@ public class RecipeBook : MonoBehaviour
 		
 		for (int i = 0; i < myNeededIngredients.Length; i++)
 		{
-			if (myNeededIngredients[i].sId == id)
+			if (myNeededIngredients[i].sRecipe_id == id)
 			{
 				total ++;
 			}

@@ -159,7 +159,7 @@ public class ViewRecipe : MonoBehaviour {
 	
 	public bool AbleToCraft(){
 		for(int i = 0;i < goNeededIngredient.Length;i++){
-			if(goNeededIngredient[i].GetComponent<NeededIngredientButton>().bEnoughToCraft == false) return false;
+			if(goNeededIngredient[i].activeSelf && goNeededIngredient[i].GetComponent<NeededIngredientButton>().bEnoughToCraft == false) return false;
 		}//for
 		
 		return true;
