@@ -170,8 +170,10 @@ namespace UnityEngine
 			return a.bounds.Intersects(b.bounds);
 		}
 
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, Mathf.Infinity, -1); }
-		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Raycast(ray, out hitInfo, distance, -1); }
+		// As in Unity, the default mask leaves out layer 2 (Ignore Raycast).
+		public const int DefaultRaycastLayers = ~(1 << 2);
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo) { return Raycast(ray, out hitInfo, Mathf.Infinity, DefaultRaycastLayers); }
+		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance) { return Raycast(ray, out hitInfo, distance, DefaultRaycastLayers); }
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float distance, int layerMask)
 		{
 			hitInfo = new RaycastHit();
@@ -188,11 +190,11 @@ namespace UnityEngine
 		}
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance)
 		{
-			return Raycast(new Ray(origin, direction), out hitInfo, distance, -1);
+			return Raycast(new Ray(origin, direction), out hitInfo, distance, DefaultRaycastLayers);
 		}
 		public static bool Raycast(Vector3 origin, Vector3 direction, float distance)
 		{
-			return Raycast(new Ray(origin, direction), out RaycastHit _, distance, -1);
+			return Raycast(new Ray(origin, direction), out RaycastHit _, distance, DefaultRaycastLayers);
 		}
 
 		static bool Hit(Collider c, Ray ray, out float distance)
