@@ -21,7 +21,7 @@ public class Bullet : MonoBehaviour {
 
 	void FixedUpdate() {
 		// If the enemy is gone, the shot finishes its flight to the last known position and deals
-		// nothing.
+		// nothing; the tower then picks its next target.
 		if (E != null) v3TargetPosition = E.transform.position;
 		// fSpeed is the fraction of the flight covered per fixed step, so 0.1 lands after 10
 		// steps.
@@ -50,6 +50,7 @@ public class Bullet : MonoBehaviour {
 				T.Attack();
 			}
 		}
+		else if (T != null) T.Attack();
 		Destroy (gameObject);
 	}
 	

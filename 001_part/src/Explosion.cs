@@ -17,8 +17,8 @@ public class Explosion : MonoBehaviour {
 	
 	void Start () 
 	{
-		// The explosion lives for fLifeTime seconds, then Die lets the tower attack again and
-		// destroys this object.
+		// The explosion lives for fLifeTime seconds, then Die lets the tower (if it still stands)
+		// attack again and destroys this object.
 		Invoke("Die", fLifeTime);
 		trigger.transform.localScale = new Vector3(fRadius, fRadius, fRadius);
 	}
@@ -38,7 +38,7 @@ public class Explosion : MonoBehaviour {
 	
 	void Die()
 	{
-		T.Attack();
+		if (T != null) T.Attack();
 		Destroy(gameObject);
 	}
 	

@@ -52,6 +52,7 @@ public class GAME_TD : MonoBehaviour {
 		iTotalEnemiesThisWave = 0;
 		fNextWaveTime = 0;
 		bCountDown = false;
+		TDG_Current = TDGameState.PlayGame;
 		
 		// iLevel is 1-based, so level 1 reads index 0 of each balance array.
 		iTotalPlayerHealth = TOOLS_Balance.TB.iPlayerHealth[(TOOLS_TD.TTD.iLevel-1)];

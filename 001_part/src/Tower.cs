@@ -118,7 +118,7 @@ public class Tower : MonoBehaviour {
 	// Set your base radius, and player has to build/craft this Tower
 	public void InitialUpgrade()
 	{
-		TLS_Current = TOOLS_Balance.TB.tower[0];
+		TLS_Current = TOOLS_Balance.TB.tower[type];
 		iUpgradeLevel++;
 		
 		GAME_TD.GTD.PlayerGold( -TOOLS_Balance.TB.tower[type].iUpgradeCost[0]);
@@ -138,7 +138,7 @@ public class Tower : MonoBehaviour {
 		if(iUpgradeLevel + 1 < 4 
 		&& GAME_TD.GTD.iPlayerGold >= TOOLS_Balance.TB.tower[type].iUpgradeCost[iUpgradeLevel + 1]){
 		
-			TLS_Current 	= TOOLS_Balance.TB.tower[0];
+			TLS_Current 	= TOOLS_Balance.TB.tower[type];
 			iUpgradeLevel++;
 			
 			GAME_TD.GTD.PlayerGold( -TOOLS_Balance.TB.tower[type].iUpgradeCost[iUpgradeLevel]);		
@@ -213,16 +213,16 @@ public class Tower : MonoBehaviour {
 	/* Attacking */
 	public void Attack()
 	{
-		// Targets the enemy with the largest fDistanceOnPath, meaning the one furthest along the
-		// path.
+		// Targets the enemy with the smallest fDistanceOnPath (the distance still to go), meaning
+		// the one furthest along the path.
 		if (lEnemiesInRange.Count > 0 && lEnemiesInRange[0] != null){
 			
 			Enemy closestEnemy = lEnemiesInRange[0];
-			float fClosestDistance = 0;
+			float fClosestDistance = closestEnemy.fDistanceOnPath;
 			
 			for (int i = 0; i < lEnemiesInRange.Count; i++)
 			{
-				if (lEnemiesInRange[i].fDistanceOnPath > fClosestDistance){
+				if (lEnemiesInRange[i].fDistanceOnPath < fClosestDistance){
 					closestEnemy = lEnemiesInRange[i];
 					fClosestDistance = lEnemiesInRange[i].fDistanceOnPath;
 				}

@@ -43,9 +43,9 @@ public class TowerPost : MonoBehaviour {
 	/* Crafting */
 	void ShowCraftButton(int type)
 	{
-		// The button is skipped on the post that started crafting and on towers of the same type
-		// as the one offering itself.
-		if( bCraftTower == false && type != Tower_Current.type ){
+		// The button is skipped on the post that started crafting, on posts without a tower and on
+		// towers of the same type as the one offering itself.
+		if( bCraftTower == false && Tower_Current != null && type != Tower_Current.type ){
 			CraftButton.gameObject.SetActive(true);
 			
 			switch(Tower_Current.type){

@@ -97,7 +97,8 @@ public class Enemy : MonoBehaviour {
 		print ("damage type = " + type1);
 		// Path objects take no damage.
 		if (bPathObject == false) { 
-			if (iWeakness == type1 || iWeakness == type2 || iWeakness == type3) { 
+			// Weakness 0 is none, and unused damage types are 0.
+			if (iWeakness != 0 && (iWeakness == type1 || iWeakness == type2 || iWeakness == type3)) { 
 					print ("weakness!");
 					dmg *=2; 
 				}
@@ -113,7 +114,8 @@ public class Enemy : MonoBehaviour {
 			fHealth -= dmg;
 			print ("dmg = " + dmg);
 			HB.SetHealth(fHealth / fTotalHealth);
-			if (fHealth <=0) {
+			// A second hit in the same step finds the enemy Dead and pays no more gold.
+			if (fHealth <=0 && ES_Current != EnemyState.Dead) {
 				GAME_TD.GTD.PlayerGold((int) fGoldValue);
 				HB.SetHealth (0);
 				Die ();
