@@ -22,9 +22,10 @@ public class GameStates_RESCUER : GameStates {
 
     public override void Start() {
         GSR = this;
+        // A level button selects its level (health, mode) before the base class's StartGame runs.
+        LevelSelection();
         base.Start();
 		print ("Start Rescuer");
-        LevelSelection();
         EndlessButton.dButtonUp += StartEndlessMode;
         Results.R.dOnWin += UnlockNextLevel;
         // Replaying from the achievements window resets the game.

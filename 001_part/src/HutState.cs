@@ -22,12 +22,12 @@ public class HutState : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		AssignAssets();
+		BundleLoader.BL.dOnDoneDownloading += AssignAssets;
 	}
 
 	private void AssignAssets()
 	{
-		// Needs BundleLoader to have loaded its bundle before this Start, or this throws.
+		// Runs once BundleLoader has its bundle; at Start it is still downloading.
 		reHut.material.mainTexture = BundleLoader.BL.assetBundle.Load("Hut") as Texture;
 		reWaitingHut.material.mainTexture = BundleLoader.BL.assetBundle.Load("Hut_Waiting") as Texture;
 	}

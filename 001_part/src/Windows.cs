@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Opens screens (states) and pop-up windows by name. A state hides the other states; a window opens over the state,
+/// Opens screens (states) and pop-up windows by name. A state hides the other states and closes the open windows; a window opens over the state,
 /// and CloseWindow closes the last one opened. The names are the names of the objects in goStates and goWindows.
 /// </summary>
 public class Windows : MonoBehaviour {
@@ -32,6 +32,9 @@ public class Windows : MonoBehaviour {
 		GameObject goState = Find(goStates, sState);
 		if (goState == null) {
 			return;
+		}
+		while (lOpenWindows.Count > 0) {
+			CloseWindow();
 		}
 		foreach (GameObject go in goStates) {
 			if (go != null) {
