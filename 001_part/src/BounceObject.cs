@@ -52,10 +52,12 @@ public class BounceObject : MonoBehaviour {
     }
 
     private void OnDisable() {
-        --iAmountInLevel;
         // The last faller to leave triggers the win check, which only wins once spawning has
-        // finished.
-        if(iAmountInLevel == 0) { FallerSpawner.FS.ResultCheck(); }
+        // finished. Fallers cleared by a level select find the count already zeroed by Reset.
+        if(iAmountInLevel > 0) {
+            --iAmountInLevel;
+            if(iAmountInLevel == 0) { FallerSpawner.FS.ResultCheck(); }
+        }
         GameStates.GS.dOnLevelSelect -= Die;
         GameStates.GS.dOnStartGame -= Die;
         GameStates.GS.dOnLevelSelect -= Reset;
@@ -63,8 +65,7 @@ public class BounceObject : MonoBehaviour {
     }
 
     /// <summary>
-    /// Zeroing the shared count here means later OnDisable calls from the same teardown drive it
-    /// below zero.
+    /// Zeroes the shared count at level select; the fallers cleared with it leave it at zero.
     /// </summary>
     public void Reset() {  iAmountInLevel = 0; }
 

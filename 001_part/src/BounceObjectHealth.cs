@@ -39,10 +39,9 @@ public class BounceObjectHealth : BounceObject {
     }
 
     /// <summary>
-    /// Hides rather than overrides, so calls through a BounceObject reference still run the base
-    /// damage.
+    /// A missed health faller just goes; it costs no health.
     /// </summary>
-    public new virtual void DoDamage() {
+    public override void DoDamage() {
         if (bDead) { return; }
         bDead = true;
         Die();

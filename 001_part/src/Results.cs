@@ -23,7 +23,7 @@ public class Results : MonoBehaviour {
 		if(JSON.J != null)
 		{
 			JSON.J.dOnQuestComplete += QuestCompleted;
-			JSON.J.dOnQuestComplete += NotCompleted;
+			JSON.J.dOnQuestNotComplete += NotCompleted;
 		}
 	}
 	
@@ -34,7 +34,7 @@ public class Results : MonoBehaviour {
 		if(JSON.J != null)
 		{
 			JSON.J.dOnQuestComplete -= QuestCompleted;
-			JSON.J.dOnQuestComplete -= NotCompleted;
+			JSON.J.dOnQuestNotComplete -= NotCompleted;
 		}
 	}
 

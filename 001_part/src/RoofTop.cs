@@ -14,4 +14,8 @@ public class RoofTop : Trampoline {
 	{
 
 	}
+
+	public override void Die()
+	{
+	}
 }

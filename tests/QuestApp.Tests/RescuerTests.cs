@@ -155,7 +155,7 @@ public class RescuerTests
 			sc.tmTotalScore = tmTotal = World.Text("Total", sc.goScoreResults.transform);
 			sc.SH = new[] { new ScoreHelper { fScore = 10f, fMultiplier = 1f, sDisplayText = " x ", tmText = World.Text("Saved", sc.goScoreResults.transform) } };
 			Health h = World.Add<Health>("Health");
-			h.iTotalHealh = new[] { 2, 2, 2, 2, 2, 2 };
+			h.iTotalHealh = new[] { 2, 2, 3, 2, 2, 2 };
 			h.tmHealthText = tmHealth = World.Text("HealthText");
 			h.HB = Bar("HealthBar");
 			HealthEndless he = World.Add<HealthEndless>("HealthEndless");
@@ -270,7 +270,7 @@ public class RescuerTests
 			Host.Tap(s.level[2].gameObject);
 			Assert.True(s.Open("StartGame") && s.Open("PlayGameButton"));
 			Assert.Equal("Level 2", s.tmLevel.text);
-			Assert.Equal("2", s.tmHealth.text);
+			Assert.Equal("3", s.tmHealth.text);
 			Assert.Equal("1", s.tmFallers.text);
 
 			Host.Tap(s.back.gameObject);
@@ -281,7 +281,6 @@ public class RescuerTests
 			Assert.Equal("0", s.tmFallers.text);
 
 			// Back to a level after endless mode: its health and faller count are set again.
-			s.tmHealth.text = s.tmFallers.text = "";
 			Host.Tap(s.back.gameObject);
 			Host.Tap(s.level[1].gameObject);
 			Assert.Equal("Level 1", s.tmLevel.text);
@@ -346,6 +345,137 @@ public class RescuerTests
 			Assert.Equal("Level 2", s.tmLevel.text);
 			Host.Tap(s.back.gameObject);
 			Assert.True(s.level[2].gameObject.activeSelf);
+		}
+	}
+
+	[Fact]
+	public void E5_EndlessOpensAThirdHutAfterTwoFallersAndEndsWhenItsHealthRunsOut()
+	{
+		using (new Server())
+		{
+			Scene s = Rescuer(false, true, 6);
+			Host.Tap(s.endless.gameObject);
+			Host.Tap(s.play.gameObject);
+			Assert.Equal(2, s.huts.Count(h => h.goHut.activeSelf));
+			HutState waiting = s.huts.Single(h => h.goWaitingHut.activeSelf);
+			Assert.Equal("1", waiting.tmNextHutCountDown.text);
+			Assert.Equal("1", s.tmFallers.text);
+			if (s.huts[0].goHut.activeSelf) ToHutA(); else ToHutB();
+			Assert.True(Host.Until(() => s.tmScore.text == "10", 5f));
+
+			Assert.True(Host.Until(() => s.tmFallers.text == "2", 3f));
+			Assert.True(waiting.goHut.activeSelf && !waiting.goWaitingHut.activeSelf);
+			Assert.True(Host.Until(() => s.tmEndless.text == "1", 5f));
+			Assert.True(Host.Until(() => s.Open("ResultsLose"), 5f));
+			Assert.Equal("0", s.tmEndless.text);
+			Assert.Equal("", s.tmHealth.text);
+			Assert.Equal(10, PlayerPrefs.GetInt("RescuerScore0"));
+		}
+	}
+
+	[Fact]
+	public void E6_PauseFreezesTheFallerRestartAndRetryStartTheLevelAgain()
+	{
+		using (new Server())
+		{
+			Scene s = Rescuer();
+			Play(s, 1);
+			Host.Seconds(0.5f);
+			Host.Tap(s.pause.gameObject);
+			Assert.True(s.Open("Pause"));
+			float y = Faller().transform.position.y;
+			Host.Seconds(1f);
+			Assert.Equal(y, Faller().transform.position.y);
+			Host.Tap(s.resume.gameObject);
+			Assert.False(s.Open("Pause"));
+			Host.Step();
+			Assert.True(Faller().transform.position.y < y);
+
+			Host.Tap(s.pause.gameObject);
+			Host.Tap(s.restart.gameObject);
+			Assert.True(s.Open("StartGame") && s.Open("PlayGameButton") && !s.Open("Pause"));
+			Assert.Null(Faller());
+			Host.Tap(s.play.gameObject);
+			Assert.True(Host.Until(() => s.tmHealth.text == "1", 5f));
+			Assert.True(s.goFlash.activeSelf);
+			Assert.True(Host.Until(() => s.Open("ResultsLose"), 5f));
+			Assert.Equal("0", s.tmHealth.text);
+			Host.Tap(s.retry.gameObject);
+			Assert.True(s.Open("StartGame") && !s.Open("ResultsLose"));
+			Assert.Equal("2", s.tmHealth.text);
+			Assert.Equal("2", s.tmFallers.text);
+		}
+	}
+
+	[Fact]
+	public void Results_WinningLevelFourCompletesTheRescuerQuestAndOpensTheRewards()
+	{
+		using (new Server())
+		{
+			Scene s = Rescuer(false, true, 4);
+			Play(s, 4);
+			Assert.True(Host.Until(() => s.Open("ResultsWin"), 5f));
+			Assert.Equal("1", s.tmHealth.text);
+			Assert.True(Host.Until(() => s.Open("RewardMenu"), 5f));
+			Assert.False(s.Open("ResultsWin"));
+			Assert.Equal("1", JSON.J.GetQuest(140).completed);
+			Assert.Equal(1, PlayerPrefs.GetInt("Rescuer5"));
+			Assert.Contains("Quest 140 completed", Host.Log);
+			Assert.DoesNotContain("Quest 140 NOT completed", Host.Log);
+		}
+	}
+
+	[Fact]
+	public void HealthFaller_MissingItCostsNoHealth()
+	{
+		using (new Server())
+		{
+			Scene s = Rescuer(false, true, 3);
+			Play(s, 3);
+			Assert.IsType<BounceObjectHealth>(Faller());
+			Assert.True(Host.Until(() => s.Open("ResultsWin"), 5f));
+			Assert.Equal("2", s.tmHealth.text);
+			Assert.False(s.goFlash.activeSelf);
+		}
+	}
+
+	[Fact]
+	public void LevelSelectWhileFallersAreOut_TheNextLevelCanStillBeWon()
+	{
+		using (new Server())
+		{
+			Scene s = Rescuer(false, true, 3);
+			Play(s, 1);
+			Host.Seconds(0.5f);
+			Host.Tap(s.pause.gameObject);
+			Host.Tap(s.selectFromPause.gameObject);
+			Assert.True(s.Open("LevelSelect") && !s.Open("Pause"));
+			Host.Step();
+			Assert.Null(Faller());
+			Play(s, 3);
+			Assert.True(Host.Until(() => s.Open("ResultsWin"), 5f));
+		}
+	}
+
+	[Fact]
+	public void SafetyNet_BouncesTwiceThenBreaks_TheRoofOutlastsANewGame()
+	{
+		using (new Server())
+		{
+			Scene s = Rescuer(false, true, 2);
+			Play(s, 2);
+			Assert.True(s.goNet.activeSelf);
+			Assert.True(Host.Until(() => Faller().rigidbody.velocity.y > 0f, 5f));
+			Assert.True(Faller().transform.position.y < -6f);
+			Assert.True(s.goNet.activeSelf);
+			Assert.True(Host.Until(() => !s.goNet.activeSelf, 5f));
+			Assert.True(Host.Until(() => s.tmHealth.text == "2", 5f));
+
+			s = Rescuer(true, true, 2);
+			Play(s, 2);
+			Assert.True(s.goRoof);
+			Assert.True(Host.Until(() => Faller().rigidbody.velocity.y > 0f, 5f));
+			Assert.True(Faller().transform.position.y > -5f);
 		}
 	}
 }
