@@ -12,29 +12,6 @@ public class LaunchTests
 	static Vector3 Centre { get { return new Vector3(Screen.width / 2, Screen.height / 2, 0f); } }
 	static GameObject Find(string name) { return GameObject.Find(name); }
 
-	// The main menu with its session loaded, as after launch.
-	static void MainMenu()
-	{
-		World.Fresh();
-		LaunchScenes.Register();
-		Host.LoadLevel("0_MainMenu");
-		Assert.True(Host.Until(() => JSON.J.iQuestCount > 0 && JSON.J.my_QuestLine[1].iQuestCount > 0));
-	}
-
-	static void Road(string line)
-	{
-		MainMenu();
-		GLOBAL.SQuestLine = line;
-		Host.LoadLevel("2_QuestRoad");
-		Assert.True(Host.Until(() => Find("QuestButton(Clone)") != null && !JSON.J.bDownloading));
-		Host.Frames(2);
-	}
-
-	static QuestButton QuestOfType(string type)
-	{
-		return UnityEngine.Object.FindObjectsOfType(typeof(QuestButton)).Cast<QuestButton>().First(q => q.myQuest.type == type);
-	}
-
 	[Fact]
 	public void L1_SplashThenPreGameThenMainMenuOnTaps()
 	{
@@ -83,8 +60,8 @@ public class LaunchTests
 	{
 		using (Server server = new Server())
 		{
-			server.App.GetState().Player(SystemInfo.deviceUniqueIdentifier).Completed.Add("51");
-			MainMenu();
+			Session.Player(server).Completed.Add("51");
+			Session.MainMenu();
 			QuestLine web = JSON.J.my_QuestLine[1];
 			Assert.Equal("WebQuests_Q1_", web.quest_line_name);
 			Assert.Equal(new[] { 51, 52, 53, 54, 55 }, web.iQuestNumbers.ToArray());
@@ -99,8 +76,8 @@ public class LaunchTests
 	{
 		using (Server server = new Server())
 		{
-			server.App.GetState().Player(SystemInfo.deviceUniqueIdentifier).Completed.Add("51");
-			MainMenu();
+			Session.Player(server).Completed.Add("51");
+			Session.MainMenu();
 			string result = "";
 			JSON.J.dOnQuestComplete += () => result += "complete ";
 			JSON.J.dOnQuestFailed += () => result += "failed ";
@@ -132,17 +109,8 @@ public class LaunchTests
 	[Fact]
 	public void L3_EmptyReplyShowsNoInternetAndParsesNothing()
 	{
-		HttpListener l = new HttpListener();
-		System.Net.Sockets.TcpListener free = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
-		free.Start();
-		int port = ((IPEndPoint)free.LocalEndpoint).Port;
-		free.Stop();
-		l.Prefixes.Add("http://127.0.0.1:" + port + "/");
-		l.Start();
-		new Thread(() => { try { while (true) l.GetContext().Response.Close(); } catch (Exception) { } }) { IsBackground = true }.Start();
 		World.Fresh();
-		Environment.SetEnvironmentVariable("STANDIN_SERVER", "http://127.0.0.1:" + port);
-		try
+		using (Session.EmptyReplies())
 		{
 			LaunchScenes.Register();
 			Host.LoadLevel("0_MainMenu");
@@ -151,7 +119,6 @@ public class LaunchTests
 			Assert.Null(Find("ButtonGroup"));
 			Assert.DoesNotContain(Host.Errors, e => e.Contains("NullReference"));
 		}
-		finally { Environment.SetEnvironmentVariable("STANDIN_SERVER", null); l.Stop(); }
 	}
 
 	[Fact]
@@ -159,7 +126,7 @@ public class LaunchTests
 	{
 		using (new Server())
 		{
-			MainMenu();
+			Session.MainMenu();
 			Find("ButtonGroup").SetActive(false);
 			JSON.J.goCheckInteret.SetActive(true);
 			Host.Frames(2);
@@ -177,7 +144,7 @@ public class LaunchTests
 	{
 		using (new Server())
 		{
-			MainMenu();
+			Session.MainMenu();
 			Host.LoadLevel("1_Quests");
 			Host.Frames(2);
 			QuestLineButton[] buttons = UnityEngine.Object.FindObjectsOfType(typeof(QuestLineButton)).Cast<QuestLineButton>().ToArray();
@@ -193,7 +160,7 @@ public class LaunchTests
 	{
 		using (new Server())
 		{
-			Road("WebQuests_Q1_");
+			Session.Road("WebQuests_Q1_");
 			QuestButton[] buttons = UnityEngine.Object.FindObjectsOfType(typeof(QuestButton)).Cast<QuestButton>().ToArray();
 			Assert.Equal(5, buttons.Length);
 			// Five quests at a fifth of the path each: the second lies 0.235 of the way from marker 1 to marker 2.
@@ -201,7 +168,7 @@ public class LaunchTests
 			Assert.Equal(new Vector3(1.59f, 1.88f, 0f).ToString(), second.ToString());
 			Assert.Equal(5, buttons.Select(b => b.transform.position.ToString()).Distinct().Count());
 
-			Host.Tap(QuestOfType("YouTube").gameObject);
+			Host.Tap(Session.Quest("YouTube").gameObject);
 			Host.Frames(2);
 			Assert.NotNull(Find("YouTubeWindow(Clone)"));
 			Assert.NotNull(Find("Start"));
@@ -223,8 +190,8 @@ public class LaunchTests
 	{
 		using (new Server())
 		{
-			Road("Phase2_Q1_");
-			Host.Tap(QuestOfType("Scene").gameObject);
+			Session.Road("Phase2_Q1_");
+			Host.Tap(Session.Quest("Scene").gameObject);
 			Host.Frames(2);
 			Host.Tap(Find("Start"));
 			Host.Step();
@@ -238,8 +205,8 @@ public class LaunchTests
 	{
 		using (Server server = new Server())
 		{
-			Road("Phase2_Q1_");
-			Host.Tap(QuestOfType("MiniGame").gameObject);
+			Session.Road("Phase2_Q1_");
+			Host.Tap(Session.Quest("MiniGame").gameObject);
 			Host.Frames(2);
 			Host.Tap(Find("Start"));
 			Host.Step();
@@ -260,7 +227,7 @@ public class LaunchTests
 			Assert.NotNull(Find("StartText"));
 			qhw.CheckForCompleted();
 			Assert.True(Host.Until(() => Find("EndText") != null));
-			Assert.Contains("57", server.App.GetState().Player(SystemInfo.deviceUniqueIdentifier).Completed);
+			Assert.Contains("57", Session.Player(server).Completed);
 			Host.Tap(Find("Yes"));
 			Assert.Equal("2_QuestRoad", Application.loadedLevelName);
 			Assert.Equal(-1, GLOBAL.iPlayARoundQuest);
@@ -272,7 +239,7 @@ public class LaunchTests
 	{
 		using (Server server = new Server())
 		{
-			Road("Phase2_Q1_");
+			Session.Road("Phase2_Q1_");
 			GLOBAL.IQuestNumber = 142;
 			int replays = 0;
 			AchievementHelperWindow ahw = null;
@@ -289,7 +256,7 @@ public class LaunchTests
 			ahw.dOnReplayLevel += () => replays++;
 			ahw.CheckForCompleted();
 			Assert.True(Host.Until(() => Find("EndText") != null));
-			Assert.Contains("142", server.App.GetState().Player(SystemInfo.deviceUniqueIdentifier).Completed);
+			Assert.Contains("142", Session.Player(server).Completed);
 			Host.Tap(Find("Replay"));
 			Assert.Equal(1, replays);
 			Assert.Null(Find("Window"));
@@ -301,10 +268,10 @@ public class LaunchTests
 	{
 		using (Server server = new Server())
 		{
-			Road("WebQuests_Q1_");
+			Session.Road("WebQuests_Q1_");
 			foreach (string type in new[] { "Website", "YouTube" })
 			{
-				Host.Tap(QuestOfType(type).gameObject);
+				Host.Tap(Session.Quest(type).gameObject);
 				Host.Frames(2);
 				Host.Tap(Find("Start"));
 				Assert.NotNull(Find("Verify"));
@@ -315,7 +282,7 @@ public class LaunchTests
 			}
 			Assert.Equal("https://www.game.example/webquest", Host.OpenedURLs[0]);
 			Assert.StartsWith("https://accounts.google.com/o/oauth2/auth", Host.OpenedURLs[1]);
-			Assert.Contains("52", server.App.GetState().Player(SystemInfo.deviceUniqueIdentifier).Completed);
+			Assert.Contains("52", Session.Player(server).Completed);
 		}
 	}
 

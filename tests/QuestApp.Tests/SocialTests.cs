@@ -8,28 +8,13 @@ using Xunit;
 public class SocialTests
 {
 	static GameObject Find(string name) { return GameObject.Find(name); }
-	static PlayerState Player(Server s) { return s.App.GetState().Player(SystemInfo.deviceUniqueIdentifier); }
-
-	static void Open(string line, string type)
-	{
-		World.Fresh();
-		LaunchScenes.Register();
-		Host.LoadLevel("0_MainMenu");
-		Assert.True(Host.Until(() => JSON.J.iQuestCount > 0 && JSON.J.my_QuestLine[1].iQuestCount > 0));
-		GLOBAL.SQuestLine = line;
-		Host.LoadLevel("2_QuestRoad");
-		Assert.True(Host.Until(() => Find("QuestButton(Clone)") != null && !JSON.J.bDownloading));
-		Host.Frames(2);
-		Host.Tap(Object.FindObjectsOfType(typeof(QuestButton)).Cast<QuestButton>().First(q => q.myQuest.type == type).gameObject);
-		Host.Frames(2);
-	}
 
 	[Fact]
 	public void S1_TwitterFollowLogsInChecksTheFollowAndCompletes()
 	{
 		using (Server server = new Server())
 		{
-			Open("WebQuests_Q1_", "TwitterFollow");
+			Session.Open("WebQuests_Q1_", "TwitterFollow");
 			TwitterAndroid.SetAccount("1001", "player", "100200300");
 			Host.Tap(Find("Login"));
 			Host.Frames(2);
@@ -37,8 +22,8 @@ public class SocialTests
 			Assert.Equal("https://social.example/questaccount", Host.OpenedURLs.Last());
 			Host.Tap(Find("Verify"));
 			Assert.True(Host.Until(() => Find("Completed") != null));
-			Assert.Contains("53", Player(server).Completed);
-			Assert.Equal("1001", Player(server).sTwitterId);
+			Assert.Contains("53", Session.Player(server).Completed);
+			Assert.Equal("1001", Session.Player(server).sTwitterId);
 		}
 	}
 
@@ -47,7 +32,7 @@ public class SocialTests
 	{
 		using (Server server = new Server())
 		{
-			Open("WebQuests_Q1_", "TwitterFollow");
+			Session.Open("WebQuests_Q1_", "TwitterFollow");
 			TwitterAndroid.SetAccount("1001", "player");
 			Host.Tap(Find("Login"));
 			Host.Frames(2);
@@ -57,7 +42,7 @@ public class SocialTests
 			Assert.True(Host.Until(() => Find("LoadingBar") == null));
 			Host.Seconds(5f);
 			Assert.Equal(2, Host.Log.Count(l => l == "GetFollowing()"));
-			Assert.DoesNotContain("53", Player(server).Completed);
+			Assert.DoesNotContain("53", Session.Player(server).Completed);
 			Assert.Null(Find("Completed"));
 		}
 	}
@@ -67,14 +52,14 @@ public class SocialTests
 	{
 		using (Server server = new Server())
 		{
-			Open("WebQuests_Q1_", "TwitterPost");
+			Session.Open("WebQuests_Q1_", "TwitterPost");
 			TwitterAndroid.SetAccount("1001", "player");
 			Host.Tap(Find("Login"));
 			Host.Frames(2);
 			Host.Tap(Find("Start"));
 			Assert.True(Host.Until(() => Find("Completed") != null));
 			Assert.Equal(new[] { "I just finished a quest!" }, TwitterAndroid.Posts.ToArray());
-			Assert.Contains("54", Player(server).Completed);
+			Assert.Contains("54", Session.Player(server).Completed);
 		}
 	}
 
@@ -83,7 +68,7 @@ public class SocialTests
 	{
 		using (Server server = new Server())
 		{
-			Open("Phase2_Q2_", "Twitch");
+			Session.Open("Phase2_Q2_", "Twitch");
 			Host.Tap(Find("Login"));
 			Host.Keyboard.Type("nobody");
 			Host.Frames(3);
@@ -91,7 +76,7 @@ public class SocialTests
 			Host.ApplicationPause(true);
 			Host.Tap(Find("Verify"));
 			Assert.True(Host.Until(() => Find("NotFollowing") != null));
-			Assert.DoesNotContain("58", Player(server).Completed);
+			Assert.DoesNotContain("58", Session.Player(server).Completed);
 
 			Host.Tap(Find("LoginAsNew"));
 			Host.Keyboard.Type("follower1");
@@ -99,7 +84,7 @@ public class SocialTests
 			Host.ApplicationPause(true);
 			Host.Tap(Find("Verify"));
 			Assert.True(Host.Until(() => Find("Completed") != null));
-			Assert.Contains("58", Player(server).Completed);
+			Assert.Contains("58", Session.Player(server).Completed);
 		}
 	}
 
@@ -108,11 +93,11 @@ public class SocialTests
 	{
 		using (Server server = new Server())
 		{
-			Open("WebQuests_Q1_", "Push");
+			Session.Open("WebQuests_Q1_", "Push");
 			Host.Tap(Find("Start"));
 			Assert.True(Host.Until(() => Find("Completed") != null));
 			Assert.Equal(1, PlayerPrefs.GetInt("PushEnabled"));
-			Assert.Contains("55", Player(server).Completed);
+			Assert.Contains("55", Session.Player(server).Completed);
 		}
 	}
 
@@ -121,7 +106,7 @@ public class SocialTests
 	{
 		using (Server server = new Server())
 		{
-			Open("WebQuests_Q1_", "Website");
+			Session.Open("WebQuests_Q1_", "Website");
 			Host.Tap(Find("Close"));
 			GLOBAL.IQuestNumber = 51;
 			Button3D verify = null;
@@ -145,9 +130,9 @@ public class SocialTests
 			});
 			Host.Tap(verify.gameObject);
 			Assert.Equal("https://www.game.example/webquest", Host.OpenedURLs.Last());
-			Assert.DoesNotContain("51", Player(server).Completed);
+			Assert.DoesNotContain("51", Session.Player(server).Completed);
 			Host.Tap(verify.gameObject);
-			Assert.True(Host.Until(() => Player(server).Completed.Contains("51") && !JSON.J.bDownloading));
+			Assert.True(Host.Until(() => Session.Player(server).Completed.Contains("51") && !JSON.J.bDownloading));
 		}
 	}
 }
