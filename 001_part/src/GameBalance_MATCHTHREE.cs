@@ -85,10 +85,12 @@ public class GameBalance_MATCHTHREE : MonoBehaviour {
 
     void SetData(string name, int amount)
     {
+        PlayerPrefs.SetInt(name, amount);
     }
 
     void SetData(string name, float amount)
     {
+        PlayerPrefs.SetFloat(name, amount);
     }
 
     public void GetSaveData()
@@ -142,12 +144,11 @@ public class GameBalance_MATCHTHREE : MonoBehaviour {
 
     void GetData(string name, out int amount)
     {
-    // Every GetData call ends with amount set to 0.
-    amount=0;
+    amount=PlayerPrefs.GetInt(name);
     }
 
     void GetData(string name, out float amount)
     {
-    amount=0;
+    amount=PlayerPrefs.GetFloat(name);
     }
 }

@@ -93,7 +93,7 @@ public class RULES_MATCHTHREE : MonoBehaviour {
 		
 		SelectionCross.SC.Reset();
 		
-		MATCHTHREE.M3.iBlocksMoving = 0;
+		Block.iBlocksMoving = 0;
 		
 		
 		// no move mode when starting round
@@ -344,8 +344,7 @@ public class RULES_MATCHTHREE : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Only levels 1 to 5 have stored scores. This runs in Awake, so it loads only the iLevel slot
-	/// set in the inspector.
+	/// Only levels 1 to 5 have stored scores. It loads the slot of the current iLevel.
 	/// </summary>
 	void SetHighScores() {
 		switch (iLevel) {
@@ -358,6 +357,7 @@ public class RULES_MATCHTHREE : MonoBehaviour {
 	}
 	
 	void HighScoreCheck() {
+		SetHighScores();
 		if (iScore > iHighScores[iLevel]) {
 			iHighScores[iLevel] = iScore;
 			

@@ -1,0 +1,268 @@
+using UnityEngine;
+using MATCHTHREE;
+using Xunit;
+
+// M1-M7: the match-three scene (7_MatchThree) built as its scene file would, played through taps and drags.
+public class MatchThreeTests
+{
+	class Scene
+	{
+		public RULES_MATCHTHREE Rules;
+		public GameBalance_MATCHTHREE Balance;
+		public Windows_MATCHTHREE Win;
+		public LevelSelect_MATCHTHREE[] Tiles = new LevelSelect_MATCHTHREE[6];
+		public GameObject Game, Help, Move, Next, Resume, Back, Replay;
+		public TextMesh ResultScore, ResultBest;
+		public JSON Json;
+	}
+
+	static GameObject Child(GameObject parent, string name, bool renderer = false)
+	{
+		GameObject go = World.Object(name, parent.transform.position, parent.transform);
+		if (renderer) go.AddComponent<MeshRenderer>();
+		return go;
+	}
+
+	static Button3D EventButton(string name, float x, float y, Transform parent, string sEvent)
+	{
+		Button3D b = World.Button(name, new Vector3(x, y, 0f), parent);
+		b.sEventFired = sEvent;
+		return b;
+	}
+
+	static GameObject Tapper(string name, float x, float y, Transform parent)
+	{
+		Button3D b = World.Button(name, new Vector3(x, y, 0f), parent);
+		b.bSendMessage = true;
+		return b.gameObject;
+	}
+
+	static GameObject BlockPrefab()
+	{
+		GameObject go = new GameObject("Block");
+		go.AddComponent<BoxCollider>().size = new Vector3(1.4f, 1.4f, 0.2f);
+		Button3D b3 = go.AddComponent<Button3D>();
+		b3.bSendMessage = true; b3.bSendMessageDown = true;
+		Block b = go.AddComponent<Block>();
+		b.BC = go.AddComponent<BlockContols>();
+		b.BC._Block = b;
+		b.goBlock = Child(go, "Cube", true);
+		GameObject gem = Child(go, "Gem");
+		gem.AddComponent<Animation>();
+		b.goTexture = Child(gem, "Texture", true);
+		b.goTextureAdd = Child(gem, "TextureAdd", true);
+		b.psMatch = Child(go, "Match").AddComponent<ParticleSystem>();
+		b.psPowerUp = Child(go, "PowerUp").AddComponent<ParticleSystem>();
+		b.goRareSparkle = Child(go, "Sparkle");
+		b.goRareSparkle.AddComponent<Animation>();
+		b.goRareSparkle.SetActive(false);
+		b.tmGemNum = Child(go, "Number").AddComponent<TextMesh>();
+		b.goDieParticles = new GameObject("DieParticles");
+		b.goWholeLine = new GameObject("WholeLine");
+		return go;
+	}
+
+	static Scene Build(int gems = 5)
+	{
+		Host.RegisterPrefab("Block", BlockPrefab);
+		Host.RegisterPrefab("ChainText", () => { GameObject go = new GameObject("ChainText"); go.AddComponent<TextMesh>().text = "Great!"; go.AddComponent<ChainText>(); return go; });
+		Scene s = new Scene();
+		Host.Build(() =>
+		{
+			World.Camera();
+			World.Add<E>("E");
+			s.Json = World.Add<JSON>("0_JSON");
+			s.Json.enabled = false;
+			World.Add<MyGameCenter>("GameCenter");
+			AchievementHelperWindow ahw = World.Add<AchievementHelperWindow>("AchievementHelper");
+			ahw.CloseButton = World.Button("AhwClose", new Vector3(20f, 0f, 0f)); ahw.YesButton = World.Button("AhwYes", new Vector3(30f, 0f, 0f)); ahw.ReplayButton = World.Button("AhwReplay", new Vector3(40f, 0f, 0f));
+			ahw.goWindow = World.Hidden("AhwWindow"); ahw.goEndText = World.Hidden("AhwEnd"); ahw.goBlack = World.Hidden("AhwBlack");
+
+			Sound snd = World.Add<Sound>("Sound");
+			snd.AS = snd.gameObject.AddComponent<AudioSource>(); snd.ASMusic = Child(snd.gameObject, "Music").AddComponent<AudioSource>();
+			snd.ASClock = Child(snd.gameObject, "Clock").AddComponent<AudioSource>(); snd.ASDrone = Child(snd.gameObject, "Drone").AddComponent<AudioSource>();
+
+			GameBalance_MATCHTHREE gb = s.Balance = World.Add<GameBalance_MATCHTHREE>("GameBalance");
+			gb.iTime = new[] { 0, 60, 60, 60, 60, 60 };
+			gb.iMoveModeLimit = new[] { 0, 3, 3, 3, 3, 3 };
+			gb.fRareDropRate = new float[6];
+			gb.iScoreReward = new[] { 0, 0, 0, 100, 200, 300, 400, 500, 600 };
+			gb.iPoweredUpReward = 50; gb.iHintTime = 3; gb.iRareMultiplier = 2;
+			gb.iRows = new[] { 0, 5, 5, 5, 5, 5 }; gb.iColumns = new[] { 0, 5, 5, 5, 5, 5 };
+			gb.iLevelLock = new[] { 0, 0, 300, 600, 900, 1200, 1500 };
+			gb.iFlavorTextMatchCount = 4; gb.iFlavorTextMatchCount_Rare = 3; gb.fMoveModeTime = 5f;
+
+			World.Add<RandomMetals>("RandomMetals");
+			M3 board = World.Add<M3>("Board");
+			board.goBlock = (GameObject)Resources.Load("Block");
+			board.goChainText = (GameObject)Resources.Load("ChainText");
+
+			Windows_MATCHTHREE w = s.Win = World.Add<Windows_MATCHTHREE>("Windows");
+			w.goLevelSelect = World.Object("LevelSelect", Vector3.zero);
+			w.goGame = s.Game = World.Object("Game", Vector3.zero);
+			GameObject pause = World.Hidden("Pause"), tut1 = World.Hidden("Tutorial1"), tut2 = World.Hidden("Tutorial2");
+			w.goTutorial = new[] { pause, tut1, tut2 };
+			s.Next = EventButton("Next", 0f, -8f, null, "NextTutorial").gameObject;
+			s.Resume = EventButton("Resume", 0f, -8f, pause.transform, "MatchThreeStart").gameObject;
+			w.goStart = World.Hidden("Start"); w.goTimesUp = World.Hidden("TimesUp"); w.goResults = World.Hidden("Results");
+			w.goResults_Lore = World.Hidden("ResultsLore"); w.goMoveModeInfo = World.Hidden("MoveModeInfo"); w.goRewardMenu = World.Hidden("RewardMenu");
+			s.Back = EventButton("ToLevels", -3f, -8f, w.goResults.transform, "LevelSelect").gameObject;
+			World.Add<UI_MATCHTHREE>("UI").goCurrentState = w.goLevelSelect;
+
+			RULES_MATCHTHREE r = s.Rules = World.Add<RULES_MATCHTHREE>("Rules");
+			r.iLevel = 1;
+			r.tmLevel = World.Text("Level"); r.tmTimeLimit = World.Text("Time"); r.tmScore = World.Text("Score"); r.tmGoal = World.Text("Goal");
+			r.tmMoveModeCurrent = World.Text("Moves"); r.tmSuperMoveModeCurrent = World.Text("SuperMoves");
+			r.txGems = new Texture[gems];
+			for (int i = 0; i < gems; i++) r.txGems[i] = new Texture2D(1, 1);
+			r.iHighScores = new int[6]; r.iChainTypes = new int[gems];
+			for (int i = 1; i <= 5; i++)
+			{
+				GameObject tile = Tapper("Level" + i, i % 2 == 0 ? 3f : -3f, 7f - 3f * (i / 2), w.goLevelSelect.transform);
+				LevelSelect_MATCHTHREE ls = s.Tiles[i] = tile.AddComponent<LevelSelect_MATCHTHREE>();
+				ls.iLevelNumber = i;
+				ls.LS = i == 1 ? M3LevelState.Unlocked : M3LevelState.Locked;
+				ls.goLocked = Child(tile, "Lock"); ls.goUnlocked = Child(tile, "Open");
+				ls.tmHighScore = World.Text("Best", tile.transform);
+			}
+			r.LevelSelectButton = s.Tiles;
+
+			Results_MATCHTHREE res = World.Add<Results_MATCHTHREE>("ResultsPanel");
+			res.tmScore = s.ResultScore = World.Text("ResultScore", w.goResults.transform);
+			res.tmHiScore = s.ResultBest = World.Text("ResultBest", w.goResults.transform);
+			s.Replay = Tapper("Replay", 3f, -8f, w.goResults.transform);
+			res.LevelSelectButton = s.Replay.AddComponent<LevelSelect_MATCHTHREE>();
+			res.LevelSelectButton.LS = M3LevelState.None;
+
+			SelectionCross sc = World.Add<SelectionCross>("Cross", s.Game.transform);
+			sc.transform.position = new Vector3(0f, 20f, 0f);
+			foreach (string a in new[] { "Up", "Down", "Left", "Right" })
+			{
+				GameObject arrow = Child(sc.gameObject, a);
+				arrow.AddComponent<Animation>();
+				if (a == "Up") sc.goUp = arrow; else if (a == "Down") sc.goDown = arrow; else if (a == "Left") sc.goLeft = arrow; else sc.goRight = arrow;
+			}
+			s.Help = Tapper("Help", -3f, 8f, s.Game.transform);
+			s.Help.AddComponent<HelpButton>();
+			s.Move = Tapper("MoveMode", 3f, 8f, s.Game.transform);
+			MoveMode mm = s.Move.AddComponent<MoveMode>();
+			mm.txButton = new Texture[] { new Texture2D(1, 1), new Texture2D(1, 1), new Texture2D(1, 1) };
+			mm.trMoveModeFlash = Child(s.Move, "Flash").transform; mm.trMoveModeFlash.gameObject.AddComponent<Animation>();
+			mm.trTimer = Child(s.Move, "TimerBar").transform;
+			mm.goText = Child(s.Move, "OnOff", true); mm.goTimerGroup = Child(s.Move, "Timer");
+			mm.reTime = Child(s.Move, "TimeBack", true).GetComponent<Renderer>();
+			mm.reCountBlock = Child(s.Move, "Count", true).GetComponent<Renderer>(); mm.reCountBlock.gameObject.AddComponent<Animation>();
+		});
+		s.Game.SetActive(false);
+		GLOBAL.CurrentQuest = s.Json.nullQuest;
+		return s;
+	}
+
+	static Block At(int r, int c) { return M3.goBlocks[r * M3.iColumns + c].GetComponent<Block>(); }
+
+	static bool Still() { return M3.GSM3_Current == GameStateM3.Play && !M3.bPlayAnimations && Block.iBlocksMoving == 0; }
+
+	// A tutorial-free start of the level through its tile, until the board has settled.
+	static Scene Round(int level = 1, int gems = 5)
+	{
+		PlayerPrefs.SetInt("ShowedTutorial", 1);
+		Scene s = Build(gems);
+		if (level > 1) s.Tiles[level].Unlocked();
+		Host.Tap(s.Tiles[level].gameObject);
+		Assert.True(Host.Until(Still));
+		return s;
+	}
+
+	// No chain anywhere: gem (row + 2 * column) % 4; then gem 4 in the given cells.
+	static void Layout(params (int r, int c)[] fours)
+	{
+		for (int i = 0; i < M3.goBlocks.Length; i++) M3.goBlocks[i].GetComponent<Block>().NumberDebug((i / M3.iColumns + 2 * (i % M3.iColumns)) % 4);
+		foreach (var f in fours) At(f.r, f.c).NumberDebug(4);
+	}
+
+	static void Drag(Block from, Block to) { Host.Drag(Host.ScreenPoint(from.gameObject), Host.ScreenPoint(to.gameObject)); }
+
+	[Fact]
+	public void M1_LevelSelect_LockedTileIgnoresTheTapUnlockedTileStartsItsLevel()
+	{
+		World.Fresh();
+		PlayerPrefs.SetInt("ShowedTutorial", 1);
+		PlayerPrefs.SetInt("UnlockedLevel2", 1);
+		PlayerPrefs.SetInt("Match3HighScore2", 700);
+		Scene s = Build();
+		Host.Step();
+
+		Assert.True(s.Tiles[3].goLocked.activeSelf);
+		Host.Tap(s.Tiles[3].gameObject);
+		Assert.False(s.Game.activeSelf);
+
+		Assert.True(s.Tiles[2].goUnlocked.activeSelf);
+		Assert.Equal("700", s.Tiles[2].tmHighScore.text);
+		Host.Tap(s.Tiles[2].gameObject);
+
+		Assert.True(s.Game.activeSelf);
+		Assert.False(s.Win.goLevelSelect.activeSelf);
+		Assert.True(s.Win.goStart.activeSelf);
+		Assert.Equal("Level 2", s.Rules.tmLevel.text);
+		Assert.Equal("600", s.Rules.tmGoal.text);
+		Assert.True(Host.Until(Still));
+		Assert.Equal(25, Object.FindObjectsOfType(typeof(Block)).Length);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void M2_FirstRound_TutorialPagesThenTheRoundStartsAndHelpPausesIt()
+	{
+		World.Fresh();
+		Scene s = Build();
+		Host.Tap(s.Tiles[1].gameObject);
+		Assert.True(s.Win.goTutorial[1].activeSelf);
+		Assert.False(s.Game.activeSelf);
+
+		s.Next.transform.parent = s.Win.goTutorial[1].transform;
+		Host.Tap(s.Next);
+		Assert.True(s.Win.goTutorial[2].activeSelf);
+		s.Next.transform.parent = s.Win.goTutorial[2].transform;
+		Host.Tap(s.Next);
+
+		Assert.False(s.Win.goTutorial[2].activeSelf);
+		Assert.True(s.Game.activeSelf);
+		Assert.True(s.Win.goStart.activeSelf);
+		Assert.Equal(1, PlayerPrefs.GetInt("ShowedTutorial"));
+		Assert.True(Host.Until(Still));
+		Host.Seconds(2f);
+		Assert.False(s.Win.goStart.activeSelf);
+		string time = s.Rules.tmTimeLimit.text;
+		Assert.True(int.Parse(time) < 60);
+
+		Host.Tap(s.Help);
+		Assert.True(s.Win.goTutorial[0].activeSelf);
+		Host.Seconds(3f);
+		Assert.Equal(time, s.Rules.tmTimeLimit.text);
+		Host.Tap(s.Resume);
+		Assert.False(s.Win.goTutorial[0].activeSelf);
+		Host.Seconds(2f);
+		Assert.Equal(int.Parse(time) - 2, int.Parse(s.Rules.tmTimeLimit.text));
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void M3_Board_DragSwapMakesAChainThatScoresFallsAndRefills()
+	{
+		World.Fresh();
+		Scene s = Round();
+		Layout((0, 0), (1, 0), (2, 1));
+		Block moved = At(2, 1), other = At(2, 0);
+
+		Drag(moved, other);
+		Assert.True(Host.Until(() => s.Rules.tmScore.text != "0"));
+
+		Assert.Equal("100", s.Rules.tmScore.text);
+		Assert.Equal(1, s.Rules.iChainTypes[4]);
+		Assert.True(Host.Until(Still));
+		Assert.Equal(2, other.iArrayNumber / M3.iColumns);
+		Assert.Equal(1, other.iArrayNumber % M3.iColumns);
+		Assert.Equal(25, Object.FindObjectsOfType(typeof(Block)).Length);
+		Assert.Empty(Host.Errors);
+	}
+}
