@@ -873,6 +873,11 @@ public class GLOBAL : MonoBehaviour
 					PlayerPrefs.SetInt("ShowedTutorial", 1);
 			}
 		}
+		// The move-mode info window has its own flag: the first round's tutorial sets BShowedTutorial before any round.
+		public static bool BShowedTutorial_MoveMode {
+			get { return PlayerPrefs.GetInt("ShowedTutorial_MoveMode") == 1; }
+			set { PlayerPrefs.SetInt("ShowedTutorial_MoveMode", value ? 1 : 0); }
+		}
 		
 		
 		///Match 2 Tutorial

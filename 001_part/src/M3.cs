@@ -37,6 +37,7 @@ namespace MATCHTHREE
 		static bool bSwapped;
 		static bool bSwapBack;
 		static bool bMoveModeSwap;
+		static bool bPlayerMoved;
 		static int[] iPowerUpGems;
 
 		void Awake () {
@@ -94,6 +95,7 @@ namespace MATCHTHREE
 			bPlayAnimations = true;
 			bSwapped = false;
 			bSwapBack = false;
+			bPlayerMoved = false;
 			SelectedBlock1 = null;
 			SelectedBlock2 = null;
 
@@ -180,6 +182,7 @@ namespace MATCHTHREE
 
 			bPlayAnimations = true;
 			bSwapped = true;
+			bPlayerMoved = true;
 			bMoveModeSwap = RULES_MATCHTHREE.RM3.bMoveMode;
 			Swap(bSwap1, bSwap2);
 			if (bMoveModeSwap) RULES_MATCHTHREE.RM3.UseMove();
@@ -198,7 +201,8 @@ namespace MATCHTHREE
 		}
 
 		/// <summary>
-		/// Every block has stopped: a swap back ends the move, anything else is checked for chains.
+		/// Every block has stopped: a swap back ends the move, anything else is checked for chains. The check waits
+		/// a moment, so the last block's own change to NotSelected has run before any block is moved again.
 		/// </summary>
 		public static void BlocksDoneMoving () {
 			if (bSwapBack) {
@@ -206,7 +210,7 @@ namespace MATCHTHREE
 				ChangeState(GameStateM3.Play, 0);
 				return;
 			}
-			ChangeState(GameStateM3.CheckForChains, 0);
+			ChangeState(GameStateM3.CheckForChains, 0.1f);
 		}
 
 		void CheckForChains () {
@@ -239,6 +243,8 @@ namespace MATCHTHREE
 					if (b.bPowerUp) iPowerUps++;
 					b.PartOfAChain(bWholeLine);
 				}
+				// Chains left on a new board by the falling blocks score nothing; from the first swap on, all do.
+				if (!bPlayerMoved) continue;
 				if (bWholeLine) RULES_MATCHTHREE.RM3.iAmountOfFullRowChains++;
 				RULES_MATCHTHREE.RM3.AddPoints(Mathf.Min(lChain.Count, GBM3.iScoreReward.Length - 1), iPowerUps, iGem);
 

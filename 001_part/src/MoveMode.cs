@@ -85,17 +85,17 @@ public class MoveMode : MonoBehaviour {
 						SelectionCross.SC.StartAnimation();
 						RULES_MATCHTHREE.RM3.PauseClock();
 						
-						Debug.Log("Global.BShowedTutorial = " + GLOBAL.BShowedTutorial);
+						Debug.Log("Global.BShowedTutorial_MoveMode = " + GLOBAL.BShowedTutorial_MoveMode);
 						
 					
 						if (MATCHTHREE.M3.GSM3_Current ==  GameStateM3.Play) {
 							// The first time, the info window opens after a one-second delay and
 							// the countdown is not started here. Once the tutorial has been seen,
 							// the countdown starts at once.
-							if (!GLOBAL.BShowedTutorial) Invoke("DelayedEffect", 1.0f);
+							if (!GLOBAL.BShowedTutorial_MoveMode) Invoke("DelayedEffect", 1.0f);
 							
 							// already knows about MoveMode so just start the timer
-							if (GLOBAL.BShowedTutorial) {
+							if (GLOBAL.BShowedTutorial_MoveMode) {
 								StartTimer();
 							}
 						}
@@ -161,9 +161,9 @@ public class MoveMode : MonoBehaviour {
 	public void DelayedEffect() {
 		trMoveModeFlash.animation.Play("MoveModeFlashBounce");
 		
-		if (!GLOBAL.BShowedTutorial) {
+		if (!GLOBAL.BShowedTutorial_MoveMode) {
 			UI_MATCHTHREE.UIM3.OpenWindow(Windows_MATCHTHREE.WM3.goMoveModeInfo);
-			GLOBAL.BShowedTutorial = true;
+			GLOBAL.BShowedTutorial_MoveMode = true;
 		}
 	}
 	

@@ -11,7 +11,7 @@ public class MatchThreeTests
 		public GameBalance_MATCHTHREE Balance;
 		public Windows_MATCHTHREE Win;
 		public LevelSelect_MATCHTHREE[] Tiles = new LevelSelect_MATCHTHREE[6];
-		public GameObject Game, Help, Move, Next, Resume, Back, Replay;
+		public GameObject Game, Help, Move, Next, Resume, Quit, Back, Replay;
 		public TextMesh ResultScore, ResultBest;
 		public JSON Json;
 	}
@@ -67,6 +67,7 @@ public class MatchThreeTests
 		Host.RegisterPrefab("Block", BlockPrefab);
 		Host.RegisterPrefab("ChainText", () => { GameObject go = new GameObject("ChainText"); go.AddComponent<TextMesh>().text = "Great!"; go.AddComponent<ChainText>(); return go; });
 		Scene s = new Scene();
+		GLOBAL.BOM_ChapterLock = new int[20]; // its initializer's value: World.Fresh cannot rerun type initializers on .NET 10
 		Host.Build(() =>
 		{
 			World.Camera();
@@ -89,7 +90,7 @@ public class MatchThreeTests
 			gb.iScoreReward = new[] { 0, 0, 0, 100, 200, 300, 400, 500, 600 };
 			gb.iPoweredUpReward = 50; gb.iHintTime = 3; gb.iRareMultiplier = 2;
 			gb.iRows = new[] { 0, 5, 5, 5, 5, 5 }; gb.iColumns = new[] { 0, 5, 5, 5, 5, 5 };
-			gb.iLevelLock = new[] { 0, 0, 300, 600, 900, 1200, 1500 };
+			gb.iLevelLock = new[] { 0, 0, 100, 600, 900, 1200, 1500 };
 			gb.iFlavorTextMatchCount = 4; gb.iFlavorTextMatchCount_Rare = 3; gb.fMoveModeTime = 5f;
 
 			World.Add<RandomMetals>("RandomMetals");
@@ -104,6 +105,7 @@ public class MatchThreeTests
 			w.goTutorial = new[] { pause, tut1, tut2 };
 			s.Next = EventButton("Next", 0f, -8f, null, "NextTutorial").gameObject;
 			s.Resume = EventButton("Resume", 0f, -8f, pause.transform, "MatchThreeStart").gameObject;
+			s.Quit = EventButton("Quit", 3f, -5f, pause.transform, "LevelSelect").gameObject;
 			w.goStart = World.Hidden("Start"); w.goTimesUp = World.Hidden("TimesUp"); w.goResults = World.Hidden("Results");
 			w.goResults_Lore = World.Hidden("ResultsLore"); w.goMoveModeInfo = World.Hidden("MoveModeInfo"); w.goRewardMenu = World.Hidden("RewardMenu");
 			s.Back = EventButton("ToLevels", -3f, -8f, w.goResults.transform, "LevelSelect").gameObject;
@@ -163,11 +165,12 @@ public class MatchThreeTests
 	static bool Still() { return M3.GSM3_Current == GameStateM3.Play && !M3.bPlayAnimations && Block.iBlocksMoving == 0; }
 
 	// A tutorial-free start of the level through its tile, until the board has settled.
-	static Scene Round(int level = 1, int gems = 5)
+	static Scene Round(int level = 1, int gems = 5, System.Action<Scene> set = null)
 	{
 		PlayerPrefs.SetInt("ShowedTutorial", 1);
+		PlayerPrefs.SetInt("UnlockedLevel" + level, 1);
 		Scene s = Build(gems);
-		if (level > 1) s.Tiles[level].Unlocked();
+		if (set != null) set(s);
 		Host.Tap(s.Tiles[level].gameObject);
 		Assert.True(Host.Until(Still));
 		return s;
@@ -264,5 +267,164 @@ public class MatchThreeTests
 		Assert.Equal(1, other.iArrayNumber % M3.iColumns);
 		Assert.Equal(25, Object.FindObjectsOfType(typeof(Block)).Length);
 		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void M4_MoveMode_FreeSwapsCostMovesWhileTheClockWaitsUntilTheTimerRunsOut()
+	{
+		World.Fresh();
+		PlayerPrefs.SetInt("ShowedTutorial_MoveMode", 1);
+		Scene s = Round();
+		MoveMode mm = s.Move.GetComponent<MoveMode>();
+		Layout();
+		Block a = At(0, 0), b = At(0, 1);
+
+		Host.Tap(s.Move);
+		Assert.Same(mm.txButton[1], s.Move.GetComponent<Renderer>().material.mainTexture);
+		string time = s.Rules.tmTimeLimit.text;
+		Drag(a, b);
+		Assert.True(Host.Until(Still));
+
+		Assert.Equal(1, a.iArrayNumber);
+		Assert.Equal(0, b.iArrayNumber);
+		Assert.Equal("2", s.Rules.tmMoveModeCurrent.text);
+		Assert.Equal("0", s.Rules.tmScore.text);
+		Assert.Equal(time, s.Rules.tmTimeLimit.text);
+
+		Assert.True(Host.Until(() => s.Move.GetComponent<Renderer>().material.mainTexture == mm.txButton[0]));
+		Assert.False(s.Rules.bMoveMode);
+		Host.Seconds(1.5f);
+		Assert.NotEqual(time, s.Rules.tmTimeLimit.text);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void MoveMode_FirstUseOpensItsInfoWindow()
+	{
+		World.Fresh();
+		Scene s = Round();
+		Host.Tap(s.Move);
+		Host.Seconds(1.5f);
+		Assert.True(s.Win.goMoveModeInfo.activeSelf);
+		Assert.Equal(1, PlayerPrefs.GetInt("ShowedTutorial_MoveMode"));
+	}
+
+	static bool Shown(GameObject go) { return Host.Until(() => go.activeSelf, 30f); }
+
+	// Swaps (2,1) up into (2,0) with gem 4 in (0,0) and (1,0): one chain of three, scoring 100.
+	static void ChainOfThree()
+	{
+		Layout((0, 0), (1, 0), (2, 1));
+		Drag(At(2, 1), At(2, 0));
+		Assert.True(Host.Until(Still));
+	}
+
+	[Fact]
+	public void M5_RoundEnd_ResultsUnlockTheNextLevelKeepTheBestAndReportLeaderboards()
+	{
+		World.Fresh();
+		Scene s = Round(1, 5, x => x.Balance.iTime[1] = 10);
+		ChainOfThree();
+		string score = s.Rules.tmScore.text;
+
+		Assert.True(Shown(s.Win.goTimesUp));
+		Assert.True(Shown(s.Win.goResults));
+		Assert.Equal(score, s.ResultScore.text);
+		Assert.Equal(score, s.ResultBest.text);
+		Assert.Equal(int.Parse(score), PlayerPrefs.GetInt("Match3HighScore1"));
+		Assert.Equal(1, PlayerPrefs.GetInt("UnlockedLevel2"));
+		Assert.True(s.Tiles[2].goUnlocked.activeSelf);
+		Assert.Equal(int.Parse(score), Host.ReportedScores["0"][0]);
+		Assert.Equal(GLOBALSCORES.GetTotalGameScore(), Host.ReportedScores["100"][0]);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void M6_PauseThenLevelSelect_RemovesTheBoardAndShowsTheLevels()
+	{
+		World.Fresh();
+		Scene s = Round();
+		Host.Tap(s.Help);
+		Host.Tap(s.Quit);
+		Host.Step();
+
+		Assert.True(s.Win.goLevelSelect.activeSelf);
+		Assert.False(s.Game.activeSelf);
+		Assert.False(s.Win.goTutorial[0].activeSelf);
+		Assert.Equal(1f, Time.timeScale);
+		Assert.Empty(Object.FindObjectsOfType(typeof(Block)));
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void HighScore_ALowerScoreOnAnotherLevelKeepsItsSavedBest()
+	{
+		World.Fresh();
+		PlayerPrefs.SetInt("Match3HighScore2", 5000);
+		Scene s = Round(2, 5, x => x.Balance.iTime[2] = 10);
+		ChainOfThree();
+
+		Assert.True(Shown(s.Win.goResults));
+		Assert.Equal("5000", s.ResultBest.text);
+		Assert.Equal(5000, PlayerPrefs.GetInt("Match3HighScore2"));
+	}
+
+	[Fact]
+	public void Board_PausedMidSwapThenLevelSelect_TheNextBoardStillSettles()
+	{
+		World.Fresh();
+		Scene s = Round();
+		Layout();
+		Host.Tap(At(0, 0).gameObject);
+		Host.Tap(At(0, 1).gameObject);
+		Host.Tap(s.Help);
+		Assert.Equal(0f, Time.timeScale);
+		Host.Tap(s.Quit);
+
+		Host.Tap(s.Tiles[1].gameObject);
+		Assert.True(Host.Until(Still));
+	}
+
+	[Fact]
+	public void Board_SwapWithoutAChainSwapsBackThenAHintShows()
+	{
+		World.Fresh();
+		Scene s = Round();
+		Layout((0, 0), (1, 0), (2, 1));
+		Block a = At(3, 3), b = At(3, 4);
+		Drag(a, b);
+		Assert.True(Host.Until(Still));
+
+		Assert.Equal(3 * 5 + 3, a.iArrayNumber);
+		Assert.Equal(3 * 5 + 4, b.iArrayNumber);
+		Assert.Equal("0", s.Rules.tmScore.text);
+		Host.Seconds(s.Balance.iHintTime + 0.5f);
+		int hinted = 0;
+		foreach (GameObject go in M3.goBlocks) if (go.GetComponent<Block>().goTexture.transform.parent.GetComponent<Animation>()["GemHint"].speed == 1f) hinted++;
+		Assert.Equal(2, hinted);
+	}
+
+	[Fact]
+	public void Board_RareGemsScoreDoubleAndAChainOfFourLeavesAPowerUp()
+	{
+		World.Fresh();
+		Scene s = Round(1, 7, x => x.Balance.fRareDropRate[1] = 0.5f);
+		int rare = 0;
+		foreach (GameObject go in M3.goBlocks)
+		{
+			Block b = go.GetComponent<Block>();
+			bool bRare = b.goTexture.renderer.material.mainTexture == s.Rules.txGems[5] || b.goTexture.renderer.material.mainTexture == s.Rules.txGems[6];
+			Assert.Equal(bRare, b.goRareSparkle.activeSelf);
+			if (bRare) rare++;
+		}
+		Assert.InRange(rare, 1, 24);
+
+		Layout((0, 0), (1, 0), (3, 0), (2, 1));
+		foreach (var c in new[] { (0, 0), (1, 0), (3, 0), (2, 1) }) At(c.Item1, c.Item2).NumberDebug(5);
+		Drag(At(2, 1), At(2, 0));
+		Assert.True(Host.Until(() => s.Rules.tmScore.text != "0"));
+
+		Assert.Equal("400", s.Rules.tmScore.text);
+		Assert.True(Host.Until(() => System.Array.Exists(Object.FindObjectsOfType(typeof(Block)), b => ((Block)b).tmGemNum.text == "5+")));
 	}
 }
