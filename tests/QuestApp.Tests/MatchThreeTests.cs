@@ -1,5 +1,6 @@
 using UnityEngine;
 using MATCHTHREE;
+using GameServer;
 using Xunit;
 
 // M1-M7: the match-three scene (7_MatchThree) built as its scene file would, played through taps and drags.
@@ -323,7 +324,7 @@ public class MatchThreeTests
 	public void M5_RoundEnd_ResultsUnlockTheNextLevelKeepTheBestAndReportLeaderboards()
 	{
 		World.Fresh();
-		Scene s = Round(1, 5, x => x.Balance.iTime[1] = 10);
+		Scene s = Round(1, 5, x => x.Balance.iTime[1] = 20);
 		ChainOfThree();
 		string score = s.Rules.tmScore.text;
 
@@ -337,6 +338,32 @@ public class MatchThreeTests
 		Assert.Equal(int.Parse(score), Host.ReportedScores["0"][0]);
 		Assert.Equal(GLOBALSCORES.GetTotalGameScore(), Host.ReportedScores["100"][0]);
 		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void M5_ScoreQuest_ReachingItsScoreCompletesItOnTheServer()
+	{
+		World.Fresh();
+		using (Server server = new Server())
+		{
+			Scene s = Round(1, 5, x =>
+			{
+				x.Json.nullQuest.type = "0"; x.Json.nullQuest.quest_id = "0";
+				x.Json.Quests = new Quests[40]; x.Json.my_QuestLine = new QuestLine[20];
+				for (int i = 0; i < 40; i++) x.Json.Quests[i] = new Quests { quest_id = "", quest_line = "" };
+				for (int i = 0; i < 20; i++) x.Json.my_QuestLine[i] = new QuestLine { quest_line_id = "" };
+				x.Json.enabled = true;
+				x.Balance.iTime[1] = 30; x.Balance.iScoreReward[3] = 500;
+			});
+			Assert.True(Host.Until(() => s.Json.iQuestCount > 0));
+			GLOBAL.IQuestNumber = 131;
+			ChainOfThree();
+
+			Assert.True(Shown(AchievementHelperWindow.AHW.goEndText));
+			Assert.Contains("131", server.App.GetState().Player(GLOBAL.UDID).Completed);
+			Assert.True(s.Win.goResults.activeSelf);
+			Assert.Empty(Host.Errors);
+		}
 	}
 
 	[Fact]
@@ -361,7 +388,7 @@ public class MatchThreeTests
 	{
 		World.Fresh();
 		PlayerPrefs.SetInt("Match3HighScore2", 5000);
-		Scene s = Round(2, 5, x => x.Balance.iTime[2] = 10);
+		Scene s = Round(2, 5, x => x.Balance.iTime[2] = 20);
 		ChainOfThree();
 
 		Assert.True(Shown(s.Win.goResults));
@@ -426,5 +453,61 @@ public class MatchThreeTests
 
 		Assert.Equal("400", s.Rules.tmScore.text);
 		Assert.True(Host.Until(() => System.Array.Exists(Object.FindObjectsOfType(typeof(Block)), b => ((Block)b).tmGemNum.text == "5+")));
+	}
+
+	static void Type(GameObject field, string text)
+	{
+		Host.Tap(field);
+		Host.Keyboard.text = text;
+		Host.Frames(2);
+		Host.Keyboard.Type(text);
+		Host.Step();
+	}
+
+	[Fact]
+	public void M7_BalancePanel_EditSaveAndLoadAValue()
+	{
+		World.Fresh();
+		GameBalance_MATCHTHREE gb = null; GameObject page = null, levels = null, open = null, field = null, save = null, load = null;
+		Host.Build(() =>
+		{
+			World.Camera();
+			World.Add<E>("E");
+			gb = World.Add<GameBalance_MATCHTHREE>("GameBalance");
+			gb.iTime = new[] { 0, 60 }; gb.iRows = new[] { 0, 5 }; gb.iHintTime = 3;
+			levels = World.Object("LevelSelectMenu", Vector3.zero);
+			page = World.Hidden("BalanceMenu1");
+			DevBalance db = (open = Tapper("Page1", 0f, 8f, null)).AddComponent<DevBalance>();
+			db.MP = MenuPage.BalanceMenu1; db.goBalanceMenu1 = page; db.goBalanceMenu2 = World.Hidden("BalanceMenu2"); db.goLevelSelectMenu = levels;
+			field = Tapper("Time1", 0f, 0f, page.transform);
+			Debug_MATCHTHREE d = field.AddComponent<Debug_MATCHTHREE>();
+			d.gb = GBType.Time1; d.tmValue = World.Text("Value", field.transform);
+			load = Tapper("Load", 3f, -8f, null);
+			load.SetActive(false);
+			load.AddComponent<Save_GameBalance>().bGetSaveButton = true;
+			save = Tapper("Save", -3f, -8f, null);
+			Save_GameBalance sgb = save.AddComponent<Save_GameBalance>();
+			sgb.bSaveButton = true; sgb.goGetSaveButton = load; sgb.cSaveColor = Color.green;
+		});
+
+		Host.Tap(open);
+		Assert.True(page.activeSelf);
+		Assert.False(levels.activeSelf);
+		Assert.Equal("60", field.GetComponent<Debug_MATCHTHREE>().tmValue.text);
+
+		Type(field, "90");
+		Assert.Equal(90, gb.iTime[1]);
+		Host.Tap(save);
+		Assert.Equal(90, PlayerPrefs.GetInt("iTime1"));
+		Assert.Equal(5, PlayerPrefs.GetInt("iRows1"));
+		Assert.Equal(Color.green, field.GetComponent<Renderer>().material.color);
+		Assert.True(load.activeSelf);
+
+		Type(field, "30");
+		Assert.Equal(30, gb.iTime[1]);
+		Host.Tap(load);
+		Assert.Equal(90, gb.iTime[1]);
+		Assert.Equal(3, gb.iHintTime);
+		Assert.Empty(Host.Errors);
 	}
 }
