@@ -219,8 +219,8 @@ namespace MATCHTHREE
 			if (lChains.Count == 0) {
 				if (bSwapped && !bMoveModeSwap) {
 					bSwapBack = true;
-					Sound.S.Play(Sound.S.acNoMatch);
 					Swap(bSwap2, bSwap1);
+					Sound.S.Play(Sound.S.acNoMatch);
 				} else {
 					ChangeState(GameStateM3.Play, 0);
 				}
@@ -310,9 +310,10 @@ namespace MATCHTHREE
 		}
 
 		/// <summary>
-		/// Marks the first pair of neighbours whose swap would make a chain.
+		/// Marks the first pair of neighbours whose swap would make a chain. While blocks move, the next Play waits again.
 		/// </summary>
 		void ShowHints () {
+			if (bPlayAnimations) return;
 			int[] iGems = Gems();
 			for (int i = 0; i < iGems.Length; i++) {
 				int[] iNext = { i + iColumns, i % iColumns < iColumns - 1 ? i + 1 : -1 };

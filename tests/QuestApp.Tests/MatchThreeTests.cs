@@ -12,7 +12,7 @@ public class MatchThreeTests
 		public GameBalance_MATCHTHREE Balance;
 		public Windows_MATCHTHREE Win;
 		public LevelSelect_MATCHTHREE[] Tiles = new LevelSelect_MATCHTHREE[6];
-		public GameObject Game, Help, Move, Next, Resume, Quit, Back, Replay;
+		public GameObject Game, Help, Move, Next, Resume, Quit;
 		public TextMesh ResultScore, ResultBest;
 		public JSON Json;
 	}
@@ -104,12 +104,12 @@ public class MatchThreeTests
 			w.goGame = s.Game = World.Object("Game", Vector3.zero);
 			GameObject pause = World.Hidden("Pause"), tut1 = World.Hidden("Tutorial1"), tut2 = World.Hidden("Tutorial2");
 			w.goTutorial = new[] { pause, tut1, tut2 };
-			s.Next = EventButton("Next", 0f, -8f, null, "NextTutorial").gameObject;
+			s.Next = EventButton("Next", 0f, -8f, tut1.transform, "NextTutorial").gameObject;
+			EventButton("Next", 0f, -8f, tut2.transform, "NextTutorial");
 			s.Resume = EventButton("Resume", 0f, -8f, pause.transform, "MatchThreeStart").gameObject;
 			s.Quit = EventButton("Quit", 3f, -5f, pause.transform, "LevelSelect").gameObject;
 			w.goStart = World.Hidden("Start"); w.goTimesUp = World.Hidden("TimesUp"); w.goResults = World.Hidden("Results");
 			w.goResults_Lore = World.Hidden("ResultsLore"); w.goMoveModeInfo = World.Hidden("MoveModeInfo"); w.goRewardMenu = World.Hidden("RewardMenu");
-			s.Back = EventButton("ToLevels", -3f, -8f, w.goResults.transform, "LevelSelect").gameObject;
 			World.Add<UI_MATCHTHREE>("UI").goCurrentState = w.goLevelSelect;
 
 			RULES_MATCHTHREE r = s.Rules = World.Add<RULES_MATCHTHREE>("Rules");
@@ -133,8 +133,7 @@ public class MatchThreeTests
 			Results_MATCHTHREE res = World.Add<Results_MATCHTHREE>("ResultsPanel");
 			res.tmScore = s.ResultScore = World.Text("ResultScore", w.goResults.transform);
 			res.tmHiScore = s.ResultBest = World.Text("ResultBest", w.goResults.transform);
-			s.Replay = Tapper("Replay", 3f, -8f, w.goResults.transform);
-			res.LevelSelectButton = s.Replay.AddComponent<LevelSelect_MATCHTHREE>();
+			res.LevelSelectButton = Tapper("Replay", 3f, -8f, w.goResults.transform).AddComponent<LevelSelect_MATCHTHREE>();
 			res.LevelSelectButton.LS = M3LevelState.None;
 
 			SelectionCross sc = World.Add<SelectionCross>("Cross", s.Game.transform);
@@ -223,10 +222,8 @@ public class MatchThreeTests
 		Assert.True(s.Win.goTutorial[1].activeSelf);
 		Assert.False(s.Game.activeSelf);
 
-		s.Next.transform.parent = s.Win.goTutorial[1].transform;
 		Host.Tap(s.Next);
 		Assert.True(s.Win.goTutorial[2].activeSelf);
-		s.Next.transform.parent = s.Win.goTutorial[2].transform;
 		Host.Tap(s.Next);
 
 		Assert.False(s.Win.goTutorial[2].activeSelf);
@@ -432,7 +429,7 @@ public class MatchThreeTests
 	}
 
 	[Fact]
-	public void Board_RareGemsScoreDoubleAndAChainOfFourLeavesAPowerUp()
+	public void Board_RareWholeLineScoresDoubleCountsTheRowShowsFlavourTextAndLeavesAPowerUp()
 	{
 		World.Fresh();
 		Scene s = Round(1, 7, x => x.Balance.fRareDropRate[1] = 0.5f);
@@ -446,13 +443,16 @@ public class MatchThreeTests
 		}
 		Assert.InRange(rare, 1, 24);
 
-		Layout((0, 0), (1, 0), (3, 0), (2, 1));
-		foreach (var c in new[] { (0, 0), (1, 0), (3, 0), (2, 1) }) At(c.Item1, c.Item2).NumberDebug(5);
+		Layout((0, 0), (1, 0), (3, 0), (4, 0), (2, 1));
+		foreach (var c in new[] { (0, 0), (1, 0), (3, 0), (4, 0), (2, 1) }) At(c.Item1, c.Item2).NumberDebug(5);
 		Drag(At(2, 1), At(2, 0));
 		Assert.True(Host.Until(() => s.Rules.tmScore.text != "0"));
 
-		Assert.Equal("400", s.Rules.tmScore.text);
+		Assert.Equal("600", s.Rules.tmScore.text);
+		Assert.Equal(1, s.Rules.iAmountOfFullRowChains);
+		Assert.NotNull(Object.FindObjectOfType(typeof(ChainText)));
 		Assert.True(Host.Until(() => System.Array.Exists(Object.FindObjectsOfType(typeof(Block)), b => ((Block)b).tmGemNum.text == "5+")));
+		Assert.Null(Object.FindObjectOfType(typeof(ChainText)));
 	}
 
 	static void Type(GameObject field, string text)
