@@ -360,7 +360,7 @@ namespace UnityEngine
 			if (endOfFrame) return false;
 			if (w is WaitForSeconds) return Time.time >= co.fResumeTime;
 			if (w is Coroutine other) return other.bDone;
-			if (w is WWW www) return www.isDone;
+			if (w is WWW www) return www.isDone && Time.frameCount >= co.iResumeFrame;
 			if (w is AsyncOperation op) return op.isDone;
 			return Time.frameCount >= co.iResumeFrame;
 		}
