@@ -241,14 +241,7 @@ public class BookOfMagicTests
 	{
 		using (Server server = new Server())
 		{
-			World.Fresh();
-			LaunchScenes.Register();
-			Host.LoadLevel("0_MainMenu");
-			Assert.True(Host.Until(() => JSON.J.iQuestCount > 0));
-			GLOBAL.SQuestLine = "Book Of Magic";
-			Host.LoadLevel("2_QuestRoad");
-			Assert.True(Host.Until(() => Find("QuestButton(Clone)") != null && !JSON.J.bDownloading));
-			Host.Frames(2);
+			Session.Road("Book Of Magic");
 			Host.RegisterScene("4_BookOfMagic", Scene);
 			Host.Tap(Object.FindObjectsOfType(typeof(QuestButton)).Cast<QuestButton>().First(q => q.myQuest.quest_id == "73").gameObject);
 			Host.Frames(2);
@@ -266,7 +259,7 @@ public class BookOfMagicTests
 			Assert.Equal("Congrats!", board.tmWinLoose.text);
 			Assert.Equal("Chapter 1 lore unlocked!", board.tmWhatNext.text);
 			Assert.Equal(new long[] { 4000 }, Host.ReportedScores["4"]);
-			Assert.True(Host.Until(() => server.App.GetState().Player(SystemInfo.deviceUniqueIdentifier).Completed.Contains("73")));
+			Assert.True(Host.Until(() => Session.Player(server).Completed.Contains("73")));
 
 			Host.Seconds(3f);
 			Assert.Equal(PageState.Chapters, pages.PS_Current);
@@ -312,15 +305,12 @@ public class BookOfMagicTests
 	{
 		using (Server server = new Server())
 		{
-			World.Fresh();
-			LaunchScenes.Register();
-			Host.LoadLevel("0_MainMenu");
-			Assert.True(Host.Until(() => JSON.J.iQuestCount > 0));
+			Session.MainMenu();
 			GLOBAL.BOM_ChapterLock[14] = 1;
 			Open();
 			PlayChapter(14);
 			Guess(Code());
-			Assert.True(Host.Until(() => server.App.GetState().Player(SystemInfo.deviceUniqueIdentifier).Completed.Contains("65")));
+			Assert.True(Host.Until(() => Session.Player(server).Completed.Contains("65")));
 			Assert.Equal(2, PlayerPrefs.GetInt("BOMComplete"));
 			Host.Seconds(4f);
 			Assert.Equal(PageState.Chapters, pages.PS_Current);

@@ -1,7 +1,5 @@
 using System;
 using System.Linq;
-using System.Net;
-using System.Threading;
 using UnityEngine;
 using GameServer;
 using Xunit;

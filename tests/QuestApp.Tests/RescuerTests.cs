@@ -222,10 +222,7 @@ public class RescuerTests
 	// The rescuer scene after launch: main menu with its session, then 8_MiniGame with its bundle downloaded.
 	static Scene Rescuer(bool roof = false, bool tutorialShown = true, params int[] unlocked)
 	{
-		World.Fresh();
-		LaunchScenes.Register();
-		Host.LoadLevel("0_MainMenu");
-		Assert.True(Host.Until(() => JSON.J.iQuestCount > 0 && JSON.J.my_QuestLine[1].iQuestCount > 0));
+		Session.MainMenu();
 		if (tutorialShown) PlayerPrefs.SetString("RescuerbShowedTutorial", "true");
 		foreach (int l in unlocked) PlayerPrefs.SetInt("Rescuer" + l, 1);
 		Host.SetScreen(1136, 640);

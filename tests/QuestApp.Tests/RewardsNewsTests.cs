@@ -1,8 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Threading;
 using UnityEngine;
 using GameServer;
 using Xunit;
@@ -107,7 +105,7 @@ public class RewardsNewsTests
 		using (Server server = new Server())
 		{
 			World.Fresh();
-			server.App.GetState().Player(SystemInfo.deviceUniqueIdentifier).Completed.UnionWith(new[] { "51", "66", "65" });
+			Session.Player(server).Completed.UnionWith(new[] { "51", "66", "65" });
 			Launch("6_Rewards");
 			Rewards r = RewardsScene();
 			RewardButton[] buttons = All<RewardButton>();
@@ -137,7 +135,7 @@ public class RewardsNewsTests
 		{
 			using (Server server = new Server())
 			{
-				server.App.GetState().Player(SystemInfo.deviceUniqueIdentifier).Completed.UnionWith(new[] { "51", "66" });
+				Session.Player(server).Completed.UnionWith(new[] { "51", "66" });
 				foreach (bool relaunch in new[] { false, true })
 				{
 					World.Fresh();
@@ -167,17 +165,8 @@ public class RewardsNewsTests
 	[Fact]
 	public void R1_R2_EmptyReplyShowsNoInternet()
 	{
-		HttpListener l = new HttpListener();
-		System.Net.Sockets.TcpListener free = new System.Net.Sockets.TcpListener(IPAddress.Loopback, 0);
-		free.Start();
-		int port = ((IPEndPoint)free.LocalEndpoint).Port;
-		free.Stop();
-		l.Prefixes.Add("http://127.0.0.1:" + port + "/");
-		l.Start();
-		new Thread(() => { try { while (true) l.GetContext().Response.Close(); } catch (Exception) { } }) { IsBackground = true }.Start();
 		World.Fresh();
-		Environment.SetEnvironmentVariable("STANDIN_SERVER", "http://127.0.0.1:" + port);
-		try
+		using (Session.EmptyReplies())
 		{
 			Rewards r = RewardsScene();
 			Assert.True(r.goNoInternet.activeSelf);
@@ -185,7 +174,6 @@ public class RewardsNewsTests
 			Assert.True(Host.Until(() => nf.goNoInternet.activeSelf));
 			Assert.Empty(All<NewsButton>());
 		}
-		finally { Environment.SetEnvironmentVariable("STANDIN_SERVER", null); l.Stop(); }
 	}
 
 	[Fact]
@@ -232,7 +220,7 @@ public class RewardsNewsTests
 				}
 			});
 			Host.Step();
-			PlayerState p = server.App.GetState().Player(SystemInfo.deviceUniqueIdentifier);
+			PlayerState p = Session.Player(server);
 			Host.Tap(Find("News"));
 			Host.Tap(Find("News"));
 			Host.Tap(Find("YouTube"));
@@ -316,7 +304,7 @@ public class RewardsNewsTests
 		using (Server server = new Server())
 		{
 			World.Fresh();
-			server.App.GetState().Player(SystemInfo.deviceUniqueIdentifier).Completed.Add("91");
+			Session.Player(server).Completed.Add("91");
 			Launch("5_More");
 			Host.Build(() =>
 			{

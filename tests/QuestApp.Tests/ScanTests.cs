@@ -11,15 +11,12 @@ public class ScanTests
 	static GameObject Find(string name) { return GameObject.Find(name); }
 	static GameObject Obj(string name, Transform parent = null) { return LaunchScenes.Obj(name, Vector3.zero, parent); }
 	static GameObject Hidden(string name, Transform parent = null) { return LaunchScenes.Hidden(name, parent); }
-	static bool Done(Server server, string quest) { return server.App.GetState().Player(SystemInfo.deviceUniqueIdentifier).Completed.Contains(quest); }
+	static bool Done(Server server, string quest) { return global::Session.Player(server).Completed.Contains(quest); }
 
 	// The main menu with its session loaded, then the quest picked as the road does.
 	static void Session(string line, int quest)
 	{
-		World.Fresh();
-		LaunchScenes.Register();
-		Host.LoadLevel("0_MainMenu");
-		Assert.True(Host.Until(() => JSON.J.iQuestCount > 0 && JSON.J.my_QuestLine[1].iQuestCount > 0));
+		global::Session.MainMenu();
 		GLOBAL.SQuestLine = line;
 		GLOBAL.IQuestNumber = quest;
 	}
@@ -204,7 +201,7 @@ public class ScanTests
 	{
 		using (Server server = new Server())
 		{
-			server.App.GetState().Player(SystemInfo.deviceUniqueIdentifier).Completed.Add("1");
+			global::Session.Player(server).Completed.Add("1");
 			Session("QUAMEVIKLive_Q1_", 2);
 			DataSet.Register("QUAMEVIKLive_Q1");
 			Content("Scene2");
@@ -232,7 +229,7 @@ public class ScanTests
 	{
 		using (Server server = new Server())
 		{
-			server.App.GetState().Player(SystemInfo.deviceUniqueIdentifier).Completed.Add("2");
+			global::Session.Player(server).Completed.Add("2");
 			Session("QUAMEVIKLive_Q1_", 1);
 			RegisterScanWindows();
 			Content("Scene2");
@@ -302,7 +299,7 @@ public class ScanTests
 		using (Server server = new Server())
 		{
 			AddLanyardLine(server);
-			server.App.GetState().Player(SystemInfo.deviceUniqueIdentifier).Completed.Add("1");
+			global::Session.Player(server).Completed.Add("1");
 			Session("QUAMEVIKLive_Q1_", 1);
 			Content("Scene1");
 			Host.Build(() => YesNoMenu());

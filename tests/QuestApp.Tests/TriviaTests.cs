@@ -51,18 +51,9 @@ public class TriviaTests
 	// iRight of them rightly.
 	static void Play(string type, string scene, int iRight, int iHighScore = 0)
 	{
-		World.Fresh();
+		Session.Open("Phase2_Q2_", type);
 		GLOBAL.SetTriviaHighScore(1, iHighScore);
-		LaunchScenes.Register();
 		QuizScenes();
-		Host.LoadLevel("0_MainMenu");
-		Assert.True(Host.Until(() => JSON.J.iQuestCount > 0 && JSON.J.my_QuestLine[3].iQuestCount > 0));
-		GLOBAL.SQuestLine = "Phase2_Q2_";
-		Host.LoadLevel("2_QuestRoad");
-		Assert.True(Host.Until(() => Find("QuestButton(Clone)") != null && !JSON.J.bDownloading));
-		Host.Frames(2);
-		Host.Tap(Object.FindObjectsOfType(typeof(QuestButton)).Cast<QuestButton>().First(q => q.myQuest.type == type).gameObject);
-		Host.Frames(2);
 		Host.Tap(Find("Start"));
 		Host.Step();
 		Assert.Equal(scene, Application.loadedLevelName);
@@ -89,7 +80,7 @@ public class TriviaTests
 		using (Server server = new Server())
 		{
 			Play("Trivia", "2_QuizRoad", 7);
-			PlayerState p = server.App.GetState().Player(SystemInfo.deviceUniqueIdentifier);
+			PlayerState p = Session.Player(server);
 			Assert.True(Host.Until(() => p.TriviaBest.ContainsKey("1")));
 			Assert.Equal(7, p.TriviaBest["1"]);
 			Assert.Contains("66", p.Completed);
@@ -110,9 +101,9 @@ public class TriviaTests
 		using (Server server = new Server())
 		{
 			Play("Trivia", "2_QuizRoad", 4, 9);
-			Assert.True(Host.Until(() => server.App.GetState().Player(SystemInfo.deviceUniqueIdentifier).TriviaBest.ContainsKey("1")));
+			Assert.True(Host.Until(() => Session.Player(server).TriviaBest.ContainsKey("1")));
 			Assert.Equal(9, GLOBAL.GetTriviaHighScore(1));
-			Assert.DoesNotContain("66", server.App.GetState().Player(SystemInfo.deviceUniqueIdentifier).Completed);
+			Assert.DoesNotContain("66", Session.Player(server).Completed);
 		}
 	}
 
@@ -122,7 +113,7 @@ public class TriviaTests
 		using (Server server = new Server())
 		{
 			Play("TriviaClient", "2_QuizRoad_Client", 8);
-			PlayerState p = server.App.GetState().Player(SystemInfo.deviceUniqueIdentifier);
+			PlayerState p = Session.Player(server);
 			Assert.True(Host.Until(() => p.TriviaBest.ContainsKey("2")));
 			Assert.Equal(8, p.TriviaBest["2"]);
 			Assert.Equal(8, GLOBAL.GetTriviaHighScore(2));
