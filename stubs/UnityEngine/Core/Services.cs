@@ -69,6 +69,7 @@ namespace UnityEngine
 		public void Copy() { if (iSelectEnd > iSelectStart) sClipboard = content.text.Substring(iSelectStart, iSelectEnd - iSelectStart); }
 		public bool Paste()
 		{
+			iSelectStart = Math.Min(iSelectStart, content.text.Length);
 			content.text = content.text.Substring(0, iSelectStart) + sClipboard + content.text.Substring(Math.Min(iSelectEnd, content.text.Length));
 			iSelectStart = iSelectEnd = iSelectStart + sClipboard.Length;
 			return true;

@@ -126,7 +126,13 @@ namespace UnityEngine
 				asset = tex;
 			}
 			else if (ext == ".wav" || ext == ".ogg" || ext == ".mp3")
-				asset = new AudioClip();
+			{
+				AudioClip clip = new AudioClip();
+				byte[] data = File.ReadAllBytes(file);
+				// A PCM wave's length: its data bytes over its bytes per second (the plain 44-byte header).
+				if (ext == ".wav" && data.Length >= 44 && BitConverter.ToInt32(data, 28) > 0) clip.length = (float)BitConverter.ToInt32(data, 40) / BitConverter.ToInt32(data, 28);
+				asset = clip;
+			}
 			if (asset != null) asset.name = Path.GetFileNameWithoutExtension(file);
 			return asset;
 		}
