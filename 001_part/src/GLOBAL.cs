@@ -211,7 +211,7 @@ public class GLOBAL : MonoBehaviour
 		get {
 			// A missing key reads as 0, so sound starts off until something sets it. A stored
 			// value other than 0 or 1 leaves SoundOn unchanged.
-			switch (PlayerPrefs.GetInt("SoundOn"))
+			switch (PlayerPrefs.GetInt("SOUND"))
 			{
 			case 0:
 				SoundOn=false;
@@ -226,9 +226,9 @@ public class GLOBAL : MonoBehaviour
 			SoundOn = value;
 			// A bool is always true or false, so one of the two writes always runs.
 			if(value == false)
-				PlayerPrefs.SetInt("SoundOn", 0);
+				PlayerPrefs.SetInt("SOUND", 0);
 			else if(value == true)
-				PlayerPrefs.SetInt("SoundOn", 1);
+				PlayerPrefs.SetInt("SOUND", 1);
 		}
 	}
 	/// <summary>

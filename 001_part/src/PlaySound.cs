@@ -12,11 +12,11 @@ public class PlaySound : MonoBehaviour {
 	
 	public void Play(string soundname)
 	{
+		sSoundName = soundname;		
 		if (!GLOBAL_OPTIONS.BSoundOn) {
 			return;
 		}
 		print("Play Sound + "+soundname);
-		sSoundName = soundname;		
 		
 		AudioClip audclip = Resources.Load("Sound/"+soundname) as AudioClip;
 				
@@ -32,11 +32,11 @@ public class PlaySound : MonoBehaviour {
 	
 	public void PlayOptions(string soundname, float fVolume, float fPitch)
 	{
+		sSoundName = soundname;		
 		if (!GLOBAL_OPTIONS.BSoundOn) {
 			return;
 		}
 		print("PlayOptions + "+soundname);
-		sSoundName = soundname;		
 		
 		AudioClip audclip = Resources.Load("Sound/"+soundname) as AudioClip;
 				
