@@ -23,10 +23,18 @@ public class OrientationSetActive : MonoBehaviour {
 	
 	void OnEnable()
 	{ 
+		SwitchOrientation.SO.dOnLandscapeLeft += LandscapeLeft;
+		SwitchOrientation.SO.dOnLandscapeRight += LandscapeRight;
+		SwitchOrientation.SO.dOnPortrait += Portrait;
+		SwitchOrientation.SO.dOnPortraitReverse += PortraitReverse;
 	}
 	
 	void OnDisable()
 	{
+		SwitchOrientation.SO.dOnLandscapeLeft -= LandscapeLeft;
+		SwitchOrientation.SO.dOnLandscapeRight -= LandscapeRight;
+		SwitchOrientation.SO.dOnPortrait -= Portrait;
+		SwitchOrientation.SO.dOnPortraitReverse -= PortraitReverse;
 	}
 	
 	

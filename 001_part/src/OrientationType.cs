@@ -1,3 +1,8 @@
 public enum OrientationType
 {
+	Unknown,
+	LandscapeRight,
+	LandscapeLeft,
+	Portrait,
+	PortraitReverse
 }
