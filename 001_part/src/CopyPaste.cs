@@ -18,10 +18,14 @@ public class CopyPaste : MonoBehaviour {
 	{
 		mTe = new TextEditor();
 		CopyButton.dButtonUp+=Copy;
+		PasteButton.dButtonUp+=Paste;
 	}
 	
 	void Copy ()
 	{
+		mTe.content.text = copyPasteInfo;
+		mTe.SelectAll();
+		mTe.Copy();
 	}
 	
 	void Paste ()
