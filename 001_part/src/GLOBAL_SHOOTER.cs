@@ -34,7 +34,7 @@ public class GLOBAL_SHOOTER : MonoBehaviour
 	{
 		get
 		{
-			switch(PlayerPrefs.GetInt("SoundOn_SHOOTER"))
+			switch(PlayerPrefs.GetInt("SOUND"))
 			{
 				case 0:
 					SoundOn = false;
@@ -50,11 +50,11 @@ public class GLOBAL_SHOOTER : MonoBehaviour
 			SoundOn = value;
 			if (value == false)
 			{
-				PlayerPrefs.SetInt("SoundOn_SHOOTER", 0);
+				PlayerPrefs.SetInt("SOUND", 0);
 			}
 			else if (value == true)
 			{
-				PlayerPrefs.SetInt("SoundOn_SHOOTER", 1);
+				PlayerPrefs.SetInt("SOUND", 1);
 			}
 		}
 	}
@@ -65,7 +65,7 @@ public class GLOBAL_SHOOTER : MonoBehaviour
 	{
 		get
 		{
-			switch(PlayerPrefs.GetInt("MusicOn_SHOOTER"))
+			switch(PlayerPrefs.GetInt("MUSIC"))
 			{
 				case 0:
 					SoundOn = false;
@@ -81,11 +81,11 @@ public class GLOBAL_SHOOTER : MonoBehaviour
 			SoundOn = value;
 			if (value == false)
 			{
-				PlayerPrefs.SetInt("MusicOn_SHOOTER", 0);
+				PlayerPrefs.SetInt("MUSIC", 0);
 			}
 			else if (value == true)
 			{
-				PlayerPrefs.SetInt("MusicOn_SHOOTER", 1);
+				PlayerPrefs.SetInt("MUSIC", 1);
 			}
 		}
 	}
@@ -93,7 +93,7 @@ public class GLOBAL_SHOOTER : MonoBehaviour
 	{
 		get
 		{
-			switch(PlayerPrefs.GetInt("VibrateOn_SHOOTER"))
+			switch(PlayerPrefs.GetInt("VIBRATE"))
 			{
 				case 0:
 					SoundOn = false;
@@ -109,11 +109,11 @@ public class GLOBAL_SHOOTER : MonoBehaviour
 			SoundOn = value;
 			if (value == false)
 			{
-				PlayerPrefs.SetInt("VibrateOn_SHOOTER", 0);
+				PlayerPrefs.SetInt("VIBRATE", 0);
 			}
 			else if (value == true)
 			{
-				PlayerPrefs.SetInt("VibrateOn_SHOOTER", 1);
+				PlayerPrefs.SetInt("VIBRATE", 1);
 			}
 		}
 	}

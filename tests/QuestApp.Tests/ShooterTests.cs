@@ -392,4 +392,111 @@ public class ShooterTests
 			NoErrors();
 		}
 	}
+
+	[Fact]
+	public void H4_AKillDropsAChargeThatFliesToItsCounter()
+	{
+		Fresh();
+		using (new Server())
+		{
+			Scene(drop: 0);
+			StartLevel(1);
+			Assert.Equal("1", acs.tmChargeCurrent.text);
+			Shoot(NewEnemy());
+			Assert.True(Host.Until(() => GameObject.Find("ChargePopUp(Clone)") != null, 2f));
+			Assert.True(Host.Until(() => GameObject.Find("ChargePopUp(Clone)") == null, 2f));
+			Assert.Equal("2", acs.tmChargeCurrent.text);
+			NoErrors();
+		}
+	}
+
+	[Fact]
+	public void H5_FirstRunTutorialShowsItsPagesCountsTargetsThenPlays()
+	{
+		Fresh(false);
+		using (new Server())
+		{
+			Scene();
+			StartLevel(1);
+			Assert.True(ts.goTutorialPage[0].activeSelf);
+			Tap(ts.nextButton[0]);
+			Assert.True(ts.goTutorialPage[1].activeSelf);
+			Tap(icons[1]);
+			Tap(ts.enemyTarget[0]);
+			Assert.True(Host.Until(() => ts.enemyTarget[0] == null, 2f));
+			Host.Seconds(0.5f);
+			Tap(icons[1]);
+			Tap(ts.enemyTarget[1]);
+			Assert.True(Host.Until(() => ts.enemyTarget[1] == null, 2f));
+			Assert.True(Host.Until(() => ts.goTutorialPage[2].activeSelf, 3f));
+			Tap(ts.nextButton[1]);
+			Assert.False(ts.goTutorialPage[2].activeSelf);
+			Assert.Equal(1, PlayerPrefs.GetInt("BShowedTutorial_SHOOTER"));
+			Assert.True(ws.tmWaveNumber.gameObject.activeSelf);
+			Assert.Equal("WAVE : 1 / 5", ws.tmWaveNumber.text);
+			NewEnemy();
+			NoErrors();
+		}
+	}
+
+	[Fact]
+	public void H6_PauseStopsTheLaneResumeGoesOnRestartAndRetryStartOver()
+	{
+		Fresh();
+		using (new Server())
+		{
+			Scene(health: 2);
+			StartLevel(1);
+			Enemy_SHOOTER e = NewEnemy();
+			Tap(pause);
+			Assert.True(gs.goPauseMenu.activeSelf);
+			float x = e.transform.position.x;
+			Host.Seconds(1f);
+			Assert.Equal(x, e.transform.position.x);
+			Tap(resume);
+			Assert.False(gs.goPauseMenu.activeSelf);
+			Assert.True(Host.Until(() => e == null));
+			Assert.Equal("1", gs.tmHealth.text);
+
+			e = NewEnemy();
+			Tap(pause);
+			Tap(restart);
+			Assert.True(e == null && play.gameObject.activeSelf);
+			Assert.Equal("2", gs.tmHealth.text);
+			Tap(play);
+			Assert.True(Host.Until(() => rc.goLose.activeSelf, 30f));
+			Tap(retry);
+			Assert.False(gs.goResultsMenu.activeSelf);
+			Assert.Equal("2", gs.tmHealth.text);
+			Tap(play);
+			NewEnemy();
+			NoErrors();
+		}
+	}
+
+	static int Sounds() { return UnityEngine.Object.FindObjectsOfType(typeof(PlaySound)).Count(p => ((PlaySound)p).AS.isPlaying); }
+
+	[Fact]
+	public void H7_PauseMenuTogglesSilenceMusicAndSounds()
+	{
+		Fresh();
+		GLOBAL.BSoundOn = true; GLOBAL_OPTIONS.BMusicOn = true; GLOBAL_OPTIONS.BSoundOn = true;
+		using (new Server())
+		{
+			Scene();
+			StartLevel(1);
+			Assert.True(pm.AS.isPlaying);
+			Tap(pause);
+			Assert.False(pm.AS.isPlaying);
+			Tap(po.musicToggle);
+			Tap(po.soundToggle);
+			Assert.Same(po.musicToggle.txStateTexture[1], po.musicToggle.renderer.material.mainTexture);
+			Assert.Same(po.soundToggle.txStateTexture[1], po.soundToggle.renderer.material.mainTexture);
+			Tap(resume);
+			Assert.False(pm.AS.isPlaying);
+			Shoot(NewEnemy());
+			Assert.Equal(0, Sounds());
+			NoErrors();
+		}
+	}
 }
