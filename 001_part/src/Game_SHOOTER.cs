@@ -158,6 +158,7 @@ public class Game_SHOOTER : MonoBehaviour
 	public void StartGame()
 	{
 		SS_Current = ShooterState.StartGame;
+		ResetScore();
 				
 		goLevelSelect.SetActive(false);
 		
