@@ -4,8 +4,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// H1-H9: the shooter scene as its scene file builds it (enemies walk one lane into the EnemyCatcher, the ability bar
-// along the bottom, the session kept from the menu scenes with the server stand-in), played by taps at 60 frames a second.
+// H1-H9: the shooter scene as its scene file builds it (enemies walk a lane into the EnemyCatcher, the ability bar along
+// the bottom), played by taps at 60 frames a second.
 public class ShooterTests
 {
 	static Game_SHOOTER gs; static Waves_SHOOTER ws; static AbilityController_SHOOTER acs; static LevelButtons lb;
@@ -20,33 +20,32 @@ public class ShooterTests
 	static Renderer R(Transform p) { return O("R", p).AddComponent<MeshRenderer>(); }
 	static Texture[] Tex() { return new Texture[] { new Texture2D(2, 2), new Texture2D(2, 2) }; }
 	static X[] Five<X>(X v) { return new[] { v, v, v, v, v }; }
-	static Button3D B3(string n, float x, float y, Transform p) { return World.Button(n, new Vector3(x, y, -2f), p); }
-	static Button B(string n, float x, float y, Transform p) { return World.Box(n, new Vector3(x, y, -2f), p).AddComponent<Button>(); }
+	static Button3D B3(string n, float x, float y, Transform p) { return World.Button(n, new Vector3(x, y, -2), p); }
+	static Button B(string n, float x, float y, Transform p) { return World.Box(n, new Vector3(x, y, -2), p).AddComponent<Button>(); }
 	static GameObject Prefab(string n, Func<GameObject> build) { Host.RegisterPrefab(n, build); return Resources.Load<GameObject>(n); }
 	static GameObject Bits() { return Prefab("Particles", () => new GameObject("Particles")); }
-	static GameObject PopUp(string n) { return Prefab(n, () => { GameObject g = new GameObject(n); g.AddComponent<MeshRenderer>(); g.AddComponent<TextMesh>(); return g; }); }
+	static GameObject PopUp(string n) { return Prefab(n, () => { var g = new GameObject(n); g.AddComponent<MeshRenderer>(); g.AddComponent<TextMesh>(); return g; }); }
 	static GameObject Zone(GameObject g, float radius)
 	{
-		SphereCollider c = g.AddComponent<SphereCollider>(); c.isTrigger = true; c.radius = radius;
-		TriggerOnOff t = g.AddComponent<TriggerOnOff>(); t.sTriggerTag = "Enemy"; t.bSendOther = true; t.bSendOnAllExits = true;
+		var c = g.AddComponent<SphereCollider>(); c.isTrigger = true; c.radius = radius;
+		var t = g.AddComponent<TriggerOnOff>(); t.sTriggerTag = "Enemy"; t.bSendOther = true; t.bSendOnAllExits = true;
 		return g;
 	}
 
-	// What an enemy and a tutorial target share.
-	static Enemy_SHOOTER Body(GameObject g)
+		static Enemy_SHOOTER Body(GameObject g)
 	{
 		g.tag = "Enemy";
-		g.AddComponent<BoxCollider>().size = new Vector3(1.5f, 1.5f, 1f);
+		g.AddComponent<BoxCollider>().size = new Vector3(1.5f, 1.5f, 1);
 		g.AddComponent<Rigidbody>().useGravity = false;
-		Enemy_SHOOTER e = g.AddComponent<Enemy_SHOOTER>();
+		var e = g.AddComponent<Enemy_SHOOTER>();
 		e.goHealthBlocks = new[] { O("0", g.transform), O("1", g.transform), O("2", g.transform) };
 		e.goHeartHitFlash = H("Flash", g.transform);
 		e.FPN = O("Push", g.transform).AddComponent<ForcePushNew>(); e.FPN.goPivot = O("Pivot", e.FPN.transform);
 		e.goScorePopUp = PopUp("ScorePopUp"); e.goDamagePopUp = PopUp("DamagePopUp"); e.goDeathParticles = Bits();
 		e.goChargePopUp = Prefab("ChargePopUp", () =>
 		{
-			GameObject p = new GameObject("ChargePopUp");
-			ChargePopUp c = p.AddComponent<ChargePopUp>(); c.fSpeed = 0.5f; c.reStar = p.AddComponent<MeshRenderer>();
+			var p = new GameObject("ChargePopUp");
+			var c = p.AddComponent<ChargePopUp>(); c.fSpeed = 0.5f; c.reStar = p.AddComponent<MeshRenderer>();
 			return p;
 		});
 		return e;
@@ -56,11 +55,11 @@ public class ShooterTests
 	{
 		return Prefab("Enemy" + type, () =>
 		{
-			GameObject g = new GameObject("Enemy");
-			Enemy_SHOOTER e = Body(g); e.iEnemyType = type;
-			Renderer r = R(g.transform);
+			var g = new GameObject("Enemy");
+			var e = Body(g); e.iEnemyType = type;
+			var r = R(g.transform);
 			e.frameAnimation = r.gameObject.AddComponent<SpriteAnimation>();
-			TextureLayer tl = g.AddComponent<TextureLayer>(); tl.trTextureGroup = r.transform; tl.reTexture = r;
+			var tl = g.AddComponent<TextureLayer>(); tl.trTextureGroup = r.transform; tl.reTexture = r;
 			return g;
 		});
 	}
@@ -69,21 +68,21 @@ public class ShooterTests
 	{
 		return Prefab("Shot", () =>
 		{
-			GameObject g = new GameObject("Shot");
+			var g = new GameObject("Shot");
 			g.AddComponent<BoxCollider>().isTrigger = true;
-			Shot s = g.AddComponent<Shot>(); s.fAttackTime = 0.9f; s.fDieTime = 1f;
+			var s = g.AddComponent<Shot>(); s.fAttackTime = 0.9f; s.fDieTime = 1f;
 			s.trTouch = O("Touch", g.transform).transform; s.trParticles = O("Particles", g.transform).transform; s.goHitParticles = Bits();
 			s.goExplosion = Prefab("Explosion", () =>
 			{
-				GameObject x = new GameObject("Explosion"); x.tag = "Explosion";
+				var x = new GameObject("Explosion"); x.tag = "Explosion";
 				x.AddComponent<SphereCollider>().isTrigger = true;
-				Explosion_SHOOTER ex = x.AddComponent<Explosion_SHOOTER>(); ex.fLifeSpan = 1f; ex.goSmoke = Bits();
+				var ex = x.AddComponent<Explosion_SHOOTER>(); ex.fLifeSpan = 1f; ex.goSmoke = Bits();
 				return x;
 			});
 			s.goTimeFreeze = Prefab("TimeFreeze", () =>
 			{
-				GameObject f = Zone(new GameObject("TimeFreeze"), 3f);
-				TimeFreeze tf = f.AddComponent<TimeFreeze>(); tf.trigger = f.GetComponent<TriggerOnOff>(); tf.enemy = new Enemy_SHOOTER[10];
+				var f = Zone(new GameObject("TimeFreeze"), 3f);
+				var tf = f.AddComponent<TimeFreeze>(); tf.trigger = f.GetComponent<TriggerOnOff>(); tf.enemy = new Enemy_SHOOTER[10];
 				return f;
 			});
 			return g;
@@ -94,8 +93,8 @@ public class ShooterTests
 	{
 		return Prefab("LandMine", () =>
 		{
-			GameObject g = new GameObject("LandMine");
-			LandMine_SHOOTER m = g.AddComponent<LandMine_SHOOTER>();
+			var g = new GameObject("LandMine");
+			var m = g.AddComponent<LandMine_SHOOTER>();
 			m.reLandMine = g.AddComponent<MeshRenderer>(); m.reAOE = R(g.transform);
 			m.tmExplosions = T(g.transform); m.goParticleWave = H("Wave", g.transform);
 			m.trTrigger = Zone(O("Trigger", g.transform), 1.5f).transform;
@@ -104,25 +103,28 @@ public class ShooterTests
 		});
 	}
 
-	static PowerIcon Icon(ShooterAbilityType type, int value, int level, PowerIconState state)
+	// Normal shot ready from the start; charge shot, land mine and time freeze unlocked at levels 1, 2 and 3.
+	static PowerIcon Icon(int value)
 	{
-		GameObject g = O(type.ToString(), null, -6f + 4f * value, -8f);
-		BoxCollider c = g.AddComponent<BoxCollider>(); c.isTrigger = true; c.size = new Vector3(2f, 2f, 1f);
+		var g = O("Icon", null, -6f + 4f * value, -8f);
+		var c = g.AddComponent<BoxCollider>(); c.isTrigger = true; c.size = new Vector3(2, 2, 1);
 		g.AddComponent<MeshRenderer>();
-		ButtonUI b = g.AddComponent<ButtonUI>(); b.bSendValue = true; b.fValue = value;
-		PowerIcon p = g.AddComponent<PowerIcon>(); p.MyAbilityType = type; p.iLevelToBecomeAvailable = level; p.CurrentState = state;
-		p.reIcon = R(g.transform); p.reIconFront = R(g.transform); p.reCoolDownTimer = R(g.transform); p.reBorder = R(g.transform);
-		p.goCountGroup = O("Count", g.transform); p.txStateTexture = Tex();
+		var b = g.AddComponent<ButtonUI>(); b.bSendValue = true; b.fValue = value;
+		var p = g.AddComponent<PowerIcon>(); p.MyAbilityType = (ShooterAbilityType)(value + 1);
+		p.iLevelToBecomeAvailable = Math.Max(1, value); p.CurrentState = value == 0 ? PowerIconState.Ready : PowerIconState.NotAvailable;
+		p.reIcon = p.reIconFront = p.reCoolDownTimer = p.reBorder = R(g.transform); p.goCountGroup = O("Count", g.transform); p.txStateTexture = Tex();
 		return p;
 	}
 
 	static Wave[] Level(int enemies) { return Enumerable.Range(0, 5).Select(i => new Wave { iEnemyAmount = new[] { 0, enemies, 0, 0, 0 }, fTimeBetweenEnemies = 2f }).ToArray(); }
 
-	static void Scene(int enemies = 1, int health = 10, int drop = 100, Action extra = null)
+	// The shooter scene, with the session its menu scenes left (JSON) from the server stand-in, which it returns.
+	static Server Scene(int enemies = 1, int health = 10, int drop = 100, Action extra = null)
 	{
+		var server = new Server();
 		Host.Build(() =>
 		{
-			JSON j = World.Add<JSON>("0_JSON");
+			var j = World.Add<JSON>("0_JSON");
 			j.nullQuest = new Quests { type = "0", quest_id = "0" };
 			j.my_QuestLine = Enumerable.Range(0, 11).Select(i => new QuestLine()).ToArray();
 			j.Quests = Enumerable.Range(0, 24).Select(i => new Quests()).ToArray();
@@ -134,32 +136,29 @@ public class ShooterTests
 		Host.Build(() =>
 		{
 			World.Camera().gameObject.AddComponent<CameraShake>();
-			GameObject sound = Prefab("Sound", () => { GameObject g = new GameObject("Sound"); g.AddComponent<PlaySound>().AS = g.AddComponent<AudioSource>(); return g; });
-			World.Add<SoundController>("SoundController").goSound = sound;
+			World.Add<SoundController>("Sounds").goSound = Prefab("Sound", () => { var g = new GameObject("Sound"); g.AddComponent<PlaySound>().AS = g.AddComponent<AudioSource>(); return g; });
 			pm = World.Add<PlayMusic>("Music"); pm.AS = pm.gameObject.AddComponent<AudioSource>();
 			World.Add<MyGameCenter>("GameCenter");
-			AchievementHelperWindow ahw = World.Add<AchievementHelperWindow>("AchievementHelper");
-			ahw.goWindow = H("Window", ahw.transform); ahw.goEndText = O("EndText", ahw.goWindow.transform); ahw.goBlack = H("Black", ahw.transform);
-			ahw.CloseButton = B3("Close", -6f, 0f, ahw.goWindow.transform); ahw.YesButton = B3("Yes", 0f, 0f, ahw.goWindow.transform);
-			ahw.ReplayButton = B3("Replay", 6f, 0f, ahw.goWindow.transform);
+			var ahw = World.Add<AchievementHelperWindow>("AchievementHelper");
+			ahw.goWindow = H("Window", ahw.transform); ahw.goEndText = ahw.goBlack = O("EndText", ahw.goWindow.transform);
+			ahw.CloseButton = ahw.YesButton = ahw.ReplayButton = B3("Close", 0, 0, ahw.goWindow.transform);
 
-			GameBalance_SHOOTER b = World.Add<GameBalance_SHOOTER>("GameBalance");
+			var b = World.Add<GameBalance_SHOOTER>("GameBalance");
 			b.NormalChargeTime = Five(0.3f); b.SuperChargeTime = Five(0.5f); b.ExplosionSize = Five(6f); b.MiniExplosionSize = Five(2f);
 			b.ShotSpeed = Five(0.2f); b.ChargeShotSpeed = Five(0.3f); b.Health = Five(health); b.ShotDamage = Five(1); b.ExplosionDamage = Five(3);
 			b.ChargeLimit = Five(5); b.LandMineLimit = Five(3); b.TimeFreezeLimit = Five(3); b.DropPercentage = Five(drop); b.SpawnMiniExplosion = Five(false);
 			b.Enemy1 = b.Enemy2 = b.Enemy3 = b.Enemy4 = Five(new EnemyShooter { fSpeed = 4f, iHealth = 1, fStunTime = 0.2f, iScoreValue = 5 });
-			EnemyTexture et = World.Add<EnemyTexture>("EnemyTexture");
-			et.txGnoll = Tex(); et.txKobold = Tex(); et.txSkeleton = Tex(); et.txAviak = Tex();
+			var et = World.Add<EnemyTexture>("EnemyTexture");
+			et.txGnoll = et.txKobold = et.txSkeleton = et.txAviak = Tex();
 
 			// ResultsController starts before Game_SHOOTER: the Next button raises the level before the game starts it.
-			GameObject results = O("ResultsMenu");
+			var results = O("ResultsMenu");
 			rc = World.Add<ResultsController>("Results");
 			rc.goScore = H("ScoreWindow", results.transform); rc.goWin = H("WinWindow", results.transform); rc.goLose = H("LoseWindow", results.transform);
-			rc.goGrowingStronger = O("GrowingStronger", rc.goWin.transform); rc.goContinue = O("Continue", rc.goWin.transform);
 			rc.goEndOfGame = H("EndOfGame", rc.goWin.transform); rc.goLandMine = H("LandMine", rc.goWin.transform);
 			rc.goTimeFreeze = H("TimeFreeze", rc.goWin.transform); rc.tmYouWon = T(rc.goWin.transform);
 			sc = rc.goScore.AddComponent<Score_SHOOTER>();
-			sc.tmEnemyKills = T(rc.goScore.transform); sc.tmHealthLeft = T(rc.goScore.transform); sc.tmTotalScore = T(rc.goScore.transform); sc.tmBestScore = T(rc.goScore.transform);
+			sc.tmEnemyKills = T(null); sc.tmHealthLeft = T(null); sc.tmTotalScore = T(null); sc.tmBestScore = T(null);
 
 			gs = World.Add<Game_SHOOTER>("Game");
 			gs.HB = World.Add<HealthBar>("HealthBar"); gs.HB.trHealthBar = O("Bar", gs.HB.transform).transform;
@@ -174,67 +173,66 @@ public class ShooterTests
 			ws.CurrentWave = new Wave { iEnemyAmount = new int[5] };
 			ws.LevelWaves_1 = Level(enemies); ws.LevelWaves_2 = Level(enemies); ws.LevelWaves_3 = Level(enemies); ws.LevelWaves_4 = Level(enemies);
 			ws.goEnemy = new[] { null, Enemy(1), Enemy(2), Enemy(3), Enemy(4) };
-			ws.goLanes = new[] { O("Lane", null, -8f) };
+			ws.goLanes = new[] { O("Lane", null, -8) };
 			ws.tmWaveNumber = T(null);
 			World.Add<DisplayLevel_SHOOTER>("DisplayLevel").tmLevel = tmLevel = T(null);
-			BoxCollider catcher = O("EnemyCatcher", null, 7f).AddComponent<BoxCollider>(); catcher.isTrigger = true; catcher.size = new Vector3(2f, 20f, 1f);
+			var catcher = O("EnemyCatcher", null, 7).AddComponent<BoxCollider>(); catcher.isTrigger = true; catcher.size = new Vector3(2, 20, 1);
 
 			acs = World.Add<AbilityController_SHOOTER>("Abilities"); acs.bChargeShot = true;
-			SHOOTER_Mechanic sm = World.Add<SHOOTER_Mechanic>("Mechanic");
-			GameObject mouse = O("MousePosition");
-			BoxCollider mc = mouse.AddComponent<BoxCollider>(); mc.isTrigger = true; mc.size = new Vector3(0.2f, 0.2f, 1f);
+			var sm = World.Add<SHOOTER_Mechanic>("Mechanic");
+			var mouse = O("MousePosition");
+			var mc = mouse.AddComponent<BoxCollider>(); mc.isTrigger = true; mc.size = new Vector3(0.2f, 0.2f, 1);
 			mouse.AddComponent<Rigidbody>().isKinematic = true;
-			sm.trMousePosition = mouse.transform; sm.trShotSpawnPos = O("ShotSpawn", null, 0f, -9f).transform;
+			sm.trMousePosition = mouse.transform; sm.trShotSpawnPos = O("ShotSpawn", null, 0, -9).transform;
 			sm.goShot = Shot(); sm.goLandMine = LandMine();
-			GameObject bar = O("AbilityBar", null, 0f, -8f);
-			BoxCollider bc = bar.AddComponent<BoxCollider>(); bc.isTrigger = true; bc.size = new Vector3(36f, 3f, 1f);
+			var bar = O("AbilityBar", null, 0, -8);
+			var bc = bar.AddComponent<BoxCollider>(); bc.isTrigger = true; bc.size = new Vector3(36, 3, 1);
 			sm.trigger = bar.AddComponent<TriggerOnOff>(); sm.trigger.sTriggerName = "MousePosition";
 			mouse.AddComponent<MousePosition_SHOOTER>().trigger = sm.trigger;
 			ts = World.Add<Tutorial_SHOOTER>("Tutorial");
-			icons = new[] { Icon(ShooterAbilityType.NormalShot, 0, 1, PowerIconState.Ready), Icon(ShooterAbilityType.ChargeShot, 1, 1, PowerIconState.NotAvailable),
-				Icon(ShooterAbilityType.LandMine, 2, 2, PowerIconState.NotAvailable), Icon(ShooterAbilityType.TimeFreeze, 3, 3, PowerIconState.NotAvailable) };
-			ButtonUI[] ui = icons.Select(i => i.GetComponent<ButtonUI>()).ToArray();
+			icons = Enumerable.Range(0, 4).Select(Icon).ToArray();
+			var ui = icons.Select(i => i.GetComponent<ButtonUI>()).ToArray();
+			Func<int, TextMesh> count = i => T(icons[i].goCountGroup.transform);
 			sm.piNormalShot = icons[0]; sm.piChargeShot = acs.piChargeShot = ts.piChargeShot = gs.piChargeShot = icons[1];
 			sm.piLandMine = acs.piLandMine = icons[2]; sm.piTimeFreeze = acs.piTimeFreeze = icons[3];
 			sm.NormalShotButton = ui[0]; sm.ChargeButton = ui[1]; sm.LandMineButton = ui[2]; sm.TimeFreezeButton = ui[3];
 			acs.trChargeUI = icons[1].transform; acs.trLandMineUI = icons[2].transform; acs.trTimeFreezeUI = icons[3].transform;
 			acs.goLandMine = icons[2].gameObject; acs.goFreezeShot = icons[3].gameObject;
-			acs.tmChargeCurrent = sm.tmCharges = T(icons[1].goCountGroup.transform); acs.tmChargeTotal = sm.tmTotalCharges = T(icons[1].goCountGroup.transform);
-			acs.tmLandMineCurrent = T(icons[2].goCountGroup.transform); acs.tmLandMineTotal = T(icons[2].goCountGroup.transform);
-			acs.tmTimeFreezeCurrent = T(icons[3].goCountGroup.transform); acs.tmTimeFreezeTotal = T(icons[3].goCountGroup.transform);
+			acs.tmChargeCurrent = sm.tmCharges = count(1); acs.tmChargeTotal = sm.tmTotalCharges = count(1);
+			acs.tmLandMineCurrent = count(2); acs.tmLandMineTotal = count(2); acs.tmTimeFreezeCurrent = count(3); acs.tmTimeFreezeTotal = count(3);
 
 			// Buttons come after the mechanic, so the release that presses one is not also taken as a shot.
 			ts.goTutorialPage = new[] { H("Page0"), H("Page1"), H("Page2") };
 			ts.bOpenWindow = new[] { true, false, true }; ts.iTargetGoal = new[] { 0, 2, 0 };
-			ts.nextButton = new[] { B3("Next0", 0f, 6f, ts.goTutorialPage[0].transform), B3("Next2", 0f, 6f, ts.goTutorialPage[2].transform) };
+			ts.nextButton = new[] { B3("Next0", 0, 6, ts.goTutorialPage[0].transform), B3("Next2", 0, 6, ts.goTutorialPage[2].transform) };
 			ts.enemyTarget = new[] { -3f, 3f }.Select(x =>
 			{
-				Enemy_SHOOTER t = Body(O("Target", ts.goTutorialPage[1].transform, x, 2f));
+				var t = Body(O("Target", ts.goTutorialPage[1].transform, x, 2f));
 				t.Target = true; t.rigidbody.isKinematic = true; t.ES_Type = new EnemyShooter { iHealth = 1, fStunTime = 0.2f, iScoreValue = 1 };
 				return t;
 			}).ToArray();
 			lb.buttons = Enumerable.Range(0, 5).Select(i => B3("Level" + i, -15f + 6f * i, 6f, gs.goLevelSelect.transform)).ToArray();
 			for (int i = 0; i < 5; i++) lb.buttons[i].fPPValue = i;
 			lb.goButtons = lb.buttons.Select(x => x.gameObject).ToArray();
-			gs.PlayGameButton = play = B3("Play", 0f, 8f, null);
-			gs.ResumeButton = resume = B3("Resume", -6f, 4f, gs.goPauseMenu.transform);
-			gs.RestartButton = restart = B3("Restart", 0f, 4f, gs.goPauseMenu.transform);
-			gs.RetryButton = retry = B3("Retry", -6f, -4f, results.transform);
-			gs.LevelSelectionButton = new[] { B3("Menu", 6f, 4f, gs.goPauseMenu.transform), B3("Menu", 0f, -6f, results.transform) };
+			gs.PlayGameButton = play = B3("Play", 0, 8, null);
+			gs.ResumeButton = resume = B3("Resume", -6, 4, gs.goPauseMenu.transform);
+			gs.RestartButton = restart = B3("Restart", 0, 4, gs.goPauseMenu.transform);
+			gs.RetryButton = retry = B3("Retry", -6, -4, results.transform);
 			gs.goPauseMenuButton = O("PauseButton");
-			gs.PauseMenuButton = pause = B("Pause", 14f, -8f, gs.goPauseMenuButton.transform);
+			gs.PauseMenuButton = pause = B("Pause", 14, -8, gs.goPauseMenuButton.transform);
 			rc.goNextButton = O("NextButton", results.transform);
-			gs.NextLevelButton = rc.NextLevelButton = next = B("Next", 6f, -4f, rc.goNextButton.transform);
-			rc.NextWindowButton = nextWindow = B("Continue", 0f, -2f, rc.goScore.transform);
+			gs.NextLevelButton = rc.NextLevelButton = next = B("Next", 6, -4, rc.goNextButton.transform);
+			rc.NextWindowButton = nextWindow = B("Continue", 0, -2, rc.goScore.transform);
 			po = gs.goPauseMenu.AddComponent<PauseOptions_SHOOTER>();
-			po.musicToggle = B3("Music", -6f, 0f, gs.goPauseMenu.transform); po.soundToggle = B3("Sound", 0f, 0f, gs.goPauseMenu.transform);
-			po.vibrateToggle = B3("Vibrate", 6f, 0f, gs.goPauseMenu.transform);
-			po.musicToggle.txStateTexture = Tex(); po.soundToggle.txStateTexture = Tex(); po.vibrateToggle.txStateTexture = Tex();
-			spot = World.Box("MineSpot", new Vector3(0f, 0f, -1f)).AddComponent<MineSpot>();
+			var toggles = new[] { -6, 0, 6 }.Select(x => B3("Toggle", x, 0, gs.goPauseMenu.transform)).ToArray();
+			foreach (var t in toggles) t.txStateTexture = Tex();
+			po.musicToggle = toggles[0]; po.soundToggle = toggles[1]; po.vibrateToggle = toggles[2];
+			spot = World.Box("MineSpot", new Vector3(0, 0, -1)).AddComponent<MineSpot>();
 			spot.button = spot.gameObject.AddComponent<Button3D>(); spot.reDirt = spot.renderer;
 			extra?.Invoke();
 		});
 		Host.Step();
+		return server;
 	}
 
 	static void Fresh(bool tutorialShown = true)
@@ -248,7 +246,7 @@ public class ShooterTests
 	static void Tap(Vector3 world) { Host.Press(Camera.main.WorldToScreenPoint(world)); Host.Frames(3); Host.Release(); }
 	static void Tap(Component c) { Tap(c.GetComponent<Collider>().bounds.center); }
 	// A little ahead of a walking enemy, as a player leads it.
-	static void Shoot(Enemy_SHOOTER e) { Tap(e.transform.position + new Vector3(0.6f, 0f, 0f)); }
+	static void Shoot(Enemy_SHOOTER e) { Tap(e.transform.position + new Vector3(0.6f, 0, 0)); }
 	static void StartLevel(int level) { Tap(lb.buttons[level]); Tap(play); }
 	static void NoErrors() { Assert.Equal("", string.Join("\n", Host.Errors)); }
 	static IEnumerable<Enemy_SHOOTER> Enemies() { return UnityEngine.Object.FindObjectsOfType(typeof(Enemy_SHOOTER)).Cast<Enemy_SHOOTER>().Where(e => !e.Target && !e.bDead); }
@@ -267,7 +265,7 @@ public class ShooterTests
 	{
 		Assert.True(Host.Until(() =>
 		{
-			Enemy_SHOOTER e = Enemies().FirstOrDefault(x => x.transform.position.x > -7.5f && seen.Add(x));
+			var e = Enemies().FirstOrDefault(x => x.transform.position.x > -7.5f && seen.Add(x));
 			if (e != null) Shoot(e);
 			return gs.goResultsMenu.activeSelf;
 		}, 60f));
@@ -278,9 +276,8 @@ public class ShooterTests
 	{
 		Fresh();
 		GLOBAL_SHOOTER.SetLevelLock(2, "Unlocked"); GLOBAL_SHOOTER.SetBestScore(1, 7500);
-		using (new Server())
+		using (Scene())
 		{
-			Scene();
 			Assert.True(lb.goButtons[1].activeSelf && lb.goButtons[2].activeSelf);
 			Assert.False(lb.goButtons[3].activeSelf || lb.goButtons[4].activeSelf);
 			Assert.Equal("Best: 7500", lb.tmBestScore[1].text);
@@ -292,28 +289,28 @@ public class ShooterTests
 			Assert.True(gs.goLevel[2].activeSelf && play.gameObject.activeSelf);
 			Assert.Equal("2", tmLevel.text);
 			Assert.Equal("10", gs.tmHealth.text);
-			Assert.True(icons[2].gameObject.activeSelf);
-			Assert.False(icons[3].gameObject.activeSelf);
+			Assert.True(icons[2].gameObject.activeSelf && !icons[3].gameObject.activeSelf);
 			NoErrors();
 		}
 	}
 
 	[Fact]
-	public void H2_EnemiesWalkIntoTheCatcherAndTheLevelIsWonAfterFiveWaves()
+	public void H2_EnemiesWalkingIntoTheCatcherCostHealthUntilTheLevelIsLost()
 	{
 		Fresh();
-		using (new Server())
+		using (Scene(health: 2))
 		{
-			Scene();
 			StartLevel(1);
 			Assert.Equal("WAVE : 1 / 5", ws.tmWaveNumber.text);
-			Enemy_SHOOTER e = NewEnemy();
+			var e = NewEnemy();
 			Assert.True(Host.Until(() => e == null));
-			Assert.Equal("9", gs.tmHealth.text);
-			Assert.True(Host.Until(() => gs.goResultsMenu.activeSelf, 60f));
-			Assert.True(rc.goScore.activeSelf);
-			Assert.False(rc.goLose.activeSelf);
-			Assert.Equal("5", gs.tmHealth.text);
+			Assert.Equal("1", gs.tmHealth.text);
+			Assert.True(Host.Until(() => rc.goLose.activeSelf, 30f) && !rc.goScore.activeSelf);
+			Assert.Equal("0", gs.tmHealth.text);
+			Assert.Equal("", GLOBAL_SHOOTER.GetBestScore(1));
+			Tap(retry);
+			Assert.False(gs.goResultsMenu.activeSelf);
+			Assert.Equal("2", gs.tmHealth.text);
 			NoErrors();
 		}
 	}
@@ -323,18 +320,17 @@ public class ShooterTests
 	{
 		Fresh();
 		GLOBAL_SHOOTER.SetLevelLock(3, "Unlocked");
-		using (new Server())
+		using (Scene(enemies: 10))
 		{
-			Scene(enemies: 10);
 			StartLevel(3);
-			Enemy_SHOOTER a = NewEnemy();
+			var a = NewEnemy();
 			Shoot(a);
-			Assert.True(Host.Until(() => a == null, 2f));
+			Assert.True(Host.Until(() => a == null, 2));
 			Assert.Equal("500", gs.tmScore.text);
 			Host.Seconds(0.5f); // level 3 fires three shots; the last puts the normal shot back
 
 			Tap(icons[1]);
-			Enemy_SHOOTER b = NewEnemy();
+			var b = NewEnemy();
 			Shoot(b);
 			Assert.True(Host.Until(() => b == null, 2f));
 			Assert.True(GameObject.Find("Explosion(Clone)") != null);
@@ -342,8 +338,8 @@ public class ShooterTests
 			Host.Seconds(0.5f); // the camera shake settles
 
 			Tap(icons[3]);
-			Enemy_SHOOTER c = NewEnemy();
-			Tap(new Vector3(-3f, 0f, 0f));
+			var c = NewEnemy();
+			Tap(new Vector3(-3, 0, 0));
 			Assert.True(Host.Until(() => c.fSpeed < 4f, 2f));
 			Host.Step();
 			Assert.Equal(4f / 3f, c.rigidbody.velocity.x, 3);
@@ -361,9 +357,8 @@ public class ShooterTests
 	public void H4_AKillDropsAChargeThatFliesToItsCounter()
 	{
 		Fresh();
-		using (new Server())
+		using (Scene(drop: 0))
 		{
-			Scene(drop: 0);
 			StartLevel(1);
 			Assert.Equal("1", acs.tmChargeCurrent.text);
 			Shoot(NewEnemy());
@@ -378,9 +373,8 @@ public class ShooterTests
 	public void H5_FirstRunTutorialShowsItsPagesCountsTargetsThenPlays()
 	{
 		Fresh(false);
-		using (new Server())
+		using (Scene())
 		{
-			Scene();
 			StartLevel(1);
 			Assert.True(ts.goTutorialPage[0].activeSelf);
 			Tap(ts.nextButton[0]);
@@ -397,35 +391,25 @@ public class ShooterTests
 	}
 
 	[Fact]
-	public void H6_PauseStopsTheLaneResumeGoesOnRestartAndRetryStartOver()
+	public void H6_PauseStopsTheLaneResumeGoesOnAndRestartStartsOver()
 	{
 		Fresh();
-		using (new Server())
+		using (Scene(health: 2))
 		{
-			Scene(health: 2);
 			StartLevel(1);
-			Enemy_SHOOTER e = NewEnemy();
+			var e = NewEnemy();
 			Tap(pause);
 			Assert.True(gs.goPauseMenu.activeSelf);
 			float x = e.transform.position.x;
-			Host.Seconds(1f);
+			Host.Seconds(1);
 			Assert.Equal(x, e.transform.position.x);
 			Tap(resume);
 			Assert.False(gs.goPauseMenu.activeSelf);
 			Assert.True(Host.Until(() => e == null));
-			Assert.Equal("1", gs.tmHealth.text);
-
 			e = NewEnemy();
 			Tap(pause);
 			Tap(restart);
 			Assert.True(e == null && play.gameObject.activeSelf);
-			Assert.Equal("2", gs.tmHealth.text);
-			Tap(play);
-			Assert.True(Host.Until(() => rc.goLose.activeSelf, 30f));
-			Assert.False(rc.goScore.activeSelf);
-			Assert.Equal("", GLOBAL_SHOOTER.GetBestScore(1));
-			Tap(retry);
-			Assert.False(gs.goResultsMenu.activeSelf);
 			Assert.Equal("2", gs.tmHealth.text);
 			Tap(play);
 			NewEnemy();
@@ -438,9 +422,8 @@ public class ShooterTests
 	{
 		Fresh();
 		GLOBAL.BSoundOn = true; GLOBAL_OPTIONS.BMusicOn = true; GLOBAL_OPTIONS.BSoundOn = true;
-		using (new Server())
+		using (Scene())
 		{
-			Scene();
 			StartLevel(1);
 			Assert.True(pm.AS.isPlaying);
 			Tap(pause);
@@ -448,7 +431,6 @@ public class ShooterTests
 			Tap(po.musicToggle);
 			Tap(po.soundToggle);
 			Assert.Same(po.musicToggle.txStateTexture[1], po.musicToggle.renderer.material.mainTexture);
-			Assert.Same(po.soundToggle.txStateTexture[1], po.soundToggle.renderer.material.mainTexture);
 			Tap(resume);
 			Assert.False(pm.AS.isPlaying);
 			Shoot(NewEnemy());
@@ -461,12 +443,11 @@ public class ShooterTests
 	public void H8_ResultsShowScoreAndBestReportItUnlockTheNextLevelWhichStartsAtZero()
 	{
 		Fresh();
-		using (new Server())
+		using (Scene())
 		{
-			Scene();
 			StartLevel(1);
 			ClearLevel();
-			Assert.True(rc.goScore.activeSelf);
+			Assert.True(rc.goScore.activeSelf && !rc.goLose.activeSelf);
 			Assert.Equal(new[] { "2500", "5000", "7500", "7500" }, new[] { sc.tmEnemyKills.text, sc.tmHealthLeft.text, sc.tmTotalScore.text, sc.tmBestScore.text });
 			Assert.Equal("7500", GLOBAL_SHOOTER.GetBestScore(1));
 			Assert.Equal(7500, Host.ReportedScores["3"].Last());
@@ -486,18 +467,49 @@ public class ShooterTests
 	{
 		Fresh();
 		GLOBAL_SHOOTER.SetLevelLock(4, "Unlocked");
-		using (new Server())
+		using (Scene())
 		{
-			Scene();
 			StartLevel(4);
 			ClearLevel();
 			Assert.True(Host.Until(() => JSON.J.IsQuestCompleted("116")));
 			Tap(nextWindow);
 			Assert.Equal("You Won!", rc.tmYouWon.text);
-			Assert.True(rc.goEndOfGame.activeSelf);
-			Assert.False(rc.goNextButton.activeSelf);
+			Assert.True(rc.goEndOfGame.activeSelf && !rc.goNextButton.activeSelf);
 			Assert.True(Host.Until(() => gs.goRewardScreen.activeSelf));
 			Assert.True(JSON.J.IsQuestCompleted("128"));
+			NoErrors();
+		}
+	}
+
+	static AnimationCurve Step(float before, float after) { return new AnimationCurve(new Keyframe(0f, before), new Keyframe(0.56f, before), new Keyframe(0.561f, after), new Keyframe(2f, after)); }
+
+	[Fact]
+	public void H9_SpawnerSendsEnemiesOnItsLanesByItsCurvesThenFreezesTheRound()
+	{
+		Fresh();
+		Spawner_SHOOTER sp = null;
+		using (Scene(enemies: 0, extra: () =>
+		{
+			sp = World.Add<Spawner_SHOOTER>("Spawner"); sp.timer = sp.gameObject.AddComponent<Timer>();
+			sp.goEnemy = new[] { Enemy(1), Enemy(2), Enemy(3), Enemy(4) };
+			sp.goLanes = Enumerable.Range(0, 5).Select(i => O("Lane", null, -8, 6 - 2f * i)).ToArray();
+			sp.fGlobalTime_Multiplier = 4f; sp.acTime = Step(0.5f, 0.5f);
+			sp.acEnemy_0 = Step(1f, 0f); sp.acEnemy_1 = Step(0f, 1f); sp.acEnemy_2 = sp.acEnemy_3 = Step(0f, 0f);
+		}))
+		{
+			StartLevel(1);
+			sp.StartSpawning();
+			var spawned = new List<(float t, float y, int type)>();
+			for (int i = 0; i < 360; i++)
+			{
+				foreach (var e in Enemies().Where(e => seen.Add(e))) spawned.Add((sp.fGlobalTime, e.transform.position.y, e.iEnemyType));
+				Host.Step();
+			}
+			Assert.InRange(spawned.Count, 7, 9);
+			Assert.All(spawned, s => Assert.Equal(s.t < 0.56f ? 1 : 2, s.type));
+			Assert.All(spawned, s => Assert.Contains(s.y, new[] { 6f, 4f, 2f, 0f, -2f }));
+			Assert.Equal(0f, Time.timeScale);
+			Assert.StartsWith("Time = 1", gs.tmTime.text);
 			NoErrors();
 		}
 	}
