@@ -295,7 +295,7 @@ public class ShooterTests
 	}
 
 	[Fact]
-	public void H2_EnemiesWalkingIntoTheCatcherCostHealthUntilTheLevelIsLost()
+	public void H2_EnemiesWalkingIntoTheCatcherCostHealthUntilLostAndRetryStartsOver()
 	{
 		Fresh();
 		using (Scene(health: 2))
