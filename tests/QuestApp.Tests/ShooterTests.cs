@@ -298,6 +298,7 @@ public class ShooterTests
 	public void H2_EnemiesWalkingIntoTheCatcherCostHealthUntilLostAndRetryStartsOver()
 	{
 		Fresh();
+		GLOBAL_OPTIONS.BVibrateOn = true;
 		using (Scene(health: 2))
 		{
 			StartLevel(1);
@@ -305,6 +306,7 @@ public class ShooterTests
 			var e = NewEnemy();
 			Assert.True(Host.Until(() => e == null));
 			Assert.Equal("1", gs.tmHealth.text);
+			Assert.Equal(1, Host.Vibrations);
 			Assert.True(Host.Until(() => rc.goLose.activeSelf, 30f) && !rc.goScore.activeSelf);
 			Assert.Equal("0", gs.tmHealth.text);
 			Assert.Equal("", GLOBAL_SHOOTER.GetBestScore(1));
