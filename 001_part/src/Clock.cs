@@ -83,6 +83,14 @@ public class Clock : MonoBehaviour
                 }
             }
             DisplayTime();
+
+            // Each tick while still in play counts down to the timed letter reveal; a tapped letter
+            // or a new word puts the count back to 5.
+            if (WORDGAME.WG.WGS_Current == WordGameState.PlayGame && --iEventCount == 0)
+            {
+                iEventCount = 5;
+                if (OnClockEvent != null) { OnClockEvent(); }
+            }
         }
     }
 

@@ -278,13 +278,12 @@ public class WORDGAME : MonoBehaviour
 		switch (GM_Current)
 		{
 			case GameMode.Easy:
-				// Random.Range with ints excludes the upper bound, so with Length - 1 the last
-				// word in the list is never picked; for a list of 10 words, indexes 0 to 8 come
-				// out.
-				iIndex = Random.Range(0, sEQWords.Length - 1);
+				// Random.Range with ints excludes the upper bound, so every word in the list
+				// can come out.
+				iIndex = Random.Range(0, sEQWords.Length);
 				break;
 			case GameMode.Hard:
-				iIndex = Random.Range (0, sEQWordsHard.Length - 1);
+				iIndex = Random.Range (0, sEQWordsHard.Length);
 				break;
 		}
 		
@@ -295,10 +294,10 @@ public class WORDGAME : MonoBehaviour
 			switch (GM_Current)
 			{
 				case GameMode.Easy:
-					iIndex = Random.Range(0, sEQWords.Length - 1);
+					iIndex = Random.Range(0, sEQWords.Length);
 					break;
 				case GameMode.Hard:
-					iIndex = Random.Range (0, sEQWordsHard.Length - 1);
+					iIndex = Random.Range (0, sEQWordsHard.Length);
 					break;
 			}
 		}
@@ -440,8 +439,8 @@ public class WORDGAME : MonoBehaviour
 		
 		// Moves each group back by half the last letter's position so the row is centred: a last
 		// letter at 3.6 gives an offset of -1.8.
-		trGuessGroup.SetLocalPosition (1, (Letters[Letters.Length - 1].gameObject.transform.localPosition.x / 2) * -1);
-		trLetterGroup.SetLocalPosition (1, (Letters[Letters.Length - 1].gameObject.transform.localPosition.x / 2) * -1);
+		trGuessGroup.SetLocalPosition (0, (Letters[Letters.Length - 1].gameObject.transform.localPosition.x / 2) * -1);
+		trLetterGroup.SetLocalPosition (0, (Letters[Letters.Length - 1].gameObject.transform.localPosition.x / 2) * -1);
 	}
 	
 	
@@ -604,7 +603,7 @@ public class WORDGAME : MonoBehaviour
 			}
 		}
 		
-		
+		UpdateGuessWord();
 	}
 	
 	
