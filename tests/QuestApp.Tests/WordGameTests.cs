@@ -464,6 +464,7 @@ public class WordGameTests
 		Assert.Null(Find("Alert"));
 
 		Tap("Reset");
+		Host.Frames(10);
 		string odd = Enumerable.Range(0, 200).Select(i => root.Shuffle().Substring(0, 3)).First(x => !MyDictionary.MD.lDictionary.Contains(x));
 		Spell(odd);
 		Tap("Check");
