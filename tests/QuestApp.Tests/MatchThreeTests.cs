@@ -68,7 +68,6 @@ public class MatchThreeTests
 		Host.RegisterPrefab("Block", BlockPrefab);
 		Host.RegisterPrefab("ChainText", () => { GameObject go = new GameObject("ChainText"); go.AddComponent<TextMesh>().text = "Great!"; go.AddComponent<ChainText>(); return go; });
 		Scene s = new Scene();
-		GLOBAL.BOM_ChapterLock = new int[20]; // its initializer's value: World.Fresh cannot rerun type initializers on .NET 10
 		Host.Build(() =>
 		{
 			World.Camera();

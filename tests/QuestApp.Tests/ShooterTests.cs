@@ -238,7 +238,6 @@ public class ShooterTests
 	static void Fresh(bool tutorialShown = true)
 	{
 		World.Fresh();
-		GLOBAL.BOM_ChapterLock = new int[20]; // its static initializer, which World.Fresh cannot rerun on .NET 10
 		if (tutorialShown) PlayerPrefs.SetInt("BShowedTutorial_SHOOTER", 1);
 	}
 

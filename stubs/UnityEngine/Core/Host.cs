@@ -25,7 +25,8 @@ namespace UnityEngine
 
 		// Everything back to a fresh launch. playerPrefsPath: a file, or "" (the default) to keep PlayerPrefs in memory.
 		// playerPrefsPath null: the PLAYERPREFS_PATH file (or the default file), as on the device.
-		public static void Reset(string playerPrefsPath = "")
+		// randomSeed: UnityEngine.Random starts from it, so a run repeats itself.
+		public static void Reset(string playerPrefsPath = "", int randomSeed = 1)
 		{
 			Engine.Reset();
 			Time.Reset(); Input.Reset(); Application.Reset(); Screen.Reset(); Handheld.Reset();
@@ -37,6 +38,7 @@ namespace UnityEngine
 			WWW.Reset();
 			lLog.Clear(); lErrors.Clear();
 			fStep = 1f / 30f;
+			Random.seed = randomSeed;
 		}
 
 		public static void AddResourcesFolder(string path) { Resources.lFolders.Add(path); }
