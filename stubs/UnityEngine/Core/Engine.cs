@@ -540,8 +540,9 @@ namespace UnityEngine
 					}
 				}
 				Each("Update");
-				foreach (GameObject go in SceneObjects())
-					foreach (Component c in go.lComponents.ToArray())
+				// Moving a transform changes no object or component list, so no copies are taken.
+				foreach (GameObject go in lObjects)
+					foreach (Component c in go.lComponents)
 						if (c is NavMeshAgent agent) agent.Move(Time.deltaTime);
 				RunCoroutines(false);
 				RunInvokes();
