@@ -47,7 +47,7 @@ public class Bullet : MonoBehaviour {
 			if (iDamageType1 == 2) Bomb ();
 			else {
 				E.TakeDamage ( fDamage, iDamageType1, iDamageType2, iDamageType3);
-				T.Attack();
+				if (T != null) T.Attack();
 			}
 		}
 		else if (T != null) T.Attack();

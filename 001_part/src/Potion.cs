@@ -333,6 +333,8 @@ public class Potion : MonoBehaviour
 				ALCHEMY.AL.dConnectionCheck	-= CheckConnection;
 				ALCHEMY.AL.dConnectionOff -= ConnectionOff;
 			}
+			ALCHEMY.AL.dClearPotions -= Die;
+			ALCHEMY.AL.dClearPotions -= Reset;
 
 			Instantiate (goPotionShatter, transform.position, goPotionShatter.transform.rotation);
 			

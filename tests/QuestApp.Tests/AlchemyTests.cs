@@ -186,6 +186,9 @@ public class AlchemyTests
 	{
 		World.Fresh();
 		Table t = Build();
+		// A potion shattered earlier in the round is not reset by the clear.
+		Tap(t.potions[1]); Tap(t.potions[4]); Host.Seconds(1.5f); Tap(t.potions[1]);
+		t.potions[4] = At(AL.BaseGrid[3].goGrid.transform.position);
 		int[,] pairs = { { 1, 3 }, { 1, 2 }, { 3, 4 }, { 2, 4 } };
 		for (int k = 0; k < 4; k++)
 		{

@@ -393,18 +393,21 @@ public class TowerDefenceTests
 		Play(s);
 		TowerPost post0 = s.post0.GetComponent<TowerPost>(), post1 = Post(p1);
 		Host.Tap(s.post0); Host.Tap(s.add1.gameObject);
-		Host.Tap(post1.gameObject); Host.Tap(s.add2.gameObject);
+		Host.Tap(post1.gameObject); Host.Tap(s.add3.gameObject);
+		// The tower used up by crafting has a shot in flight: when it lands the tower is gone and fires no more.
+		Tower used = post1.Tower_Current;
+		Assert.True(Host.Until(() => Object.FindObjectsOfType(typeof(Bullet)).Any(b => ((Bullet)b).T == used)));
 		Host.Tap(s.post0);
 		Assert.True(s.craft.gameObject.activeSelf);
 		Host.Tap(s.craft.gameObject);
 
 		Assert.True(post1.CraftButton.gameObject.activeSelf);
-		Assert.Equal("ADD \n Damage", post1.tmCraftText.text);
+		Assert.Equal("ADD \n Range", post1.tmCraftText.text);
 		Assert.False(Post(empty).CraftButton.gameObject.activeSelf);
 		Host.Tap(post1.CraftButton.gameObject);
 		Host.Step();
 		Assert.True(post1.Tower_Current == null);
-		Assert.True(post0.Tower_Current.bMaxDamage);
+		Assert.True(post0.Tower_Current.bMaxRadius);
 		Assert.False(post1.CraftButton.gameObject.activeSelf);
 
 		Assert.True(Host.Until(() => post0.Tower_Current.iEnemiesInRange > 0));
@@ -412,9 +415,10 @@ public class TowerDefenceTests
 		Host.Tap(s.selfDestruct.gameObject);
 		Host.Seconds(1f);
 		Assert.True(post0.Tower_Current == null);
+		Assert.Null(Object.FindObjectOfType(typeof(Bullet)));
 		Assert.Null(GameObject.Find("Explosion(Clone)"));
-		Assert.Equal("94", s.game.tmPlayerGold.text);
 		Assert.Empty(Host.Errors);
+		Assert.Equal("108", s.game.tmPlayerGold.text);
 	}
 
 	[Fact]

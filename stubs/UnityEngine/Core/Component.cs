@@ -11,8 +11,10 @@ namespace UnityEngine
 
 		internal virtual void OnCloned() { }
 
-		public GameObject gameObject { get { return goOwner; } }
-		public Transform transform { get { return goOwner.transform; } }
+		// As in Unity, a destroyed component's gameObject and transform are gone.
+		public GameObject gameObject { get { Alive(); return goOwner; } }
+		public Transform transform { get { Alive(); return goOwner.transform; } }
+		void Alive() { if (bDestroyed) throw new MissingReferenceException("The object of type '" + GetType().Name + "' has been destroyed but you are still trying to access it."); }
 		public override string name { get { return goOwner != null ? goOwner.name : base.name; } set { if (goOwner != null) goOwner.name = value; } }
 		public string tag { get { return goOwner.tag; } set { goOwner.tag = value; } }
 		public bool CompareTag(string tag) { return goOwner.tag == tag; }
@@ -45,6 +47,11 @@ namespace UnityEngine
 		public Animation animation { get { return goOwner.animation; } }
 		public AudioSource audio { get { return goOwner.audio; } }
 		public ParticleSystem particleSystem { get { return goOwner.particleSystem; } }
+	}
+
+	public class MissingReferenceException : Exception
+	{
+		public MissingReferenceException(string message) : base(message) { }
 	}
 
 	public class Behaviour : Component
