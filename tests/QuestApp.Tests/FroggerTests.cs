@@ -56,6 +56,7 @@ public class FroggerTests
 				World.Add<SwipeDirection>("Swipe");
 				Music m = World.Add<Music>("Music");
 				m.AS = music = m.gameObject.AddComponent<AudioSource>();
+				music.clip = (AudioClip)Resources.Load("Music/Freeport_loop"); music.loop = true;
 
 				GameObject player = World.Object("Player", new Vector3(0f, -8f, 0f));
 				player.tag = "Player";

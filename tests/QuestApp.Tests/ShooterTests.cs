@@ -138,6 +138,7 @@ public class ShooterTests
 			World.Camera().gameObject.AddComponent<CameraShake>();
 			World.Add<SoundController>("Sounds").goSound = Prefab("Sound", () => { var g = new GameObject("Sound"); g.AddComponent<PlaySound>().AS = g.AddComponent<AudioSource>(); return g; });
 			pm = World.Add<PlayMusic>("Music"); pm.AS = pm.gameObject.AddComponent<AudioSource>();
+			pm.AS.loop = true;
 			World.Add<MyGameCenter>("GameCenter");
 			var ahw = World.Add<AchievementHelperWindow>("AchievementHelper");
 			ahw.goWindow = H("Window", ahw.transform); ahw.goEndText = ahw.goBlack = O("EndText", ahw.goWindow.transform);

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -11,7 +10,6 @@ public class WidgetsTests
 	static void Fresh()
 	{
 		World.Fresh();
-		Host.AddResourcesFolder(Path.Combine(AppContext.BaseDirectory, "Resources"));
 	}
 
 	static string Tex(GameObject go) { Texture t = go.renderer.material.mainTexture; return t == null ? null : t.name; }
@@ -23,8 +21,11 @@ public class WidgetsTests
 	{
 		SoundController sc = World.Add<SoundController>("SoundController");
 		sc.goSound = Host.MakePrefab(() => { PlaySound ps = new GameObject("Sound").AddComponent<PlaySound>(); ps.AS = ps.gameObject.AddComponent<AudioSource>(); return ps.gameObject; });
-		SoundLimit sl = Host.Serialized<SoundLimit>(); sl.name = "Explosion"; sl.limit = 1;
-		sc.limit.Add(sl);
+		foreach (string name in new[] { "Explosion", "Explosoin" })
+		{
+			SoundLimit sl = Host.Serialized<SoundLimit>(); sl.name = name; sl.limit = 1;
+			sc.limit.Add(sl);
+		}
 	}
 
 	[Fact]
@@ -117,6 +118,11 @@ public class WidgetsTests
 		SoundController.SC.Play("Explosion");
 		Host.Frames(2);
 		GLOBAL_OPTIONS.BSoundOn = true;
+		// A name with no sound dies on its first frame and frees its slot.
+		SoundController.SC.Play("Explosoin");
+		Host.Frames(2);
+		Assert.Empty(Object.FindObjectsOfType(typeof(PlaySound)));
+		Assert.Equal(0, SoundController.SC.limit[1].inscene);
 		SoundController.SC.Play("Explosion");
 		SoundController.SC.PlayOptions("Explosion", 0.5f, 2f);
 		PlaySound p = Assert.Single(Playing());
@@ -139,7 +145,7 @@ public class WidgetsTests
 		m.Stop();
 		Assert.Null(m.AS.clip);
 
-		s.PlayMusic(clip); s.Play(new AudioClip());
+		s.PlayMusic(clip); s.Play(new AudioClip { length = 1f });
 		s.PauseMusic();
 		Assert.True(s.AS.isPlaying);
 		Assert.False(s.ASMusic.isPlaying);

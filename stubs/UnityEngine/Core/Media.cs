@@ -25,7 +25,7 @@ namespace UnityEngine
 		public float time { get { return bPlaying ? Time.time - fStart : 0f; } set { fStart = Time.time - value; } }
 		public bool isPlaying
 		{
-			get { return bPlaying && (loop || clip == null || clip.length <= 0f || Time.time - fStart < clip.length); }
+			get { return bPlaying && clip != null && (loop || Time.time - fStart < clip.length); }
 		}
 		public void Play() { bPlaying = true; fStart = Time.time; }
 		public void Play(ulong delay) { Play(); }

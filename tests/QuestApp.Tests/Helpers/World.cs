@@ -10,6 +10,7 @@ public static class World
 	public static void Fresh()
 	{
 		Host.Reset();
+		Host.AddResourcesFolder(System.IO.Path.Combine(AppContext.BaseDirectory, "Resources"));
 		Vuforia.DataSet.ResetAll();
 		Vuforia.TrackerManager.ResetAll();
 		Prime31.TwitterManager.ResetAll();
