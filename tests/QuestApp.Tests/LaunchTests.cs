@@ -90,7 +90,7 @@ public class LaunchTests
 	}
 
 	[Fact]
-	public void L3_ServerErrorShowsTheErrorWindowWithItsText()
+	public void L3_ServerDownOpensServerErrorOtherErrorsTheErrorWindowWithItsText()
 	{
 		World.Fresh();
 		Environment.SetEnvironmentVariable("STANDIN_SERVER", "http://127.0.0.1:1");
@@ -98,10 +98,19 @@ public class LaunchTests
 		{
 			LaunchScenes.Register();
 			Host.LoadLevel("0_MainMenu");
-			Assert.True(Host.Until(() => Find("Error") != null));
-			Assert.NotEqual("", Find("ErrorText").GetComponent<TextMesh>().text);
+			Assert.True(Host.Until(() => Find("ServerError") != null));
+			Assert.Null(Find("Error"));
 		}
 		finally { Environment.SetEnvironmentVariable("STANDIN_SERVER", null); }
+
+		World.Fresh();
+		using (Session.EmptyReplies(500))
+		{
+			LaunchScenes.Register();
+			Host.LoadLevel("0_MainMenu");
+			Assert.True(Host.Until(() => Find("Error") != null));
+			Assert.Equal("500 Internal\nServer Error", Find("ErrorText").GetComponent<TextMesh>().text);
+		}
 	}
 
 	[Fact]

@@ -77,6 +77,10 @@ namespace UnityEngine
 				foreach (var h in res.Content.Headers) dHeaders[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
 				if ((int)res.StatusCode >= 400) sError = (int)res.StatusCode + " " + res.ReasonPhrase;
 			}
+			catch (HttpRequestException e) when (e.HttpRequestError == HttpRequestError.ConnectionError)
+			{
+				sError = "couldn't connect to host";
+			}
 			catch (Exception e)
 			{
 				sError = e.InnerException != null ? e.InnerException.Message : e.Message;

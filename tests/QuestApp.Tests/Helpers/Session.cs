@@ -46,8 +46,8 @@ public static class Session
 		return server.App.GetState().Player(SystemInfo.deviceUniqueIdentifier);
 	}
 
-	// STANDIN_SERVER points at a server whose every reply is empty, until disposed.
-	public static IDisposable EmptyReplies()
+	// STANDIN_SERVER points at a server whose every reply is empty (with that status), until disposed.
+	public static IDisposable EmptyReplies(int status = 200)
 	{
 		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
 		free.Start();
@@ -56,7 +56,7 @@ public static class Session
 		HttpListener l = new HttpListener();
 		l.Prefixes.Add("http://127.0.0.1:" + port + "/");
 		l.Start();
-		new Thread(() => { try { while (true) l.GetContext().Response.Close(); } catch (Exception) { } }) { IsBackground = true }.Start();
+		new Thread(() => { try { while (true) { HttpListenerResponse r = l.GetContext().Response; r.StatusCode = status; r.Close(); } } catch (Exception) { } }) { IsBackground = true }.Start();
 		Environment.SetEnvironmentVariable("STANDIN_SERVER", "http://127.0.0.1:" + port);
 		return new Closer(() => { Environment.SetEnvironmentVariable("STANDIN_SERVER", null); l.Stop(); });
 	}
