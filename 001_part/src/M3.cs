@@ -176,8 +176,6 @@ namespace MATCHTHREE
 			SelectedBlock2 = b;
 			bSwap1 = SelectedBlock1;
 			bSwap2 = b;
-			SelectedBlock1 = null;
-			SelectedBlock2 = null;
 			SelectionCross.SC.Reset();
 
 			bPlayAnimations = true;
@@ -205,6 +203,8 @@ namespace MATCHTHREE
 		/// a moment, so the last block's own change to NotSelected has run before any block is moved again.
 		/// </summary>
 		public static void BlocksDoneMoving () {
+			SelectedBlock1 = null;
+			SelectedBlock2 = null;
 			if (bSwapBack) {
 				bSwapBack = false;
 				ChangeState(GameStateM3.Play, 0);

@@ -184,6 +184,17 @@ public class MatchThreeTests
 
 	static void Drag(Block from, Block to) { Host.Drag(Host.ScreenPoint(from.gameObject), Host.ScreenPoint(to.gameObject)); }
 
+	// Each block drawn at its own cell and not lit, and nothing left selected on the board.
+	static void Placed(params Block[] blocks)
+	{
+		foreach (Block b in blocks)
+		{
+			Assert.Equal(M3.goPlayGrid[b.iArrayNumber].transform.position, b.transform.position);
+			Assert.Equal(BlockState.NotSelected, b.BS_Current);
+		}
+		Assert.Null(M3.SelectedBlock1);
+	}
+
 	[Fact]
 	public void M1_LevelSelect_LockedTileIgnoresTheTapUnlockedTileStartsItsLevel()
 	{
@@ -262,6 +273,7 @@ public class MatchThreeTests
 		Assert.True(Host.Until(Still));
 		Assert.Equal(2, other.iArrayNumber / M3.iColumns);
 		Assert.Equal(1, other.iArrayNumber % M3.iColumns);
+		Placed(other);
 		Assert.Equal(25, Object.FindObjectsOfType(typeof(Block)).Length);
 		Assert.Empty(Host.Errors);
 	}
@@ -284,6 +296,7 @@ public class MatchThreeTests
 
 		Assert.Equal(1, a.iArrayNumber);
 		Assert.Equal(0, b.iArrayNumber);
+		Placed(a, b);
 		Assert.Equal("2", s.Rules.tmMoveModeCurrent.text);
 		Assert.Equal("0", s.Rules.tmScore.text);
 		Assert.Equal(time, s.Rules.tmTimeLimit.text);
@@ -420,6 +433,7 @@ public class MatchThreeTests
 
 		Assert.Equal(3 * 5 + 3, a.iArrayNumber);
 		Assert.Equal(3 * 5 + 4, b.iArrayNumber);
+		Placed(a, b);
 		Assert.Equal("0", s.Rules.tmScore.text);
 		Host.Seconds(s.Balance.iHintTime + 0.5f);
 		int hinted = 0;
