@@ -28,6 +28,7 @@ namespace ALCHEMY
 		public static GridPosition[] BaseGrid;
 		public static int iBaseGridIndex;
 		public static TextMesh tmScore;
+		static bool bMixed;
 
 		// 1 red, 2 yellow, 3 blue and 4 green make 5 purple, 6 orange, 7 magenta and 8 yellow-green.
 		public static readonly Combo[] Combos = {
@@ -56,6 +57,7 @@ namespace ALCHEMY
 		public static void ResetOpenPosition (Potion potion)
 		{
 			potion.PourReset ();
+			bMixed = false;
 			if (potion1 == potion) {potion1 = null;}
 			if (potion2 == potion) {potion2 = null;}
 		}
@@ -93,7 +95,8 @@ namespace ALCHEMY
 		public static void PotionResults ()
 		{
 			if (potion1 != null && potion2 != null && potion1.PS_Current == PotionState.Used && potion2.PS_Current == PotionState.Used) {
-				Mix ();
+				// A pair already mixed stays as it is when the potion it replaced gets home.
+				if (bMixed == false) {Mix ();}
 			}
 			else if (potion1 != null || potion2 != null) {
 				if (dConnectionCheck != null) {dConnectionCheck ();}
@@ -108,6 +111,7 @@ namespace ALCHEMY
 			int iCombo = OpenCombo (potion1.iPotionNumber, potion2.iPotionNumber);
 			if (iCombo > 0) {
 				Combos[iCombo].bCombinationFound = true;
+				bMixed = true;
 				potion1.Pour ();
 				potion2.Pour ();
 				GridMaker.GM.StartCoroutine (CreatePotion (iCombo, true));

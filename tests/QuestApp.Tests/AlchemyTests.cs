@@ -80,7 +80,7 @@ public class AlchemyTests
 	}
 
 	[Fact]
-	public void MixingRedAndBlueMakesPurpleOnTheGridAndScores()
+	public void MixingRedAndBlueMakesPurpleThenYellowTakingBluesSpotMakesOrange()
 	{
 		World.Fresh();
 		Table t = Build();
@@ -99,9 +99,14 @@ public class AlchemyTests
 		Assert.Equal("1", t.score.text);
 		Assert.Equal("1", t.potions[1].tmDebugPotionCount.text);
 
-		Tap(t.potions[3]);
+		Tap(t.potions[2]);
+		Host.Seconds(1.5f);
+		Assert.Null(GameObject.Find("Shatter(Clone)"));
 		Assert.Equal(AL.BaseGrid[2].goGrid.transform.position, t.potions[3].transform.position);
 		Assert.False(t.potions[3].goPour.activeSelf);
+		Assert.Equal(AL.trPotionPosition2.position, t.potions[2].transform.position);
+		Assert.Equal(t.mc.Orange, At(t.gm.gpGridPosition[1].goGrid.transform.position).renderer.material.color);
+		Assert.Equal("2", t.score.text);
 	}
 
 	[Fact]
