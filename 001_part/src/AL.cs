@@ -5,11 +5,21 @@ namespace ALCHEMY
 {
 	/// <summary>
 	/// The alchemy table: two mixing spots, the combination table (indexed by the potion a pair makes),
-	/// the base grid of potions to mix, and the score kept on the GridMaker grid. The scene's host sets the
-	/// transforms, the potion prefab, the base grid and the score text.
+	/// the base grid of potions to mix, and the score kept on the GridMaker grid. The scene sets the
+	/// spots, the potion prefab, the base grid, the score text and the combinations on this component;
+	/// Awake hands them to the static members that Potion and GridMaker read.
 	/// </summary>
-	public static class AL
+	public class AL : MonoBehaviour
 	{
+		public Transform trPosition1;
+		public Transform trPosition2;
+		public Transform trPosition_Create;
+		public GameObject goPotionPrefab;
+		public GridPosition[] gpBaseGrid;
+		public TextMesh tmScoreText;
+		// 1 red, 2 yellow, 3 blue and 4 green make 5 purple, 6 orange, 7 magenta and 8 yellow-green.
+		public Combo[] Combinations;
+
 		public delegate void DPotion ();
 		public static DPotion dPotionCounts;
 		public static DPotion dConnectionCheck;
@@ -29,15 +39,26 @@ namespace ALCHEMY
 		public static int iBaseGridIndex;
 		public static TextMesh tmScore;
 		static bool bMixed;
+		public static Combo[] Combos;
 
-		// 1 red, 2 yellow, 3 blue and 4 green make 5 purple, 6 orange, 7 magenta and 8 yellow-green.
-		public static readonly Combo[] Combos = {
-			new Combo (), new Combo (), new Combo (), new Combo (), new Combo (),
-			new Combo { iPotion1 = 1, iPotion2 = 3 },
-			new Combo { iPotion1 = 1, iPotion2 = 2 },
-			new Combo { iPotion1 = 3, iPotion2 = 4 },
-			new Combo { iPotion1 = 2, iPotion2 = 4 }
-		};
+		// A table started afresh: both spots empty and no listeners from an earlier visit.
+		void Awake ()
+		{
+			trPotionPosition1 = trPosition1;
+			trPotionPosition2 = trPosition2;
+			trPotionPosition_Create = trPosition_Create;
+			goPotion = goPotionPrefab;
+			BaseGrid = gpBaseGrid;
+			tmScore = tmScoreText;
+			Combos = Combinations;
+			potion1 = null;
+			potion2 = null;
+			bMixed = false;
+			dPotionCounts = null;
+			dConnectionCheck = null;
+			dConnectionOff = null;
+			dClearPotions = null;
+		}
 
 		public static bool HasOpenPosition ()
 		{

@@ -32,18 +32,18 @@ public class AlchemyTests
 	{
 		public Potion[] potions = new Potion[5];
 		public GridMaker gm;
+		public AL al;
 		public MixColors mc;
 		public TextMesh score;
 	}
 
+	// The alchemy scene as its scene file builds it: a fresh table each time the level loads.
 	static Table Build()
 	{
 		Host.RegisterPrefab("Shatter", () => new GameObject("Shatter"));
 		Host.RegisterPrefab("Potion", () => MakePotion("Potion", Vector3.zero, 0).gameObject);
-		// The combination table is fixed data that World.Fresh keeps; a fresh launch has nothing found yet.
-		foreach (Combo c in AL.Combos) c.bCombinationFound = false;
 		Table t = new Table();
-		Host.Build(() =>
+		Host.RegisterScene("Alchemy", () =>
 		{
 			World.Camera();
 			t.mc = World.Add<MixColors>("MixColors");
@@ -52,20 +52,26 @@ public class AlchemyTests
 			t.gm = World.Add<GridMaker>("Grid");
 			t.gm.trStartPosition = World.Object("Start", new Vector3(-4.5f, 7f, 0f)).transform;
 			t.gm.gpGridPosition = new GridPosition[4];
-			AL.BaseGrid = new GridPosition[4];
+			AL al = t.al = World.Add<AL>("Table");
+			al.gpBaseGrid = new GridPosition[4];
 			for (int i = 0; i < 4; i++)
 			{
 				t.gm.gpGridPosition[i] = new GridPosition { goGrid = World.Object("" + i, new Vector3(-4.5f + 3f * i, 7f, 0f)) };
-				AL.BaseGrid[i] = new GridPosition { goGrid = World.Object("Base" + i, new Vector3(-4.5f + 3f * i, -7f, 0f)), bUsed = true, iPotionNumber = i + 1 };
-				t.potions[i + 1] = MakePotion("Potion" + (i + 1), AL.BaseGrid[i].goGrid.transform.position, i + 1);
+				al.gpBaseGrid[i] = new GridPosition { goGrid = World.Object("Base" + i, new Vector3(-4.5f + 3f * i, -7f, 0f)), bUsed = true, iPotionNumber = i + 1 };
+				t.potions[i + 1] = MakePotion("Potion" + (i + 1), al.gpBaseGrid[i].goGrid.transform.position, i + 1);
 			}
-			AL.trPotionPosition1 = World.Object("Spot1", new Vector3(-2f, 0f, 0f)).transform;
-			AL.trPotionPosition2 = World.Object("Spot2", new Vector3(2f, 0f, 0f)).transform;
-			AL.trPotionPosition_Create = World.Object("Create", new Vector3(0f, 3f, 0f)).transform;
-			AL.goPotion = (GameObject)Resources.Load("Potion");
-			t.score = World.Text("Score");
-			AL.tmScore = t.score;
+			al.trPosition1 = World.Object("Spot1", new Vector3(-2f, 0f, 0f)).transform;
+			al.trPosition2 = World.Object("Spot2", new Vector3(2f, 0f, 0f)).transform;
+			al.trPosition_Create = World.Object("Create", new Vector3(0f, 3f, 0f)).transform;
+			al.goPotionPrefab = (GameObject)Resources.Load("Potion");
+			al.tmScoreText = t.score = World.Text("Score");
+			al.Combinations = new[] {
+				new Combo(), new Combo(), new Combo(), new Combo(), new Combo(),
+				new Combo { iPotion1 = 1, iPotion2 = 3 }, new Combo { iPotion1 = 1, iPotion2 = 2 },
+				new Combo { iPotion1 = 3, iPotion2 = 4 }, new Combo { iPotion1 = 2, iPotion2 = 4 }
+			};
 		});
+		Host.LoadLevel("Alchemy");
 		Host.Step();
 		return t;
 	}
@@ -89,8 +95,8 @@ public class AlchemyTests
 		Tap(t.potions[1]);
 		Tap(t.potions[3]);
 
-		Assert.Equal(AL.trPotionPosition1.position, t.potions[1].transform.position);
-		Assert.Equal(AL.trPotionPosition2.position, t.potions[3].transform.position);
+		Assert.Equal(t.al.trPosition1.position, t.potions[1].transform.position);
+		Assert.Equal(t.al.trPosition2.position, t.potions[3].transform.position);
 		Assert.True(t.potions[1].goPour.activeSelf && t.potions[3].goPour.activeSelf);
 		Potion made = At(t.gm.gpGridPosition[0].goGrid.transform.position);
 		Assert.NotNull(made);
@@ -102,9 +108,9 @@ public class AlchemyTests
 		Tap(t.potions[2]);
 		Host.Seconds(1.5f);
 		Assert.Null(GameObject.Find("Shatter(Clone)"));
-		Assert.Equal(AL.BaseGrid[2].goGrid.transform.position, t.potions[3].transform.position);
+		Assert.Equal(t.al.gpBaseGrid[2].goGrid.transform.position, t.potions[3].transform.position);
 		Assert.False(t.potions[3].goPour.activeSelf);
-		Assert.Equal(AL.trPotionPosition2.position, t.potions[2].transform.position);
+		Assert.Equal(t.al.trPosition2.position, t.potions[2].transform.position);
 		Assert.Equal(t.mc.Orange, At(t.gm.gpGridPosition[1].goGrid.transform.position).renderer.material.color);
 		Assert.Equal("2", t.score.text);
 	}
@@ -120,33 +126,42 @@ public class AlchemyTests
 
 		Assert.True(t.potions[4] == null);
 		Assert.NotNull(GameObject.Find("Shatter(Clone)"));
-		Potion green = At(AL.BaseGrid[3].goGrid.transform.position);
+		Potion green = At(t.al.gpBaseGrid[3].goGrid.transform.position);
 		Assert.NotNull(green);
 		Assert.Equal(Color.green, green.renderer.material.color);
-		Assert.Equal(AL.trPotionPosition1.position, t.potions[1].transform.position);
+		Assert.Equal(t.al.trPosition1.position, t.potions[1].transform.position);
 	}
 
 	[Fact]
-	public void LevelSelectLocksTheLevelsNotYetReached()
+	public void LevelSelectLocksTheLevelsNotYetReachedAndTheTableStartsAfreshOnReturn()
 	{
 		World.Fresh();
 		Table t = Build();
-		Tap(t.potions[2]);
-		Tap(t.potions[4]);
+		Tap(t.potions[1]);
+		Tap(t.potions[3]);
 
 		Renderer[] locks = new Renderer[5];
-		Host.Build(() =>
+		Host.RegisterScene("AlchemyLevels", () =>
 		{
 			LevelProgression_ALCHEMY lp = World.Add<LevelProgression_ALCHEMY>("Levels");
 			for (int i = 0; i < 5; i++) locks[i] = World.Box("Lock" + i, Vector3.zero).GetComponent<Renderer>();
 			lp.reLocks = locks;
 		});
+		Host.LoadLevel("AlchemyLevels");
 		Host.Step();
 
 		Assert.False(locks[2].enabled);
 		Assert.True(locks[3].enabled);
 		Assert.True(locks[4].enabled);
 		Assert.Equal(1, PlayerPrefs.GetInt("BUnlockLevel2_ALCHEMY"));
+
+		Host.LoadLevel("Alchemy");
+		Host.Step();
+		Tap(t.potions[1]);
+		Tap(t.potions[3]);
+		Assert.Null(GameObject.Find("Shatter(Clone)"));
+		Assert.Equal(t.mc.Purple, At(t.gm.gpGridPosition[0].goGrid.transform.position).renderer.material.color);
+		Assert.Empty(Host.Errors);
 	}
 
 	[Fact]
@@ -161,7 +176,7 @@ public class AlchemyTests
 		Assert.False(t.potions[4].goSelection.activeSelf);
 
 		Tap(t.potions[1]);
-		Assert.Equal(AL.BaseGrid[0].goGrid.transform.position, t.potions[1].transform.position);
+		Assert.Equal(t.al.gpBaseGrid[0].goGrid.transform.position, t.potions[1].transform.position);
 		Assert.False(t.potions[2].goSelection.activeSelf);
 		Assert.False(t.potions[3].goSelection.activeSelf);
 	}
@@ -202,7 +217,7 @@ public class AlchemyTests
 		Assert.Equal(4, Object.FindObjectsOfType(typeof(Potion)).Length);
 		for (int i = 1; i <= 4; i++)
 		{
-			Assert.Equal(AL.BaseGrid[i - 1].goGrid.transform.position, t.potions[i].transform.position);
+			Assert.Equal(t.al.gpBaseGrid[i - 1].goGrid.transform.position, t.potions[i].transform.position);
 			Assert.Equal("2", t.potions[i].tmDebugPotionCount.text);
 			Assert.False(t.potions[i].goPour.activeSelf);
 		}
