@@ -65,9 +65,6 @@ public class PauseOptions_SHOOTER : MonoBehaviour
 	{
 		if(GLOBAL_SHOOTER.BMusicOn)
 		{
-			// Turning shooter music or sound on also sets GLOBAL.BSoundOn, but turning it off
-			// leaves that flag as it is.
-			GLOBAL.BSoundOn = true;
 			musicToggle.SetTextureState(0);
 		}
 		

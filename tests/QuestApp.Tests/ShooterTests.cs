@@ -434,6 +434,9 @@ public class ShooterTests
 			Assert.Same(po.musicToggle.txStateTexture[1], po.musicToggle.renderer.material.mainTexture);
 			Tap(resume);
 			Assert.False(pm.AS.isPlaying);
+			Tap(pause); Tap(po.musicToggle); Tap(resume);
+			Assert.True(pm.AS.isPlaying);
+			Assert.Same(po.soundToggle.txStateTexture[1], po.soundToggle.renderer.material.mainTexture);
 			Shoot(NewEnemy());
 			Assert.DoesNotContain(UnityEngine.Object.FindObjectsOfType(typeof(PlaySound)), p => ((PlaySound)p).AS.isPlaying);
 			NoErrors();
