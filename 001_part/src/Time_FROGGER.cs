@@ -12,11 +12,19 @@ public class Time_FROGGER : MonoBehaviour
 
     public float fEndlessTime;
 
+    // The level clock's own length, kept while level 5 overwrites fTotalTime.
+    private float fLevelTime;
+
     public HealthBar timeBar;
 
     public delegate void DOnTimesUp();
 
     public AnimationCurve endlessTimeCurve;
+
+    void Awake()
+    {
+        fLevelTime = fTotalTime;
+    }
 
     void OnEnable()
     {
@@ -37,6 +45,7 @@ public class Time_FROGGER : MonoBehaviour
     void Reset()
     {
         print("Reset()");
+        fTotalTime = fLevelTime;
         fCurrentTime = fTotalTime;
         fTimeCurveIndex = 0;
     }

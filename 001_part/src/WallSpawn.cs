@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// Hides every child wall at start, then shows 10 more at random each time an endless goal is
-/// reached.
+/// Hides every child wall at start and at each level start, then shows 10 more at random each
+/// time an endless goal is reached.
 /// </summary>
 public class WallSpawn : MonoBehaviour 
 {
@@ -25,7 +25,16 @@ public class WallSpawn : MonoBehaviour
 	void Start () 
     {
         IndexWalls();
+        GameState_FROGGER.GSF.dOnStart += new GameState_FROGGER.DOnStateChange(HideWalls);
 	}
+
+    void HideWalls()
+    {
+        foreach (GameObject goWall in lWall)
+        {
+            goWall.SetActive(false);
+        }
+    }
 
     void IndexWalls() 
     {

@@ -203,13 +203,18 @@ public class FroggerTests
 		Assert.True(s.orbs[0].enabled && s.orbs[1].enabled);
 		Assert.Equal(new Vector3(0f, -8f, 0f), s.trPlayer.position);
 		Assert.InRange(s.Bar, 0.995f, 1f);
-		int iWalls = 0;
-		foreach (Transform t in s.trWalls.GetComponentsInChildren<Transform>(true)) if (t != s.trWalls && t.gameObject.activeSelf) iWalls++;
-		Assert.InRange(iWalls, 1, 10);
+		Assert.InRange(s.trWalls.GetComponentsInChildren<Transform>().Length - 1, 1, 10);
 
 		// The clock now runs for 30 * curve(0.1) = 15 seconds.
 		Host.Seconds(3f);
 		Assert.InRange(s.Bar, 0.79f, 0.81f);
+
+		// Level 1 after it has no endless walls and its own 20-second clock.
+		Host.Tap(s.pause.gameObject); Host.Tap(s.menuFromPause.gameObject);
+		s.Play(s.level1);
+		Assert.Single(s.trWalls.GetComponentsInChildren<Transform>());
+		Host.Seconds(2.9f);
+		Assert.InRange(s.Bar, 0.84f, 0.86f);
 	}
 
 	[Fact]
