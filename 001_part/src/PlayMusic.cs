@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Music player for the minigame; every call does nothing while GLOBAL_OPTIONS.BMusicOn is false.
+/// Music player for the minigame; every call but Pause does nothing while GLOBAL_OPTIONS.BMusicOn
+/// is false.
 /// </summary>
 public class PlayMusic : MonoBehaviour
 {
@@ -66,11 +67,6 @@ public class PlayMusic : MonoBehaviour
 	
 	public void Pause()
 	{
-		if(!GLOBAL_OPTIONS.BMusicOn)
-		{
-			return;	
-		}
-	
 		print("Pause = " + sMusicname);
 		AS.Pause();
 	}

@@ -76,27 +76,26 @@ public class WidgetsTests
 		Fresh();
 		Button3D[] b = new Button3D[3];
 		Texture on = new Texture2D(1, 1) { name = "on" }, off = new Texture2D(1, 1) { name = "off" };
-		PauseOptions po = null;
+		PlayMusic pm = null;
 		Host.Build(() =>
 		{
 			World.Camera(); World.Add<E>("E");
 			for (int i = 0; i < 3; i++) { b[i] = World.Button("Toggle" + i, new Vector3(0f, 4f - 4f * i, 0f)); b[i].txStateTexture = new[] { on, off }; }
-			po = World.Add<PauseOptions>("PauseOptions");
+			PauseOptions po = World.Add<PauseOptions>("PauseOptions");
 			po.musicToggle = b[0]; po.soundToggle = b[1]; po.vibrateToggle = b[2];
+			pm = World.Add<PlayMusic>("Music"); pm.AS = pm.gameObject.AddComponent<AudioSource>(); pm.AS.loop = true;
 		});
-		int music = 0;
-		po.dOnMusicOn += () => music++;
-		po.dOnMusicOff += () => music--;
 		Host.Step();
+		pm.Play("Freeport_loop");
 		Assert.Equal(new[] { "off", "off", "off" }, b.Select(x => Tex(x.gameObject)));
 
 		foreach (Button3D t in b) Host.Tap(t.gameObject);
 		Assert.Equal(new[] { "on", "on", "on" }, b.Select(x => Tex(x.gameObject)));
-		Assert.Equal(1, music);
+		Assert.True(pm.AS.isPlaying);
 		Assert.Equal(new[] { 1, 1, 1, 1 }, new[] { "MUSIC", "SOUND", "VIBRATE", "DefaultChanged" }.Select(k => PlayerPrefs.GetInt(k)));
 
 		Host.Tap(b[0].gameObject);
-		Assert.Equal(0, music);
+		Assert.False(pm.AS.isPlaying);
 		Assert.Equal("off", Tex(b[0].gameObject));
 		Assert.Equal(0, PlayerPrefs.GetInt("MUSIC"));
 	}
