@@ -195,7 +195,7 @@ public class MyTwitter : MonoBehaviour {
         } else {
             url = "http://quests.example/BadgeCheck/?sid=" +
                 JSON.J.sid + "&qID=" + GLOBAL.CurrentQuest.quest_id +
-                    "&twid=" + twitter_str_id + "&device=" + JSON.J.deviceType;
+                    "&twid=&device=" + JSON.J.deviceType;
         }
 
         print("BadgeCheck for quest " + GLOBAL.CurrentQuest.quest_id);

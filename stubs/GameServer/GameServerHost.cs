@@ -84,7 +84,6 @@ namespace GameServer
 					PlayerState p = state.Session(Q(req, "sid"));
 					if (p == null) return Results.Text("unknown session", "text/plain", null, 401);
 					if (!state.QuestExists(Q(req, "qID"))) return Results.Text("unknown quest", "text/plain", null, 404);
-					if (Q(req, "twid") != string.Empty) p.sTwitterId = Q(req, "twid");
 					p.Completed.Add(Q(req, "qID"));
 					return Json(new JsonObject { ["player_data"] = state.PlayerData(p) });
 				}

@@ -13,7 +13,6 @@ namespace GameServer
 		public string sUdid;
 		public string sSid;
 		public string sDevice;
-		public string sTwitterId;
 		public HashSet<string> Completed = new HashSet<string>();
 		public Dictionary<string, int> TriviaBest = new Dictionary<string, int>();
 		public JsonObject Craft;

@@ -23,7 +23,6 @@ public class SocialTests
 			Host.Tap(Find("Verify"));
 			Assert.True(Host.Until(() => Find("Completed") != null));
 			Assert.Contains("53", Session.Player(server).Completed);
-			Assert.Equal("1001", Session.Player(server).sTwitterId);
 		}
 	}
 
