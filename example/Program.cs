@@ -6,6 +6,7 @@ using UnityEngine;
 public static class Program
 {
 	static int iLogShown;
+	static bool bMissed;
 
 	public static int Main()
 	{
@@ -43,7 +44,7 @@ public static class Program
 		TapOn("Verify");
 		Wait("verify", () => Active("Completed"));
 		Show("website quest verified");
-		return 0;
+		return bMissed ? 1 : 0;
 	}
 
 	static bool Active(string name) { return GameObject.Find(name) != null; }
@@ -51,14 +52,14 @@ public static class Program
 	static void TapOn(string name)
 	{
 		GameObject go = GameObject.Find(name);
-		if (go == null) { Console.WriteLine("!! nothing named " + name + " on screen"); return; }
+		if (go == null) { Console.WriteLine("!! nothing named " + name + " on screen"); bMissed = true; return; }
 		Host.Tap(go);
 		Host.Step();
 	}
 
 	static void Wait(string what, Func<bool> condition)
 	{
-		if (!Host.Until(condition, 15f)) Console.WriteLine("!! timed out waiting for " + what);
+		if (!Host.Until(condition, 15f)) { Console.WriteLine("!! timed out waiting for " + what); bMissed = true; }
 	}
 
 	static void Show(string title)
