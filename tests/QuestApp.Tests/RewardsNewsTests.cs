@@ -109,7 +109,7 @@ public class RewardsNewsTests
 			Launch("6_Rewards");
 			Rewards r = RewardsScene();
 			RewardButton[] buttons = All<RewardButton>();
-			Assert.Equal(new[] { "Web Quest Wallpaper", "Lore Excerpt 1", "Book Of Magic Reward" }, buttons.Select(b => b.tmTitle.text).ToArray());
+			Assert.Equal(new[] { "Web Quest Wallpaper", "EQN Lore Excerpt 1", "Book Of Magic Reward" }, buttons.Select(b => b.tmTitle.text).ToArray());
 			Assert.Equal(new[] { "WALL-5101", "Lore", "BOOK-6500" }, buttons.Select(b => b.tmSubTitle.text).ToArray());
 			Assert.All(buttons, b => Assert.True(b.goNewReward.activeSelf));
 			Assert.True(r.trBottomBumper.renderer.enabled);
@@ -119,6 +119,7 @@ public class RewardsNewsTests
 			Host.Tap(buttons[1].gameObject);
 			Host.Step();
 			Assert.True(r.goShowLore.activeSelf);
+			Assert.Equal("EQN Lore Excerpt 1", Find("LoreTitle").GetComponent<TextMesh>().text);
 			Assert.Equal("Long ago the gems of the mine sang to the miners.", Find("LoreExcerpt").GetComponent<TextMesh>().text);
 			Host.Tap(buttons[2].gameObject);
 			Assert.True(r.goGoToQUAMEVIK.activeSelf);
