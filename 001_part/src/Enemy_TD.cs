@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// One row of balance data; speed is an index into fEnemySpeed, not a speed.
-/// Balance values for one enemy type; the field order here is the order used by save and load.
+/// One row of balance data: the values for one enemy type, in the field order that save and load use;
+/// speed is an index into fEnemySpeed, not a speed.
 /// </summary>
 [System.Serializable]
 public class Enemy_TD {
