@@ -878,8 +878,23 @@ public class GLOBAL : MonoBehaviour
 		}
 		// The move-mode info window has its own flag: the first round's tutorial sets BShowedTutorial before any round.
 		public static bool BShowedTutorial_MoveMode {
-			get { return PlayerPrefs.GetInt("ShowedTutorial_MoveMode") == 1; }
-			set { PlayerPrefs.SetInt("ShowedTutorial_MoveMode", value ? 1 : 0); }
+			get {
+				switch (PlayerPrefs.GetInt("ShowedTutorial_MoveMode"))
+				{
+				case 0:
+					return false;
+				case 1:
+					return true;
+				default:
+					return false;
+				}
+			}
+			set {
+				if(value == false)
+					PlayerPrefs.SetInt("ShowedTutorial_MoveMode", 0);
+				else if(value == true)
+					PlayerPrefs.SetInt("ShowedTutorial_MoveMode", 1);
+			}
 		}
 		
 		
