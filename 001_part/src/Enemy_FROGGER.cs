@@ -6,66 +6,66 @@ using UnityEngine;
 /// </summary>
 public class Enemy_FROGGER : MonoBehaviour
 {
-	public Spawner_FROGGER spawner;
+    public Spawner_FROGGER spawner;
 
-	Vector3 v3End;
+    Vector3 v3End;
 
-	void Start()
-	{
-		// Left lanes start at the spawner and end at trSpawnLeft; Right lanes the other way round.
-		if (spawner.direction == SpawnDirection.Left)
-		{
-			v3End = spawner.trSpawnLeft.position;
-		}
-		else
-		{
-			v3End = spawner.transform.position;
-		}
+    void Start()
+    {
+        // Left lanes start at the spawner and end at trSpawnLeft; Right lanes the other way round.
+        if (spawner.direction == SpawnDirection.Left)
+        {
+            v3End = spawner.trSpawnLeft.position;
+        }
+        else
+        {
+            v3End = spawner.transform.position;
+        }
 
-		if (GameState_FROGGER.GSF != null)
-		{
-			GameState_FROGGER.GSF.dOnStart += new GameState_FROGGER.DOnStateChange(Die);
-		}
-	}
+        if (GameState_FROGGER.GSF != null)
+        {
+            GameState_FROGGER.GSF.dOnStart += new GameState_FROGGER.DOnStateChange(Die);
+        }
+    }
 
-	void OnDestroy()
-	{
-		if (GameState_FROGGER.GSF != null)
-		{
-			GameState_FROGGER.GSF.dOnStart -= new GameState_FROGGER.DOnStateChange(Die);
-		}
-	}
+    void OnDestroy()
+    {
+        if (GameState_FROGGER.GSF != null)
+        {
+            GameState_FROGGER.GSF.dOnStart -= new GameState_FROGGER.DOnStateChange(Die);
+        }
+    }
 
-	void Update()
-	{
-		// Moves whenever its spawner may spawn: with no game state, or in Play or PreLoadEnemies.
-		if (GameState_FROGGER.GSF != null && GameState_FROGGER.GSF.CurrentState != FROGGER_State.Play && GameState_FROGGER.GSF.CurrentState != FROGGER_State.PreLoadEnemies)
-		{
-			return;
-		}
+    void Update()
+    {
+        // Moves whenever its spawner may spawn: with no game state, or in Play or PreLoadEnemies.
+        if (GameState_FROGGER.GSF != null && GameState_FROGGER.GSF.CurrentState != FROGGER_State.Play && GameState_FROGGER.GSF.CurrentState != FROGGER_State.PreLoadEnemies)
+        {
+            return;
+        }
 
-		Vector3 v3ToEnd = v3End - transform.position;
-		float fMove = spawner.fEnemySpeed * Time.deltaTime;
+        Vector3 v3ToEnd = v3End - transform.position;
+        float fMove = spawner.fEnemySpeed * Time.deltaTime;
 
-		if (v3ToEnd.magnitude <= fMove)
-		{
-			Die();
-			return;
-		}
+        if (v3ToEnd.magnitude <= fMove)
+        {
+            Die();
+            return;
+        }
 
-		transform.position += v3ToEnd.normalized * fMove;
-	}
+        transform.position += v3ToEnd.normalized * fMove;
+    }
 
-	void OnTriggerEnter(Collider other)
-	{
-		if (other.tag == "Player" && GameState_FROGGER.GSF != null)
-		{
-			GameState_FROGGER.GSF.GameOver("lose");
-		}
-	}
+    void OnTriggerEnter(Collider other)
+    {
+        if (other.tag == "Player" && GameState_FROGGER.GSF != null)
+        {
+            GameState_FROGGER.GSF.GameOver("lose");
+        }
+    }
 
-	void Die()
-	{
-		Destroy(gameObject);
-	}
+    void Die()
+    {
+        Destroy(gameObject);
+    }
 }

@@ -2,6 +2,6 @@ using UnityEngine;
 
 public class Global_FROGGER : MonoBehaviour
 {
-	// The level being played; 5 is the endless level.
-	public static int iLevel;
+    // The level being played; 5 is the endless level.
+    public static int iLevel;
 }

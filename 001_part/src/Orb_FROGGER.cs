@@ -6,34 +6,34 @@ using UnityEngine;
 /// </summary>
 public class Orb_FROGGER : MonoBehaviour
 {
-	public int iPoints;
+    public int iPoints;
 
-	void Start()
-	{
-		GameState_FROGGER.GSF.dOnStart += new GameState_FROGGER.DOnStateChange(TurnOn);
-		Score_FROGGER.SF.dOnEndlessWin += new Score_FROGGER.DEndlessWin(TurnOn);
-	}
+    void Start()
+    {
+        GameState_FROGGER.GSF.dOnStart += new GameState_FROGGER.DOnStateChange(TurnOn);
+        Score_FROGGER.SF.dOnEndlessWin += new Score_FROGGER.DEndlessWin(TurnOn);
+    }
 
-	void OnTriggerEnter(Collider other)
-	{
-		if (other.tag == "Player")
-		{
-			// Hidden first: reaching an endless goal turns every orb back on.
-			TurnOff();
-			Score_FROGGER.SF.AddScore(iPoints);
-			Score_FROGGER.SF.GotOrb();
-		}
-	}
+    void OnTriggerEnter(Collider other)
+    {
+        if (other.tag == "Player")
+        {
+            // Hidden first: reaching an endless goal turns every orb back on.
+            TurnOff();
+            Score_FROGGER.SF.AddScore(iPoints);
+            Score_FROGGER.SF.GotOrb();
+        }
+    }
 
-	void TurnOn()
-	{
-		renderer.enabled = true;
-		collider.enabled = true;
-	}
+    void TurnOn()
+    {
+        renderer.enabled = true;
+        collider.enabled = true;
+    }
 
-	void TurnOff()
-	{
-		renderer.enabled = false;
-		collider.enabled = false;
-	}
+    void TurnOff()
+    {
+        renderer.enabled = false;
+        collider.enabled = false;
+    }
 }
