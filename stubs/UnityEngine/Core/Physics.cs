@@ -48,47 +48,20 @@ namespace UnityEngine
 		public override Bounds bounds { get { float r = WorldRadius; return new Bounds(transform.TransformPoint(center), new Vector3(r, r, r) * 2f); } }
 	}
 
-	public class MeshCollider : BoxCollider { }
-	public class CapsuleCollider : BoxCollider { public float radius = 0.5f; public float height = 2f; }
-
-	public enum ForceMode { Force = 0, Acceleration = 5, Impulse = 1, VelocityChange = 2 }
-
 	public class Rigidbody : Component
 	{
 		public Vector3 velocity;
 		public Vector3 angularVelocity;
 		public bool isKinematic;
 		public bool useGravity = true;
-		public float mass = 1f;
 		public float drag;
-		public float angularDrag = 0.05f;
 		public bool freezeRotation;
-		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
-		public void AddForce(Vector3 force, ForceMode mode)
-		{
-			if (isKinematic) return;
-			switch (mode)
-			{
-				case ForceMode.Force: velocity += force / mass * Time.fixedDeltaTime; break;
-				case ForceMode.Acceleration: velocity += force * Time.fixedDeltaTime; break;
-				case ForceMode.Impulse: velocity += force / mass; break;
-				default: velocity += force; break;
-			}
-		}
-		public void MovePosition(Vector3 position) { transform.position = position; }
-		public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
-		public void WakeUp() { }
 	}
 
 	public struct RaycastHit
 	{
 		public Collider collider { get; internal set; }
-		public Vector3 point { get; internal set; }
-		public Vector3 normal { get; internal set; }
 		public float distance { get; internal set; }
-		public Transform transform { get { return collider != null ? collider.transform : null; } }
-		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
 	}
 
 	public static class Physics
@@ -184,17 +157,9 @@ namespace UnityEngine
 				if (!Hit(c, ray, out float d) || d > distance) continue;
 				if (bHit && d >= hitInfo.distance) continue;
 				bHit = true;
-				hitInfo = new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d), normal = -ray.direction };
+				hitInfo = new RaycastHit { collider = c, distance = d };
 			}
 			return bHit;
-		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance)
-		{
-			return Raycast(new Ray(origin, direction), out hitInfo, distance, DefaultRaycastLayers);
-		}
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance)
-		{
-			return Raycast(new Ray(origin, direction), out RaycastHit _, distance, DefaultRaycastLayers);
 		}
 
 		static bool Hit(Collider c, Ray ray, out float distance)
@@ -240,20 +205,13 @@ namespace UnityEngine
 		internal static void Reset() { hsTouching.Clear(); goMouseDown = null; gravity = new Vector3(0f, -9.81f, 0f); }
 	}
 
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
-
 	public class Camera : Behaviour
 	{
 		public bool orthographic;
 		public float orthographicSize = 5f;
 		public float fieldOfView = 60f;
 		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
-		public float depth;
 		public Rect rect = new Rect(0f, 0f, 1f, 1f);
-		public Color backgroundColor = Color.black;
-		public int cullingMask = -1;
-		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 
 		public static Camera main
 		{
@@ -286,11 +244,6 @@ namespace UnityEngine
 			float hh = HalfHeight(position.z), hw = hh * aspect;
 			Vector3 local = new Vector3(((position.x - pr.x) / pr.width * 2f - 1f) * hw, ((position.y - pr.y) / pr.height * 2f - 1f) * hh, position.z);
 			return transform.position + transform.rotation * local;
-		}
-		public Vector3 ViewportToWorldPoint(Vector3 position)
-		{
-			Rect pr = pixelRect;
-			return ScreenToWorldPoint(new Vector3(pr.x + position.x * pr.width, pr.y + position.y * pr.height, position.z));
 		}
 		public Vector3 WorldToViewportPoint(Vector3 position)
 		{

@@ -11,10 +11,7 @@ namespace UnityEngine
 		public bool enabled { get { return bEnabled; } set { bEnabled = value; } }
 		public int sortingOrder;
 		public string sortingLayerName = "Default";
-		public int sortingLayerID;
-		public bool castShadows, receiveShadows;
 
-		public Material sharedMaterial { get { return mShared; } set { mShared = value; bInstanced = false; } }
 		public Material material
 		{
 			get
@@ -25,8 +22,6 @@ namespace UnityEngine
 			}
 			set { mShared = value; bInstanced = true; }
 		}
-		public Material[] materials { get { return new Material[] { material }; } set { material = value != null && value.Length > 0 ? value[0] : null; } }
-		public Material[] sharedMaterials { get { return new Material[] { mShared }; } set { sharedMaterial = value != null && value.Length > 0 ? value[0] : null; } }
 		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 		// In the view of an enabled camera (its bounds overlap the camera's viewport, in front of it).
 		public bool isVisible
@@ -50,12 +45,9 @@ namespace UnityEngine
 	}
 
 	public class MeshRenderer : Renderer { }
-	public class SkinnedMeshRenderer : Renderer { }
-	public class MeshFilter : Component { }
 
 	public class Shader : Object
 	{
-		public static Shader Find(string name) { return new Shader { name = name }; }
 	}
 
 	public class Material : Object
@@ -73,8 +65,6 @@ namespace UnityEngine
 		}
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 		public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
-		public Vector2 mainTextureOffset { get { return GetTextureOffset("_MainTex"); } set { SetTextureOffset("_MainTex", value); } }
-		public Vector2 mainTextureScale { get { return dProps.TryGetValue("_MainTex_ST", out object v) ? (Vector2)v : new Vector2(1f, 1f); } set { dProps["_MainTex_ST"] = value; } }
 		public void SetColor(string propertyName, Color color) { dProps[propertyName] = color; }
 		public Color GetColor(string propertyName) { return dProps.TryGetValue(propertyName, out object v) && v is Color c ? c : new Color(0f, 0f, 0f, 0f); }
 		public void SetFloat(string propertyName, float value) { dProps[propertyName] = value; }
@@ -83,51 +73,28 @@ namespace UnityEngine
 		public Texture GetTexture(string propertyName) { return dProps.TryGetValue(propertyName, out object v) ? v as Texture : null; }
 		public void SetTextureOffset(string propertyName, Vector2 offset) { dProps[propertyName + "_Offset"] = offset; }
 		public Vector2 GetTextureOffset(string propertyName) { return dProps.TryGetValue(propertyName + "_Offset", out object v) ? (Vector2)v : Vector2.zero; }
-		public bool HasProperty(string propertyName) { return dProps.ContainsKey(propertyName); }
 	}
-
-	public enum TextureWrapMode { Repeat = 0, Clamp = 1 }
-	public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
-	public enum TextureFormat { Alpha8 = 1, RGB24 = 3, RGBA32 = 4, ARGB32 = 5 }
 
 	public class Texture : Object
 	{
-		internal int iWidth = 2, iHeight = 2;
+		internal int iWidth = 2;
 		public int width { get { return iWidth; } set { iWidth = value; } }
-		public int height { get { return iHeight; } set { iHeight = value; } }
-		public TextureWrapMode wrapMode;
-		public FilterMode filterMode = FilterMode.Bilinear;
-		public int anisoLevel = 1;
 	}
 
 	public class Texture2D : Texture
 	{
-		internal byte[] aData;
-		public Texture2D(int width, int height) { iWidth = width; iHeight = height; }
-		public Texture2D(int width, int height, TextureFormat format, bool mipmap) : this(width, height) { }
-		// Keeps the image bytes and reads a PNG's size from its header; draws nothing.
+		public Texture2D(int width, int height) { iWidth = width; }
+		// Reads a PNG's width from its header; draws nothing.
 		public bool LoadImage(byte[] data)
 		{
 			if (data == null || data.Length == 0) return false;
-			aData = data;
 			if (data.Length > 24 && data[0] == 0x89 && data[1] == (byte)'P' && data[2] == (byte)'N' && data[3] == (byte)'G')
 			{
 				iWidth = (data[16] << 24) | (data[17] << 16) | (data[18] << 8) | data[19];
-				iHeight = (data[20] << 24) | (data[21] << 16) | (data[22] << 8) | data[23];
 			}
 			return true;
 		}
-		public byte[] EncodeToPNG() { return aData; }
-		public void Apply() { }
 	}
-
-	public class RenderTexture : Texture { }
-
-	public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
-	public enum TextAlignment { Left, Center, Right }
-	public enum FontStyle { Normal, Bold, Italic, BoldAndItalic }
-
-	public class Font : Object { }
 
 	public class TextMesh : Component
 	{
@@ -136,13 +103,5 @@ namespace UnityEngine
 		public Color color = Color.white;
 		public float characterSize = 1f;
 		public int fontSize;
-		public float lineSpacing = 1f;
-		public float offsetZ;
-		public float tabSize = 4f;
-		public bool richText = true;
-		public TextAnchor anchor = TextAnchor.UpperLeft;
-		public TextAlignment alignment = TextAlignment.Left;
-		public FontStyle fontStyle;
-		public Font font;
 	}
 }

@@ -38,8 +38,6 @@ namespace UnityEngine
 			set { kfKeys = value == null ? new Keyframe[0] : value.OrderBy(k => k.time).ToArray(); }
 		}
 
-		public int length { get { return kfKeys.Length; } }
-
 		// Clamped outside the first and last key; cubic Hermite between keys, using the out tangent of
 		// the left key and the in tangent of the right one (slopes per unit of time).
 		public float Evaluate(float time)

@@ -47,8 +47,6 @@ namespace UnityEngine
 		public Bounds(Vector3 center, Vector3 size) { v3Center = center; v3Extents = size * 0.5f; }
 
 		public Vector3 center { get { return v3Center; } set { v3Center = value; } }
-		public Vector3 extents { get { return v3Extents; } set { v3Extents = value; } }
-		public Vector3 size { get { return v3Extents * 2f; } set { v3Extents = value * 0.5f; } }
 		public Vector3 min { get { return v3Center - v3Extents; } }
 		public Vector3 max { get { return v3Center + v3Extents; } }
 
@@ -95,9 +93,6 @@ namespace UnityEngine
 			distance = fEnter;
 			return fEnter <= fExit && fExit >= 0f;
 		}
-
-		public static bool operator ==(Bounds a, Bounds b) { return a.v3Center == b.v3Center && a.v3Extents == b.v3Extents; }
-		public static bool operator !=(Bounds a, Bounds b) { return !(a == b); }
 
 		public override bool Equals(object other) { return other is Bounds b && v3Center.Equals(b.v3Center) && v3Extents.Equals(b.v3Extents); }
 		public override int GetHashCode() { return HashCode.Combine(v3Center, v3Extents); }

@@ -4,10 +4,7 @@ namespace UnityEngine
 	public class RectTransform : Transform
 	{
 		public enum Axis { Horizontal = 0, Vertical = 1 }
-		public Vector2 anchoredPosition;
 		public Vector2 sizeDelta;
-		public Vector2 anchorMin, anchorMax, pivot = new Vector2(0.5f, 0.5f);
-		public Rect rect { get { return new Rect(-pivot.x * sizeDelta.x, -pivot.y * sizeDelta.y, sizeDelta.x, sizeDelta.y); } }
 		public void SetSizeWithCurrentAnchors(Axis axis, float size)
 		{
 			if (axis == Axis.Horizontal) sizeDelta = new Vector2(size, sizeDelta.y);
@@ -22,9 +19,5 @@ namespace UnityEngine.UI
 	{
 		string sText = "";
 		public string text { get { return sText; } set { sText = value ?? ""; } }
-		public Color color = Color.black;
-		public int fontSize = 14;
-		public Font font;
-		public TextAnchor alignment;
 	}
 }
