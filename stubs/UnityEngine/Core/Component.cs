@@ -17,33 +17,18 @@ namespace UnityEngine
 		public string tag { get { return goOwner.tag; } set { goOwner.tag = value; } }
 		public bool CompareTag(string tag) { return goOwner.tag == tag; }
 
-		public Component GetComponent(Type type) { return goOwner.GetComponent(type); }
 		public T GetComponent<T>() { return goOwner.GetComponent<T>(); }
-		public Component GetComponent(string type) { return goOwner.GetComponent(type); }
-		public Component[] GetComponents(Type type) { return goOwner.GetComponents(type); }
-		public T[] GetComponents<T>() { return goOwner.GetComponents<T>(); }
-		public Component GetComponentInChildren(Type type) { return goOwner.GetComponentInChildren(type); }
-		public T GetComponentInChildren<T>() { return goOwner.GetComponentInChildren<T>(); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false) { return goOwner.GetComponentsInChildren(type, includeInactive); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return goOwner.GetComponentsInChildren<T>(includeInactive); }
-		public Component GetComponentInParent(Type type) { return goOwner.GetComponentInParent(type); }
-		public T GetComponentInParent<T>() { return goOwner.GetComponentInParent<T>(); }
 
 		public void SendMessage(string methodName) { goOwner.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { goOwner.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, SendMessageOptions options) { goOwner.SendMessage(methodName, options); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { goOwner.SendMessage(methodName, value, options); }
-		public void BroadcastMessage(string methodName) { goOwner.BroadcastMessage(methodName); }
 		public void BroadcastMessage(string methodName, object parameter) { goOwner.BroadcastMessage(methodName, parameter); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { goOwner.BroadcastMessage(methodName, options); }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { goOwner.BroadcastMessage(methodName, parameter, options); }
 
 		public Renderer renderer { get { return goOwner.renderer; } }
 		public Rigidbody rigidbody { get { return goOwner.rigidbody; } }
 		public Collider collider { get { return goOwner.collider; } }
 		public Camera camera { get { return goOwner.camera; } }
 		public Animation animation { get { return goOwner.animation; } }
-		public AudioSource audio { get { return goOwner.audio; } }
 		public ParticleSystem particleSystem { get { return goOwner.particleSystem; } }
 	}
 
@@ -64,35 +49,24 @@ namespace UnityEngine
 					Engine.Call(mb, value ? "OnEnable" : "OnDisable");
 			}
 		}
-		public bool isActiveAndEnabled { get { return bEnabled && goOwner.activeInHierarchy; } }
 	}
 
 	public class MonoBehaviour : Behaviour
 	{
-		public bool useGUILayout = true;
-
 		public static void print(object message) { Debug.Log(message); }
 
-		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
+		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 		public Coroutine StartCoroutine(string methodName, object value)
 		{
 			IEnumerator routine = Engine.Invoke(this, methodName, value, out bool bFound) as IEnumerator;
 			if (routine == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-			return Engine.StartCoroutine(this, routine, methodName);
+			return Engine.StartCoroutine(this, routine);
 		}
-		public Coroutine StartCoroutine_Auto(IEnumerator routine) { return StartCoroutine(routine); }
-		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, c => c.sMethod == methodName); }
-		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, c => c.Has(routine)); }
-		public void StopCoroutine(Coroutine routine) { Engine.StopCoroutines(this, c => c == routine); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this, c => true); }
 
 		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
 		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
 		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-		public bool IsInvoking() { return Engine.IsInvoking(this, null); }
-		public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
 	}
 
 	public class YieldInstruction { }
@@ -100,13 +74,11 @@ namespace UnityEngine
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour mbOwner;
-		internal string sMethod;
 		internal Stack<IEnumerator> stRoutines = new Stack<IEnumerator>();
 		internal bool bDone;
 		internal object oWait;
 		internal int iResumeFrame;
 		internal float fResumeTime;
-		internal bool Has(IEnumerator routine) { return stRoutines.Contains(routine); }
 	}
 
 	public sealed class WaitForSeconds : YieldInstruction
@@ -115,13 +87,11 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { fSeconds = seconds; }
 	}
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	public class AsyncOperation : YieldInstruction
 	{
 		internal bool bDone;
 		public bool isDone { get { return bDone; } }
 		public float progress { get { return bDone ? 1f : 0f; } }
-		public bool allowSceneActivation = true;
 	}
 }

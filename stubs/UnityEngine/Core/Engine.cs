@@ -314,7 +314,7 @@ namespace UnityEngine
 		}
 
 		// ---- coroutines ----
-		internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine, string method)
+		internal static Coroutine StartCoroutine(MonoBehaviour mb, IEnumerator routine)
 		{
 			if (routine == null) return null;
 			if (!mb.gameObject.activeInHierarchy)
@@ -322,7 +322,7 @@ namespace UnityEngine
 				Debug.LogError("Coroutine couldn't be started because the the game object '" + mb.name + "' is inactive!");
 				return null;
 			}
-			Coroutine co = new Coroutine { mbOwner = mb, sMethod = method };
+			Coroutine co = new Coroutine { mbOwner = mb };
 			co.stRoutines.Push(routine);
 			lCoroutines.Add(co);
 			Advance(co);
@@ -389,10 +389,6 @@ namespace UnityEngine
 		internal static void CancelInvoke(MonoBehaviour mb, string method)
 		{
 			lInvokes.RemoveAll(i => i.mb == (object)mb && (method == null || i.sMethod == method));
-		}
-		internal static bool IsInvoking(MonoBehaviour mb, string method)
-		{
-			return lInvokes.Exists(i => i.mb == (object)mb && (method == null || i.sMethod == method));
 		}
 		static void RunInvokes()
 		{
@@ -492,7 +488,6 @@ namespace UnityEngine
 				lDestroys.RemoveAll(d => d.obj.bDestroyed);
 				Application.iLoadedLevel = index;
 				Application.sLoadedLevelName = lScenes[index];
-				Time.fLevelLoadTime = Time.time;
 			}
 			dSceneBuilders.TryGetValue(lScenes[index], out Action build);
 			Deferred(() => build?.Invoke());

@@ -15,7 +15,6 @@ namespace UnityEngine
 		public string tag = "Untagged";
 		public int layer;
 
-		public GameObject() : this("New Game Object") { }
 		public GameObject(string name)
 		{
 			this.name = name;
@@ -25,36 +24,19 @@ namespace UnityEngine
 			lComponents.Add(tTransform);
 			Engine.Register(this);
 		}
-		public GameObject(string name, params Type[] components) : this(name)
-		{
-			foreach (Type t in components) AddComponent(t);
-		}
 
 		public Transform transform { get { return tTransform; } }
-		public GameObject gameObject { get { return this; } }
 		public bool activeSelf { get { return bActiveSelf; } }
 		public bool activeInHierarchy
 		{
 			get { return bActiveSelf && !bDestroyed && (tTransform.parent == null || tTransform.parent.gameObject.activeInHierarchy); }
 		}
-		public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
 		public void SetActive(bool value)
 		{
 			if (bActiveSelf == value) return;
 			Engine.ChangeHierarchy(this, () => bActiveSelf = value);
 		}
-		public void SetActiveRecursively(bool state)
-		{
-			Engine.ChangeHierarchy(this, () => SetSelfRecursively(transform, state));
-		}
-		static void SetSelfRecursively(Transform t, bool state)
-		{
-			t.gameObject.bActiveSelf = state;
-			foreach (Transform c in t.lChildren) SetSelfRecursively(c, state);
-		}
-
-		public bool CompareTag(string tag) { return this.tag == tag; }
 
 		public Component AddComponent(Type type) { return type == typeof(RectTransform) ? ToRectTransform() : Engine.AddComponent(this, type); }
 		// As for a UI object: the Transform becomes a RectTransform in the same place of the tree.
@@ -77,12 +59,6 @@ namespace UnityEngine
 			return null;
 		}
 		public T GetComponent<T>() { return (T)(object)GetComponent(typeof(T)); }
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in lComponents)
-				if (!c.bDestroyed && c.GetType().Name == type) return c;
-			return null;
-		}
 		public Component[] GetComponents(Type type)
 		{
 			List<Component> l = new List<Component>();
@@ -90,7 +66,6 @@ namespace UnityEngine
 				if (!c.bDestroyed && type.IsInstanceOfType(c)) l.Add(c);
 			return l.ToArray();
 		}
-		public T[] GetComponents<T>() { return Cast<T>(GetComponents(typeof(T))); }
 		public Component GetComponentInChildren(Type type)
 		{
 			if (!activeInHierarchy) return null;
@@ -117,16 +92,6 @@ namespace UnityEngine
 			l.AddRange(GetComponents(type));
 			foreach (Transform t in transform.lChildren) t.gameObject.CollectInChildren(type, includeInactive, l);
 		}
-		public Component GetComponentInParent(Type type)
-		{
-			for (Transform t = transform; t != null; t = t.parent)
-			{
-				Component c = t.gameObject.GetComponent(type);
-				if (c != null) return c;
-			}
-			return null;
-		}
-		public T GetComponentInParent<T>() { return (T)(object)GetComponentInParent(typeof(T)); }
 		internal static T[] Cast<T>(Component[] a)
 		{
 			T[] r = new T[a.Length];
@@ -143,9 +108,7 @@ namespace UnityEngine
 			if (!bFound && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
 		public void BroadcastMessage(string methodName, object parameter) { BroadcastMessage(methodName, parameter, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
 		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options)
 		{
 			bool bFound = Broadcast(transform, methodName, parameter);
@@ -177,26 +140,12 @@ namespace UnityEngine
 			}
 			return null;
 		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			GameObject[] all = FindGameObjectsWithTag(tag);
-			return all.Length > 0 ? all[0] : null;
-		}
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> l = new List<GameObject>();
-			foreach (GameObject go in Engine.SceneObjects())
-				if (go.activeInHierarchy && go.tag == tag) l.Add(go);
-			return l.ToArray();
-		}
 
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 	}
 }

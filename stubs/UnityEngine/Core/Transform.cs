@@ -1,5 +1,4 @@
 // Stand-in for Unity's Transform: the parent/child tree and local/world position, rotation and scale (engine stand-in).
-using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -14,7 +13,6 @@ namespace UnityEngine
 		internal Vector3 v3LocalScale = Vector3.one;
 
 		public Transform parent { get { return tParent; } set { SetParent(value, true); } }
-		public void SetParent(Transform newParent) { SetParent(newParent, true); }
 		public void SetParent(Transform newParent, bool worldPositionStays)
 		{
 			if (newParent == tParent) return;
@@ -36,14 +34,7 @@ namespace UnityEngine
 
 		public Transform root { get { Transform t = this; while (t.tParent != null) t = t.tParent; return t; } }
 		public int childCount { get { return lChildren.Count; } }
-		public Transform GetChild(int index) { return lChildren[index]; }
-		public int GetSiblingIndex() { return tParent != null ? tParent.lChildren.IndexOf(this) : 0; }
-		public void SetSiblingIndex(int index) { if (tParent != null) { tParent.lChildren.Remove(this); tParent.lChildren.Insert(Math.Min(Math.Max(index, 0), tParent.lChildren.Count), this); } }
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 		public IEnumerator GetEnumerator() { return new List<Transform>(lChildren).GetEnumerator(); }
-		public bool IsChildOf(Transform parent) { for (Transform t = this; t != null; t = t.tParent) if (t == parent) return true; return false; }
-		public void DetachChildren() { foreach (Transform c in lChildren.ToArray()) c.parent = null; }
 		public Transform Find(string name)
 		{
 			Transform t = this;
@@ -56,12 +47,9 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string name) { return Find(name); }
 
 		public Vector3 localPosition { get { return v3LocalPosition; } set { v3LocalPosition = value; } }
-		public Quaternion localRotation { get { return qLocalRotation; } set { qLocalRotation = value; } }
 		public Vector3 localScale { get { return v3LocalScale; } set { v3LocalScale = value; } }
-		public Vector3 localEulerAngles { get { return qLocalRotation.eulerAngles; } set { qLocalRotation = Quaternion.Euler(value); } }
 
 		public Vector3 position
 		{
@@ -81,36 +69,19 @@ namespace UnityEngine
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
 			Vector3 local = v3LocalPosition + qLocalRotation * Vector3.Scale(v3LocalScale, p);
 			return tParent == null ? local : tParent.TransformPoint(local);
 		}
-		public Vector3 TransformPoint(float x, float y, float z) { return TransformPoint(new Vector3(x, y, z)); }
 		public Vector3 InverseTransformPoint(Vector3 p)
 		{
 			Vector3 local = tParent == null ? p : tParent.InverseTransformPoint(p);
 			Vector3 v = Quaternion.Inverse(qLocalRotation) * (local - v3LocalPosition);
 			return new Vector3(Div(v.x, v3LocalScale.x), Div(v.y, v3LocalScale.y), Div(v.z, v3LocalScale.z));
 		}
-		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
-		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-		public void Translate(Vector3 translation, Space relativeTo)
-		{
-			position += relativeTo == Space.World ? translation : TransformDirection(translation);
-		}
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z), Space.Self); }
-		public void Translate(float x, float y, float z, Space relativeTo) { Translate(new Vector3(x, y, z), relativeTo); }
-		public void Translate(Vector3 translation, Transform relativeTo)
-		{
-			position += relativeTo != null ? relativeTo.TransformDirection(translation) : translation;
-		}
-
-		public void Rotate(Vector3 eulerAngles) { Rotate(eulerAngles, Space.Self); }
 		public void Rotate(Vector3 eulerAngles, Space relativeTo)
 		{
 			Quaternion q = Quaternion.Euler(eulerAngles);
@@ -118,21 +89,6 @@ namespace UnityEngine
 			else rotation = q * rotation;
 		}
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z), Space.Self); }
-		public void Rotate(float x, float y, float z, Space relativeTo) { Rotate(new Vector3(x, y, z), relativeTo); }
-		public void Rotate(Vector3 axis, float angle) { Rotate(axis, angle, Space.Self); }
-		public void Rotate(Vector3 axis, float angle, Space relativeTo)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			if (relativeTo == Space.Self) qLocalRotation = qLocalRotation * q;
-			else rotation = q * rotation;
-		}
-		public void RotateAround(Vector3 point, Vector3 axis, float angle)
-		{
-			Quaternion q = Quaternion.AngleAxis(angle, axis);
-			position = point + q * (position - point);
-			rotation = q * rotation;
-		}
-		public void LookAt(Transform target) { if (target != null) LookAt(target.position); }
 		public void LookAt(Vector3 worldPosition)
 		{
 			Vector3 d = worldPosition - position;
