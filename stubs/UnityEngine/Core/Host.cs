@@ -86,7 +86,6 @@ namespace UnityEngine
 		public static void SetScreen(int width, int height) { Screen.width = width; Screen.height = height; }
 		public static void MoveMouse(Vector3 screenPoint) { Input.v3HostMouse = screenPoint; }
 		public static void SetButton(int button, bool held) { Input.bHostButtons[button] = held; }
-		public static bool TouchFromMouse { get { return Input.bTouchFromMouse; } set { Input.bTouchFromMouse = value; } }
 		public static void Press(Vector3 screenPoint) { MoveMouse(screenPoint); SetButton(0, true); Step(); }
 		public static void Release() { SetButton(0, false); Step(); }
 		public static void Tap(Vector3 screenPoint) { Press(screenPoint); Release(); }
@@ -111,7 +110,6 @@ namespace UnityEngine
 		public static void SetWebCams(params string[] names) { WebCamTexture.SetDevices(names); }
 		public static void SetOrientation(ScreenOrientation orientation) { Screen.orientation = orientation; }
 		public static void ApplicationPause(bool paused) { Engine.SendToAll("OnApplicationPause", paused); }
-		public static void ApplicationFocus(bool focus) { Engine.SendToAll("OnApplicationFocus", focus); }
 		public static string Clipboard { get { return TextEditor.sClipboard; } set { TextEditor.sClipboard = value; } }
 		public static IReadOnlyDictionary<string, List<long>> ReportedScores { get { return Social.dScores; } }
 		public static int LeaderboardsShown { get { return Social.iLeaderboardShown; } }

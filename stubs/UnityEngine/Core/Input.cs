@@ -3,15 +3,11 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3, Canceled = 4 }
+	public enum TouchPhase { Began = 0, Moved = 1, Stationary = 2, Ended = 3 }
 
 	public struct Touch
 	{
-		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
@@ -22,7 +18,6 @@ namespace UnityEngine
 		static bool[] bHeld = new bool[3], bDown = new bool[3], bUp = new bool[3];
 		static Vector3 v3Mouse, v3LastMouse;
 		static List<Touch> lTouches = new List<Touch>();
-		internal static bool bTouchFromMouse = true;
 
 		public static Vector3 mousePosition { get { return v3Mouse; } }
 		public static bool GetMouseButton(int button) { return bHeld[button]; }
@@ -30,8 +25,6 @@ namespace UnityEngine
 		public static bool GetMouseButtonUp(int button) { return bUp[button]; }
 		public static int touchCount { get { return lTouches.Count; } }
 		public static Touch GetTouch(int index) { return lTouches[index]; }
-		public static Touch[] touches { get { return lTouches.ToArray(); } }
-		public static bool multiTouchEnabled = false;
 
 		internal static void BeginFrame()
 		{
@@ -44,10 +37,10 @@ namespace UnityEngine
 				bHeld[i] = bHostButtons[i];
 			}
 			lTouches.Clear();
-			if (!bTouchFromMouse || !(bHeld[0] || bUp[0])) return;
+			if (!(bHeld[0] || bUp[0])) return;
 			Vector2 delta = bDown[0] ? Vector2.zero : (Vector2)(v3Mouse - v3LastMouse);
 			TouchPhase phase = bDown[0] ? TouchPhase.Began : bUp[0] ? TouchPhase.Ended : delta == Vector2.zero ? TouchPhase.Stationary : TouchPhase.Moved;
-			lTouches.Add(new Touch { fingerId = 0, position = v3Mouse, deltaPosition = delta, deltaTime = Time.unscaledDeltaTime, tapCount = 1, phase = phase });
+			lTouches.Add(new Touch { position = v3Mouse, phase = phase });
 		}
 
 		internal static void Reset()
@@ -55,7 +48,6 @@ namespace UnityEngine
 			for (int i = 0; i < 3; i++) { bHostButtons[i] = bHeld[i] = bDown[i] = bUp[i] = false; }
 			v3HostMouse = v3Mouse = v3LastMouse = Vector3.zero;
 			lTouches.Clear();
-			bTouchFromMouse = true;
 		}
 	}
 }

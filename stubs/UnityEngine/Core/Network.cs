@@ -1,7 +1,6 @@
 // Stand-in for Unity's WWW, WWWForm and AssetBundle: real HTTP through HttpClient; STANDIN_SERVER, when set, receives every
 // request instead of the host the code names, keeping the path and query (engine stand-in).
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
@@ -14,9 +13,7 @@ namespace UnityEngine
 	{
 		internal List<KeyValuePair<string, string>> lFields = new List<KeyValuePair<string, string>>();
 		public void AddField(string fieldName, string value) { lFields.Add(new KeyValuePair<string, string>(fieldName, value ?? "")); }
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
 		public byte[] data { get { return new FormUrlEncodedContent(lFields).ReadAsByteArrayAsync().Result; } }
-		public Dictionary<string, string> headers { get { return new Dictionary<string, string> { { "Content-Type", "application/x-www-form-urlencoded" } }; } }
 	}
 
 	public class WWW : IDisposable
@@ -26,29 +23,17 @@ namespace UnityEngine
 		readonly Task tRequest;
 		byte[] aBytes = new byte[0];
 		string sError;
-		Dictionary<string, string> dHeaders = new Dictionary<string, string>();
 		AssetBundle abBundle;
 		Texture2D txTexture;
 
 		public string url { get; private set; }
 
 		public WWW(string url) : this(url, (HttpContent)null, null) { }
-		public WWW(string url, WWWForm form) : this(url, new FormUrlEncodedContent(form.lFields), null) { }
-		public WWW(string url, byte[] postData) : this(url, postData == null ? null : new ByteArrayContent(postData), null) { }
-		public WWW(string url, byte[] postData, Dictionary<string, string> headers) : this(url, postData == null ? null : new ByteArrayContent(postData), headers) { }
-		public WWW(string url, byte[] postData, Hashtable headers) : this(url, postData == null ? null : new ByteArrayContent(postData), ToDictionary(headers)) { }
 
 		WWW(string url, HttpContent content, Dictionary<string, string> headers)
 		{
 			this.url = url;
 			tRequest = Send(Route(url), content, headers);
-		}
-
-		static Dictionary<string, string> ToDictionary(Hashtable h)
-		{
-			Dictionary<string, string> d = new Dictionary<string, string>();
-			if (h != null) foreach (DictionaryEntry e in h) d[e.Key.ToString()] = e.Value?.ToString();
-			return d;
 		}
 
 		// Where a request really goes: STANDIN_SERVER keeps the path and query of the URL the code names.
@@ -73,8 +58,6 @@ namespace UnityEngine
 						}
 				HttpResponseMessage res = await client.SendAsync(req).ConfigureAwait(false);
 				aBytes = await res.Content.ReadAsByteArrayAsync().ConfigureAwait(false);
-				foreach (var h in res.Headers) dHeaders[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
-				foreach (var h in res.Content.Headers) dHeaders[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
 				if ((int)res.StatusCode >= 400) sError = (int)res.StatusCode + " " + res.ReasonPhrase;
 			}
 			catch (Exception e)
@@ -85,11 +68,8 @@ namespace UnityEngine
 
 		public bool isDone { get { return tRequest.IsCompleted; } }
 		public float progress { get { return isDone ? 1f : 0f; } }
-		public float uploadProgress { get { return isDone ? 1f : 0f; } }
 		public string error { get { return isDone ? sError : null; } }
-		public byte[] bytes { get { return isDone ? aBytes : new byte[0]; } }
 		public string text { get { return isDone ? System.Text.Encoding.UTF8.GetString(aBytes) : ""; } }
-		public Dictionary<string, string> responseHeaders { get { return isDone ? dHeaders : new Dictionary<string, string>(); } }
 		public Texture2D texture
 		{
 			get
@@ -106,11 +86,7 @@ namespace UnityEngine
 				return abBundle;
 			}
 		}
-		public void LoadImageIntoTexture(Texture2D tex) { if (isDone) tex.LoadImage(aBytes); }
 		public void Dispose() { }
-
-		public static string EscapeURL(string s) { return Uri.EscapeDataString(s ?? "").Replace("%20", "+"); }
-		public static string UnEscapeURL(string s) { return Uri.UnescapeDataString((s ?? "").Replace("+", " ")); }
 
 		// Cached by url and version: a second request for the same pair is answered from the cache.
 		public static WWW LoadFromCacheOrDownload(string url, int version)
@@ -152,10 +128,7 @@ namespace UnityEngine
 			finally { if (Directory.Exists(dir)) Directory.Delete(dir, true); }
 			return ab;
 		}
-		public Object mainAsset { get { foreach (Object o in dAssets.Values) return o; return null; } }
-		public bool Contains(string name) { return dAssets.ContainsKey(name); }
 		public Object Load(string name) { return dAssets.TryGetValue(name, out Object o) ? o : null; }
-		public Object Load(string name, Type type) { Object o = Load(name); return o != null && type.IsInstanceOfType(o) ? o : null; }
 		public void Unload(bool unloadAllLoadedObjects) { dAssets.Clear(); bDestroyed = true; }
 	}
 }

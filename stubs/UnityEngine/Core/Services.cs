@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum TouchScreenKeyboardType { Default = 0, ASCIICapable = 1, NumbersAndPunctuation = 2, URL = 3, NumberPad = 4, PhonePad = 5, NamePhonePad = 6, EmailAddress = 7 }
+	public enum TouchScreenKeyboardType { Default = 0 }
 
 	public class TouchScreenKeyboard
 	{
@@ -14,21 +14,14 @@ namespace UnityEngine
 		public string text;
 		int iCloseFrame = int.MaxValue;
 		public bool active { get { return Time.frameCount < iCloseFrame; } set { iCloseFrame = value ? int.MaxValue : Time.frameCount; } }
-		public bool done { get { return !active && !wasCanceled; } }
-		public bool wasCanceled;
 		public bool secure { get; private set; }
-		public TouchScreenKeyboardType type { get; private set; }
 
 		public static TouchScreenKeyboard Open(string text) { return Open(text, TouchScreenKeyboardType.Default, true, false, false); }
-		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType) { return Open(text, keyboardType, true, false, false); }
-		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType, bool autocorrection) { return Open(text, keyboardType, autocorrection, false, false); }
-		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType, bool autocorrection, bool multiline) { return Open(text, keyboardType, autocorrection, multiline, false); }
 		public static TouchScreenKeyboard Open(string text, TouchScreenKeyboardType keyboardType, bool autocorrection, bool multiline, bool secure)
 		{
-			kbLast = new TouchScreenKeyboard { text = text ?? "", secure = secure, type = keyboardType };
+			kbLast = new TouchScreenKeyboard { text = text ?? "", secure = secure };
 			return kbLast;
 		}
-		public static bool visible { get { return kbLast != null && kbLast.active; } }
 		// The host part's typing: the text shows on the open keyboard for a frame, then the user's Done closes it.
 		public void Type(string typed) { text = typed; iCloseFrame = Time.frameCount + 2; }
 		internal static void Reset() { kbLast = null; hideInput = false; }
@@ -48,16 +41,12 @@ namespace UnityEngine
 		{
 			aDevices = Array.ConvertAll(names, n => new WebCamDevice { name = n });
 		}
-		public bool isPlaying { get; private set; }
-		public void Play() { isPlaying = true; }
-		public void Stop() { isPlaying = false; }
 	}
 
 	public class GUIContent
 	{
 		public string text = "";
 		public GUIContent() { }
-		public GUIContent(string text) { this.text = text; }
 	}
 
 	public class TextEditor
@@ -82,9 +71,6 @@ namespace UnityEngine.SocialPlatforms
 	public interface ILocalUser
 	{
 		void Authenticate(Action<bool> callback);
-		bool authenticated { get; }
-		string userName { get; }
-		string id { get; }
 	}
 }
 
@@ -102,9 +88,6 @@ namespace UnityEngine
 		{
 			internal bool bAuthenticated;
 			public void Authenticate(Action<bool> callback) { bAuthenticated = true; callback?.Invoke(true); }
-			public bool authenticated { get { return bAuthenticated; } }
-			public string userName { get { return "Player"; } }
-			public string id { get { return "local"; } }
 		}
 
 		public static ILocalUser localUser { get { return luUser; } }

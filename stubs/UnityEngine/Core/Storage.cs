@@ -64,9 +64,6 @@ namespace UnityEngine
 			Load();
 			return dValues.TryGetValue(key, out JsonElement e) && e.ValueKind == JsonValueKind.String ? e.GetString() : defaultValue;
 		}
-		public static bool HasKey(string key) { Load(); return dValues.ContainsKey(key); }
-		public static void DeleteKey(string key) { Load(); dValues.Remove(key); Save(); }
-		public static void DeleteAll() { Load(); dValues.Clear(); Save(); }
 
 		// The host part's choice: a file path, or "" to keep them in memory only.
 		internal static void Reset(string path)
@@ -83,7 +80,6 @@ namespace UnityEngine
 		public TextAsset() { }
 		public TextAsset(string text) { aBytes = System.Text.Encoding.UTF8.GetBytes(text ?? ""); }
 		public string text { get { return System.Text.Encoding.UTF8.GetString(aBytes); } }
-		public byte[] bytes { get { return aBytes; } }
 		public override string ToString() { return text; }
 	}
 
@@ -136,7 +132,5 @@ namespace UnityEngine
 			if (asset != null) asset.name = Path.GetFileNameWithoutExtension(file);
 			return asset;
 		}
-
-		public static void UnloadUnusedAssets() { }
 	}
 }
