@@ -24,7 +24,6 @@ namespace HTTP
 
 		public Exception exception;
 		public Response response;
-		public bool isDone { get { return tSend != null && tSend.IsCompleted; } }
 
 		public Request(string url, WWWForm form)
 		{

@@ -12,26 +12,23 @@ namespace Vuforia
 
 	public class Trackable
 	{
-		public string Name { get; internal set; }
 		public string DataSetName { get; internal set; }
 	}
 
 	// An image target in the scene: the host sets sDataSet and sTrackableName as the scene file does.
 	public class TrackableBehaviour : MonoBehaviour
 	{
-		public enum Status { UNKNOWN = -1, UNDEFINED = -1, NOT_FOUND = -1, DETECTED = 1, TRACKED = 2, EXTENDED_TRACKED = 3, NO_POSE = 0 }
+		public enum Status { DETECTED = 1, TRACKED = 2, EXTENDED_TRACKED = 3, NO_POSE = 0 }
 
 		public string sDataSet;
 		public string sTrackableName;
 		Status stCurrent = Status.NO_POSE;
 		List<ITrackableEventHandler> lHandlers = new List<ITrackableEventHandler>();
 
-		public Trackable Trackable { get { return new Trackable { Name = sTrackableName, DataSetName = sDataSet }; } }
+		public Trackable Trackable { get { return new Trackable { DataSetName = sDataSet }; } }
 		public string TrackableName { get { return sTrackableName; } }
-		public Status CurrentStatus { get { return stCurrent; } }
 
 		public void RegisterTrackableEventHandler(ITrackableEventHandler handler) { if (!lHandlers.Contains(handler)) lHandlers.Add(handler); }
-		public bool UnregisterTrackableEventHandler(ITrackableEventHandler handler) { return lHandlers.Remove(handler); }
 
 		// The user points the camera at this target (true) or away from it (false).
 		public void ShowToCamera(bool bInView)
@@ -65,11 +62,8 @@ namespace Vuforia
 
 	public class ImageTracker : Tracker
 	{
-		internal List<DataSet> lActive = new List<DataSet>();
 		public DataSet CreateDataSet() { return new DataSet(); }
-		public bool ActivateDataSet(DataSet dataSet) { if (dataSet == null || dataSet.sName == null) return false; lActive.Add(dataSet); return true; }
-		public bool DeactivateDataSet(DataSet dataSet) { return lActive.Remove(dataSet); }
-		public IEnumerable<DataSet> GetActiveDataSets() { return lActive.ToArray(); }
+		public bool ActivateDataSet(DataSet dataSet) { if (dataSet == null || dataSet.sName == null) return false; return true; }
 	}
 
 	public class StateManager
