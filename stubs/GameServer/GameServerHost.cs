@@ -64,7 +64,6 @@ namespace GameServer
 				lock (state)
 				{
 					PlayerState p = state.Player(Q(req, "udid"));
-					p.sDevice = Q(req, "device");
 					string sVersion = Q(req, "version");
 					return Json(new JsonObject {
 						["sid"] = p.sSid,
@@ -227,7 +226,6 @@ namespace GameServer
 					if (!state.GrantingTickets.ContainsKey(tgt)) return Results.Text("unknown ticket", "text/plain", null, 404);
 					if (form["service"].ToString() == string.Empty) return Results.Text("service is required", "text/plain", null, 400);
 					string sSt = state.NewTicket("ST");
-					state.ServiceTickets.Add(sSt);
 					state.bSignedIn = true;
 					return Results.Text(sSt, "text/plain", null, 200);
 				}

@@ -12,7 +12,6 @@ namespace GameServer
 	{
 		public string sUdid;
 		public string sSid;
-		public string sDevice;
 		public string sTwitterId;
 		public HashSet<string> Completed = new HashSet<string>();
 		public Dictionary<string, int> TriviaBest = new Dictionary<string, int>();
@@ -27,7 +26,6 @@ namespace GameServer
 		public Dictionary<string, PlayerState> Players = new Dictionary<string, PlayerState>();
 		public Dictionary<string, PlayerState> Sessions = new Dictionary<string, PlayerState>();
 		public Dictionary<string, string> GrantingTickets = new Dictionary<string, string>();
-		public List<string> ServiceTickets = new List<string>();
 		public bool bSignedIn;
 		int iTicket;
 
