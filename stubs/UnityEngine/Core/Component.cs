@@ -17,7 +17,6 @@ namespace UnityEngine
 		void Alive() { if (bDestroyed) throw new MissingReferenceException("The object of type '" + GetType().Name + "' has been destroyed but you are still trying to access it."); }
 		public override string name { get { return goOwner != null ? goOwner.name : base.name; } set { if (goOwner != null) goOwner.name = value; } }
 		public string tag { get { return goOwner.tag; } set { goOwner.tag = value; } }
-		public bool CompareTag(string tag) { return goOwner.tag == tag; }
 
 		public T GetComponent<T>() { return goOwner.GetComponent<T>(); }
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) { return goOwner.GetComponentsInChildren<T>(includeInactive); }
