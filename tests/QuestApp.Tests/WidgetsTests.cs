@@ -1,4 +1,3 @@
-using System;
 using System.Linq;
 using UnityEngine;
 using Xunit;
@@ -7,16 +6,11 @@ using Object = UnityEngine.Object;
 // G1-G5, G7-G9: settings, audio, tutorials, layout and the small widgets, driven as the user drives them (G6: ButtonTests).
 public class WidgetsTests
 {
-	static void Fresh()
-	{
-		World.Fresh();
-	}
-
 	static string Tex(GameObject go) { Texture t = go.renderer.material.mainTexture; return t == null ? null : t.name; }
 	static PlaySound[] Playing() { return Object.FindObjectsOfType(typeof(PlaySound)).Cast<PlaySound>().Where(p => p.AS.isPlaying).ToArray(); }
 	static bool Gone(Component c) { return c == null; }
 
-	// The scene's sound player: a PlaySound prefab, and "Explosion" allowed once at a time.
+	// The scene's sound player: a PlaySound prefab, and "Explosion" (and "Explosoin", a name with no sound) allowed once at a time.
 	static void Controller()
 	{
 		SoundController sc = World.Add<SoundController>("SoundController");
@@ -31,7 +25,7 @@ public class WidgetsTests
 	[Fact]
 	public void G1_SettingsBarShowsItsIconsAndItsSoundOffMutesTheGames()
 	{
-		Fresh();
+		World.Fresh();
 		SettingsBar sb = null; GameObject icon = null, on = null, off = null;
 		Host.Build(() =>
 		{
@@ -74,7 +68,7 @@ public class WidgetsTests
 	[Fact]
 	public void G2_PauseOptionsToggleSaveAndShowMusicSoundAndVibration()
 	{
-		Fresh();
+		World.Fresh();
 		Button3D[] b = new Button3D[3];
 		Texture on = new Texture2D(1, 1) { name = "on" }, off = new Texture2D(1, 1) { name = "off" };
 		PlayMusic pm = null;
@@ -104,7 +98,7 @@ public class WidgetsTests
 	[Fact]
 	public void G3_SoundsPlayFromResourcesWithinTheirLimit_MutedOnesFreeTheirSlot_MusicPlaysOnce()
 	{
-		Fresh();
+		World.Fresh();
 		Music m = null; Sound s = null;
 		AudioClip clip = new AudioClip();
 		Host.Build(() =>
@@ -154,7 +148,7 @@ public class WidgetsTests
 	[Fact]
 	public void G4_TutorialOnceThenPlay_ManagerPages_PagesByNumber_TapToContinue()
 	{
-		Fresh();
+		World.Fresh();
 		GameStates gs = null; Tutorial t = null; TutorialManager tm = null; TutorialPages tp = null;
 		Button3D play = null, next = null, tmNext = null;
 		GameObject tap = null, goPlay = null;
@@ -224,7 +218,7 @@ public class WidgetsTests
 	[Fact]
 	public void G5_CamerasKeepTheirAspect_ObjectsFollowTheScreenOrientation()
 	{
-		Fresh();
+		World.Fresh();
 		Camera landscape = null, portrait = null;
 		GameObject turn = null;
 		Host.Build(() =>
@@ -252,7 +246,7 @@ public class WidgetsTests
 	[Fact]
 	public void G7_EffectsShakeFadeGrowCycleSpawnAndDie()
 	{
-		Fresh();
+		World.Fresh();
 		CameraShake cs = null; ScoreGrow sg = null; LoadingSpheres ls = null; LoadingBar lb = null; SpawnObject so = null;
 		ParticlesFade pf = null; Component[] die = null;
 		Host.Build(() =>
@@ -302,7 +296,7 @@ public class WidgetsTests
 	[Fact]
 	public void G7_SceneSetUpLayersTexturesCamerasAndDebugObjects()
 	{
-		Fresh();
+		World.Fresh();
 		Texture tx = new Texture2D(1, 1);
 		MeshRenderer lost = null, kept = null;
 		GameObject editor = null, device = null, debug = null, ui = null;
@@ -340,7 +334,7 @@ public class WidgetsTests
 	[Fact]
 	public void G8_PasteButtonTakesTheClipboard_CopyButtonPutsItBack()
 	{
-		Fresh();
+		World.Fresh();
 		Button3D copy = null, paste = null;
 		Host.Build(() =>
 		{
@@ -363,7 +357,7 @@ public class WidgetsTests
 	[Fact]
 	public void G9_TestScriptsMoveRotateColourCutAndWrap()
 	{
-		Fresh();
+		World.Fresh();
 		LerpTest lt = null; RotateObject ro = null; buttonTest bt = null; LifeBar life = null; TextMesh tm = null;
 		Host.Build(() =>
 		{
