@@ -24,7 +24,8 @@ public static class Session
 		MainMenu();
 		GLOBAL.SQuestLine = line;
 		Host.LoadLevel("2_QuestRoad");
-		Assert.True(Host.Until(() => GameObject.Find("QuestButton(Clone)") != null && !JSON.J.bDownloading));
+		// The road's own session request answered too, so its reply does not land in the middle of a test's taps.
+		Assert.True(Host.Until(() => GameObject.Find("QuestButton(Clone)") != null && !JSON.J.bDownloading && !JSON.J.goLoadingBar.activeSelf));
 		Host.Frames(2);
 	}
 
