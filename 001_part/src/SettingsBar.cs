@@ -10,9 +10,8 @@ public class SettingsBar : MonoBehaviour {
 	
 	void Start () {
 		
-		// If sound is off at startup, it is switched back on here, so each scene start re-enables
-		// sound.
-		if(GLOBAL.BSoundOn == false){
+		// Sound never set yet (first launch) is switched on here; a stored choice is kept.
+		if(PlayerPrefs.GetInt("SOUND", -1) == -1){
 			this.SoundOn();	
 		}
 	}

@@ -63,6 +63,10 @@ public class WidgetsTests
 		Host.Tap(icon);
 		Assert.False(sb.goSettingsBar.activeSelf);
 		Assert.Equal(1, PlayerPrefs.GetInt("SOUND"));
+		// Sound turned off stays off when the next scene's settings bar starts.
+		Host.Tap(icon); Host.Tap(off);
+		Object.Instantiate(icon, Vector3.zero, Quaternion.identity); Host.Step();
+		Assert.Equal(0, PlayerPrefs.GetInt("SOUND"));
 	}
 
 	[Fact]
