@@ -5,7 +5,7 @@ public class ShowObjectDebug : MonoBehaviour {
 	public GameObject goDebugObject;
 	
 	void Start () {
-		// Shows the object only in non-debug builds.
-		goDebugObject.SetActive ( !Debug.isDebugBuild );
+		// Shows the object only in debug builds.
+		goDebugObject.SetActive ( Debug.isDebugBuild );
 	}
 }

@@ -327,7 +327,7 @@ public class WidgetsTests
 		Assert.Equal(3, GameObject.Find("Sorted").renderer.sortingOrder);
 		Assert.Equal(-2f, GameObject.Find("Group").transform.position.z);
 		Assert.True(device.activeSelf && !editor.activeSelf);
-		Assert.True(debug.activeSelf);
+		Assert.False(debug.activeSelf);
 		Assert.True(show.enabled && ui.activeSelf && show.GetComponent<AudioListener>().enabled);
 
 		Host.ApplicationPause(true);
