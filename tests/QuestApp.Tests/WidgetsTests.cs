@@ -245,6 +245,10 @@ public class WidgetsTests
 		Host.Step();
 		Assert.False(turn.activeSelf);
 		Assert.Equal(OrientationType.LandscapeLeft, SwitchOrientation.SO.CurrentType);
+		// A phone taller than 9:16 (720 x 1600): letterboxed, full width.
+		Host.SetScreen(720, 1600);
+		Host.Build(() => portrait = World.Camera("Untagged").gameObject.AddComponent<ChangeAspectRatio>().camera);
+		Assert.Equal(new Rect(0f, 0.1f, 1f, 0.8f).ToString(), portrait.rect.ToString());
 	}
 
 	[Fact]
