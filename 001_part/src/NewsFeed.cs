@@ -43,6 +43,8 @@ public class NewsFeed : MonoBehaviour {
 
 	public News[] myNews;
 
+	WWW wwwNews;
+
 	void Awake(){
 		NF = this;
 		EQ_Button.dButtonUp += new Button3D.DButtonUp (EQ);
@@ -177,20 +179,23 @@ public class NewsFeed : MonoBehaviour {
 		RemoveCurrentNews ();
 
 		string s1 = "http://api.newsportal.example/query?type=global_newscast&subtypeAnyOf=eqn,eql,eq,eq2&queryType=getList&limit=30&newestFirst=true";
-		WWW www = new WWW (s1);
-		StartCoroutine (WaitForJSON (www));
+		wwwNews = new WWW (s1);
+		StartCoroutine (WaitForJSON (wwwNews));
 	}
 
 	/// <summary>
 	/// An empty response is treated as no connection; nothing is parsed and the old list stays
-	/// cleared.
+	/// cleared. A later reply with news hides the no-internet banner again.
 	/// </summary>
 	IEnumerator WaitForJSON(WWW www){
 		yield return www;
+		// The reply to a fetch that a later filter tap replaced is dropped, so only the newest spawns buttons.
+		if (www != wwwNews) yield break;
 		if (www.text == string.Empty){
 			goNoInternet.SetActive(true);
 		}
 		if (www.text != string.Empty){
+			goNoInternet.SetActive(false);
 			Debug.Log(www.text);
 			ParseJson(www.text);
 		}

@@ -198,6 +198,10 @@ public class RewardsNewsTests
 			Host.Tap(nf.EQ2_Button.gameObject);
 			Assert.True(Host.Until(() => All<NewsButton>().Length == 3));
 			Assert.True(nf.goBoxOutline_all.activeSelf);
+			// Two filter taps before the first reply: the last filter's posts show, once.
+			Host.Tap(nf.EQ_Button.gameObject); Host.Tap(nf.EQL_Button.gameObject);
+			Assert.False(Host.Until(() => NewsTitles().Length > 1, 1f));
+			Assert.Equal(new[] { "Builders Wanted" }, NewsTitles());
 		}
 	}
 
