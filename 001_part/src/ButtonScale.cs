@@ -9,12 +9,12 @@ public class ButtonScale : MonoBehaviour {
 
 	void Awake ()
 	{
-		bGameOn = true;
+		bGameOn = Application.isPlaying;
 	}
 	//This function updates the position of the background art and conveyor belts while in the editor
 	void Update ()
 	{
-		// bGameOn is set in Awake, so the art follows the end positions only in edit mode;
+		// bGameOn is true (set in Awake) only while playing, so the art follows the end positions only in edit mode;
 		// trEndArt must be at least as long as trEndPos.
 		if(!bGameOn)
 		{

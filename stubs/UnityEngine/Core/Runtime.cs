@@ -40,6 +40,7 @@ namespace UnityEngine
 		internal static List<string> lOpenedURLs = new List<string>();
 
 		public static bool isEditor { get { return false; } }
+		public static bool isPlaying { get { return true; } }
 		public static int loadedLevel { get { return iLoadedLevel; } }
 		public static string loadedLevelName { get { return sLoadedLevelName; } }
 
