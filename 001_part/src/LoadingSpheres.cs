@@ -7,12 +7,17 @@ public class LoadingSpheres : MonoBehaviour {
     public int index;
 
     /// <summary>
-    /// InvokeRepeating is started again on every enable. The first call runs at once and then
-    /// repeats every fMoveTime seconds.
+    /// InvokeRepeating is started again on every enable and cancelled on disable. The first call
+    /// runs at once and then repeats every fMoveTime seconds.
     /// </summary>
     void OnEnable()
     {
         InvokeRepeating("SphereMove", 0, fMoveTime);
+    }
+
+    void OnDisable()
+    {
+        CancelInvoke("SphereMove");
     }
 
     /// <summary>
