@@ -2,6 +2,7 @@ using UnityEngine;
 
 public class WebsiteQuest : SpawnedQuest {
 	public GameObject goLoadingBar;
+	bool bWentToWebsite;
 	// Use this for initialization
 	void OnEnable () {
 		closeButton.dButtonUp += new Button3D.DButtonUp (Close);
@@ -22,8 +23,8 @@ public class WebsiteQuest : SpawnedQuest {
 		JSON.J.dOnQuestNotComplete -= new JSON.DJSONParsed(NotCompleted);
 	}
 	void OnApplicationFocus(bool focus){
-		// Verify, after they have gone to the website
-		VerifyState();
+		// Verify, when they come back after they have gone to the website
+		if(focus && bWentToWebsite) VerifyState();
 	}
 	// Use this for initialization
 	void Start () {
@@ -35,6 +36,7 @@ public class WebsiteQuest : SpawnedQuest {
 		print ("Go to Website");
 		// Change State to Verify
 		VerifyState ();
+		bWentToWebsite = true;
 		Application.OpenURL(GLOBAL.CurrentQuest.url);
 	}
 	void VerifyButtonUp(){
@@ -48,6 +50,7 @@ public class WebsiteQuest : SpawnedQuest {
 	void Completed(){
 		// Go to Completed state
 		CompletedState();
+		bWentToWebsite = false;
 		// Hide the loading bar
 		goLoadingBar.SetActive(false);
 	}

@@ -5,6 +5,7 @@ public class YouTubeQuest : SpawnedQuest {
 	public TextMesh tmLoginName;
 	private bool bReadyCheck;
 	public GameObject goLoadingBar;
+	bool bWentToAuthenticate;
 	public string testResponse;
 	// Use this for initialization
 	void OnEnable () {
@@ -27,8 +28,8 @@ public class YouTubeQuest : SpawnedQuest {
 	}
 	void OnApplicationFocus(bool focus){
 		print ("OnApplicationFocus()");
-		// Verify, after they have gone to follow
-		VerifyState ();
+		// Verify, when they come back after they have gone to follow
+		if(focus && bWentToAuthenticate) VerifyState ();
 	}
 	// Use this for initialization
 	void Start () {
@@ -40,6 +41,7 @@ public class YouTubeQuest : SpawnedQuest {
 		print ("Google Authenticate");
 		string url = "https://accounts.google.com/o/oauth2/auth?client_id=YOUR_GOOGLE_CLIENT_ID.apps.googleusercontent.com&redirect_uri=https%3A%2F%2Fquests.example%2FYouTubeCheck&scope=https://www.googleapis.com/auth/youtube.readonly&state="+(JSON.J.udid)+"_"+GLOBAL.CurrentQuest.quest_id+"&response_type=code&access_type=offline";
 		Application.OpenURL(url);
+		bWentToAuthenticate = true;
 		VerifyState ();
 	}
 	void VerifyButtonUp(){
@@ -54,6 +56,7 @@ public class YouTubeQuest : SpawnedQuest {
 	void Completed(){
 		// Go to Completed state
 		CompletedState();	
+		bWentToAuthenticate = false;
 		// Hide the loading bar
 		goLoadingBar.SetActive(false);
 	}
