@@ -63,6 +63,10 @@ public class WidgetsTests
 		Host.Tap(icon);
 		Assert.False(sb.goSettingsBar.activeSelf);
 		Assert.Equal(1, PlayerPrefs.GetInt("SOUND"));
+		// Sound turned off stays off when the next scene's settings bar starts.
+		Host.Tap(icon); Host.Tap(off);
+		Object.Instantiate(icon, Vector3.zero, Quaternion.identity); Host.Step();
+		Assert.Equal(0, PlayerPrefs.GetInt("SOUND"));
 	}
 
 	[Fact]
@@ -241,6 +245,10 @@ public class WidgetsTests
 		Host.Step();
 		Assert.False(turn.activeSelf);
 		Assert.Equal(OrientationType.LandscapeLeft, SwitchOrientation.SO.CurrentType);
+		// A phone taller than 9:16 (720 x 1600): letterboxed, full width.
+		Host.SetScreen(720, 1600);
+		Host.Build(() => portrait = World.Camera("Untagged").gameObject.AddComponent<ChangeAspectRatio>().camera);
+		Assert.Equal(new Rect(0f, 0.1f, 1f, 0.8f).ToString(), portrait.rect.ToString());
 	}
 
 	[Fact]
@@ -323,7 +331,7 @@ public class WidgetsTests
 		Assert.Equal(3, GameObject.Find("Sorted").renderer.sortingOrder);
 		Assert.Equal(-2f, GameObject.Find("Group").transform.position.z);
 		Assert.True(device.activeSelf && !editor.activeSelf);
-		Assert.True(debug.activeSelf);
+		Assert.False(debug.activeSelf);
 		Assert.True(show.enabled && ui.activeSelf && show.GetComponent<AudioListener>().enabled);
 
 		Host.ApplicationPause(true);
