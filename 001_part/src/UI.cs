@@ -151,11 +151,10 @@ public class UI : MonoBehaviour
 
 
 
-        // This flips the quest-complete renderer on every call instead of setting it, so its state
-        // depends on how many windows were opened or closed since the last reset.
+        // The quest-complete renderer shows whether this scene's quest has been completed.
         if (reQuestComplete != null)
         {
-            reQuestComplete.enabled = !reQuestComplete.enabled;
+            reQuestComplete.enabled = bQuestComplete;
         }
 
         // Opening the movie window also shows the new-reward marker; goNewReward must be assigned
@@ -181,9 +180,12 @@ public class UI : MonoBehaviour
             if (onoff)
             {
                 print("UI ScanButton");
-                // If the scan is turned off within that second, the Invoke is not cancelled, so
-                // the load still happens.
+                // Turning the scan off within that second cancels the load.
                 Invoke("Load3DScene", 1.0f);
+            }
+            else
+            {
+                CancelInvoke("Load3DScene");
             }
             bReadyToScan = onoff;
         }
@@ -311,8 +313,7 @@ public class UI : MonoBehaviour
             bQuestComplete = true;
             print("MissionComplete()");
 
-            // This sets the renderer on directly; a later OpenWindow call will toggle it off
-            // again.
+            // This sets the renderer on directly; a later OpenWindow call keeps it on.
             if (reQuestComplete != null)
             {
                 reQuestComplete.enabled = true;

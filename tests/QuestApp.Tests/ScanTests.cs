@@ -177,6 +177,31 @@ public class ScanTests
 	}
 
 	[Fact]
+	public void V1_QuestCompleteMarkShowsOnlyOnceTheQuestIsDoneWhateverWindowsOpen()
+	{
+		using (new Server())
+		{
+			Session("Phase2_Q1_", 56);
+			Host.RegisterScene("3_ARCamera", () =>
+			{
+				ScanScene();
+				UI ui = Find("UI").GetComponent<UI>();
+				ui.reQuestComplete = LaunchScenes.Art("QuestComplete", Vector3.zero, null);
+				ui.goRewards = Hidden("RewardsWindow");
+				LaunchScenes.Button("Rewards", new Vector3(0f, 7f, 0f), null).sEventFired = "RewardsMenu";
+			});
+			Host.LoadLevel("3_ARCamera");
+			Renderer mark = UI.ui.reQuestComplete;
+			Host.Tap(Find("Rewards"));
+			Assert.False(mark.enabled);
+			Host.Tap(Find("Scan"));
+			Host.Seconds(1.1f);
+			Host.Tap(Find("Rewards"));
+			Assert.True(mark.enabled);
+		}
+	}
+
+	[Fact]
 	public void V2_TargetOfTheQuestInTheServersDataSetCompletesItAndShowsItsLore()
 	{
 		using (Server server = new Server())
