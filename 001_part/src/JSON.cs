@@ -320,7 +320,7 @@ public class JSON : MonoBehaviour
 	IEnumerator GetQuestLines ( IList quest_lines )
 	{
 		yield return new WaitForSeconds (0);
-		for (int x = 0; x < quest_lines.Count; x++) 
+		for (int x = 0; x < quest_lines.Count && x < my_QuestLine.Length; x++) 
 		{
 			IDictionary quest_lines_id = (IDictionary)quest_lines[x];
 			if (my_QuestLine[x] != null)
@@ -338,7 +338,7 @@ public class JSON : MonoBehaviour
 	{
 		yield return new WaitForSeconds (0);
 		
-		for (int x = 0; x < quests.Count; x++) 
+		for (int x = 0; x < quests.Count && x < Quests.Length; x++) 
 		{
 
 			IDictionary quests_id = (IDictionary)quests[x];
@@ -642,7 +642,9 @@ public class JSON : MonoBehaviour
 		{
             bHaveQuestions = true;
             print ( "trivia = " + www.text );
-			ParseQuestion ( www.text );
+			if (www.text != string.Empty) {
+				ParseQuestion ( www.text );
+			}
 		}
 	}
 	
@@ -659,7 +661,7 @@ public class JSON : MonoBehaviour
 	{
 		yield return new WaitForSeconds (0);
 		
-		for (int x = 0; x < questions.Count; x++) 
+		for (int x = 0; x < questions.Count && x < Question.Length; x++) 
 		{
 			if (Question[x] != null)
 			{
@@ -725,7 +727,7 @@ public class JSON : MonoBehaviour
 		if (www.text == string.Empty) {
 			print ("json error");
 			if (dOnJSONError != null) {
-				dOnJSONError ( www.text );
+				dOnJSONError ( www.error );
 			}
 		}
 		if (www.text != string.Empty) {

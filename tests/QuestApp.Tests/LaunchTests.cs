@@ -70,6 +70,20 @@ public class LaunchTests
 	}
 
 	[Fact]
+	public void L3_MoreQuestsThanSlotsStillFillTheLines()
+	{
+		using (new Server())
+		{
+			World.Fresh();
+			LaunchScenes.Register();
+			Host.LoadLevel("0_MainMenu");
+			JSON.J.Quests = JSON.J.Quests.Take(7).ToArray();
+			Assert.True(Host.Until(() => JSON.J.my_QuestLine[1].iQuestCount > 0));
+			Assert.Equal(new[] { 51, 52, 53, 54, 55 }, JSON.J.my_QuestLine[1].iQuestNumbers.ToArray());
+		}
+	}
+
+	[Fact]
 	public void L3_CurrentQuestFiresCompleteOrFailed()
 	{
 		using (Server server = new Server())

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.Json.Nodes;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -92,6 +93,19 @@ public class TriviaTests
 				.Select(b => b.renderer.material.mainTexture.name).ToArray();
 			Assert.Equal(7, marks.Count(m => m == "eq1"));
 			Assert.Equal(3, marks.Count(m => m == "Missed_Question"));
+		}
+	}
+
+	[Fact]
+	public void T1_MoreQuestionsThanSlotsPlaysTheFirstTen()
+	{
+		using (Server server = new Server())
+		{
+			JsonArray questions = server.App.GetState().Trivia("1")["questions"].AsArray();
+			questions.Add(questions[0].DeepClone());
+			Play("Trivia", "2_QuizRoad", 7);
+			Assert.True(Host.Until(() => Session.Player(server).TriviaBest.ContainsKey("1")));
+			Assert.Equal(7, Session.Player(server).TriviaBest["1"]);
 		}
 	}
 
