@@ -57,11 +57,12 @@ public class RoadFoundation : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Markers at y 0, 10 and 25 give fDist {0, 10, 15} and fDistFromStart {0, 10, 25}, and add 25
-	/// to fTotalDistance.
+	/// Markers at y 0, 10 and 25 give fDist {0, 10, 15} and fDistFromStart {0, 10, 25}, and set
+	/// fTotalDistance to 25.
 	/// </summary>
 	void GetDistance()
 	{
+		fTotalDistance = 0;
 		for(int i = 1; i < trMarker.Length; i++)
 		{
 			fDist[i] = Vector3.Distance(trMarker[i].position, trMarker[i-1].position);

@@ -132,6 +132,10 @@ public class TriviaTests
 			Assert.Equal(8, p.TriviaBest["2"]);
 			Assert.Equal(8, GLOBAL.GetTriviaHighScore(2));
 			Assert.Equal(10, Object.FindObjectsOfType(typeof(QuestionButtonClient)).Length);
+			// Getting the questions again lays a second set on the same spots of the path.
+			Host.Tap(Find("GetTrivia"));
+			Assert.True(Host.Until(() => Object.FindObjectsOfType(typeof(QuestionButtonClient)).Length == 20));
+			Assert.Equal(10, Object.FindObjectsOfType(typeof(QuestionButtonClient)).Select(b => ((Component)b).transform.position.ToString()).Distinct().Count());
 		}
 	}
 }
