@@ -10,7 +10,9 @@ public class SpawnLeaderBoard : MonoBehaviour
 	
 	void Start ()
 	{
-		print ("test null = " + JSON.J.my_QuestLine[0].mini_game_scene);
+		if (JSON.J.my_QuestLine.Length > 0) {
+			print ("test null = " + JSON.J.my_QuestLine[0].mini_game_scene);
+		}
 		int z = 0;
 		for (int x = 0; x < JSON.J.my_QuestLine.Length; x++)
 		{

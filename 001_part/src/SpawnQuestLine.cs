@@ -14,8 +14,9 @@ public class SpawnQuestLine : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        // Indexing element 0 throws if my_QuestLine is empty.
-        print("test null = " + JSON.J.my_QuestLine[0].mini_game_scene);
+        if (JSON.J.my_QuestLine.Length > 0) {
+            print("test null = " + JSON.J.my_QuestLine[0].mini_game_scene);
+        }
 
         int index = 0;
 
