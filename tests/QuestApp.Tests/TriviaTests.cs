@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Text.Json.Nodes;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -96,6 +97,19 @@ public class TriviaTests
 	}
 
 	[Fact]
+	public void T1_MoreQuestionsThanSlotsPlaysTheFirstTen()
+	{
+		using (Server server = new Server())
+		{
+			JsonArray questions = server.App.GetState().Trivia("1")["questions"].AsArray();
+			questions.Add(questions[0].DeepClone());
+			Play("Trivia", "2_QuizRoad", 7);
+			Assert.True(Host.Until(() => Session.Player(server).TriviaBest.ContainsKey("1")));
+			Assert.Equal(7, Session.Player(server).TriviaBest["1"]);
+		}
+	}
+
+	[Fact]
 	public void T1_ALowerScoreKeepsTheHighScore()
 	{
 		using (Server server = new Server())
@@ -118,6 +132,10 @@ public class TriviaTests
 			Assert.Equal(8, p.TriviaBest["2"]);
 			Assert.Equal(8, GLOBAL.GetTriviaHighScore(2));
 			Assert.Equal(10, Object.FindObjectsOfType(typeof(QuestionButtonClient)).Length);
+			// Getting the questions again lays a second set on the same spots of the path.
+			Host.Tap(Find("GetTrivia"));
+			Assert.True(Host.Until(() => Object.FindObjectsOfType(typeof(QuestionButtonClient)).Length == 20));
+			Assert.Equal(10, Object.FindObjectsOfType(typeof(QuestionButtonClient)).Select(b => ((Component)b).transform.position.ToString()).Distinct().Count());
 		}
 	}
 }
