@@ -142,7 +142,6 @@ public class BOM_Gameboard : MonoBehaviour
 				if (GLOBAL.CurrentQuest.url == "7") {
 					print ("Completed Achievement level 7 of BOM");
 					AchievementHelperWindow.AHW.CheckForCompleted ();
-					return;
 				}
 			}
 			if (JSON.J.CheckIfAQuestIsCompleted ("138")) {

@@ -208,8 +208,8 @@ public class BOM_Pages : MonoBehaviour
         this.goWhyText.SetActive(false);
         this.goChapterText.SetActive(true);
         this.goTutorial.SetActive(false);
-        // This page does not set goTutorial2 or goTutorial3, so they keep whatever state they had
-        // before.
+        this.goTutorial2.SetActive(false);
+        this.goTutorial3.SetActive(false);
         this.goGameBoard.SetActive(false);
         this.goLore.SetActive(false);
         this.goButtonBack.SetActive(false);

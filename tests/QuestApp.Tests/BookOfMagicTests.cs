@@ -221,6 +221,12 @@ public class BookOfMagicTests
 		Tap("ReturnGame");
 		Assert.Equal(PageState.Chapters, pages.PS_Current);
 		Assert.False(pages.goGameBoard.activeSelf);
+		// Return from the second tutorial page leaves it behind.
+		Host.Tap(chapter[1]); Host.Frames(2);
+		Tap("NextTutorial");
+		Tap("ReturnChapters");
+		Assert.Equal(PageState.Chapters, pages.PS_Current);
+		Assert.False(pages.goTutorial2.activeSelf);
 		Assert.Empty(Host.Errors);
 	}
 
@@ -267,6 +273,37 @@ public class BookOfMagicTests
 			Assert.Equal(ChapterState.ReadLore, chapter[1].GetComponent<Chapter>().CS);
 			Assert.True(chapter[2].activeInHierarchy);
 			Assert.Equal(ChapterState.Unlocked, chapter[2].GetComponent<Chapter>().CS);
+			Assert.Empty(Host.Errors);
+		}
+	}
+
+	[Fact]
+	public void B2_LevelQuestsChapterWonReportsTheQuestAndStillUnlocksScoresAndResets()
+	{
+		using (Server server = new Server())
+		{
+			Session.MainMenu();
+			GLOBAL.iPlayARoundQuest = -1;
+			GLOBAL.CurrentQuest = new Quests { type = "MiniGameLevel", url = "7", quest_id = "73" };
+			Open();
+			Host.Build(() =>
+			{
+				AchievementHelperWindow ahw = World.Add<AchievementHelperWindow>("AchievementHelper");
+				ahw.CloseButton = World.Button("AhwClose", new Vector3(30f, 0f, 0f)); ahw.YesButton = World.Button("AhwYes", new Vector3(40f, 0f, 0f)); ahw.ReplayButton = World.Button("AhwReplay", new Vector3(50f, 0f, 0f));
+				ahw.goWindow = World.Hidden("AhwWindow"); ahw.goEndText = World.Hidden("AhwEnd"); ahw.goBlack = World.Hidden("AhwBlack");
+			});
+			PlayChapter(1);
+			Guess(Code());
+			Assert.True(Host.Until(() => Session.Player(server).Completed.Contains("73") && Find("AhwEnd") != null));
+			Host.Seconds(4f);
+			Assert.True(Host.ReportedScores.ContainsKey("4"));
+			Assert.Equal(PageState.Chapters, pages.PS_Current);
+			Assert.True(chapter[2].activeInHierarchy);
+			Host.Tap(chapter[2]); Host.Frames(2);
+			Tap("NextTutorial"); Tap("NextTutorial");
+			Guess(Code());
+			Host.Seconds(1f);
+			Assert.Equal("Chapter 2 lore unlocked!", board.tmWhatNext.text);
 			Assert.Empty(Host.Errors);
 		}
 	}
