@@ -32,6 +32,10 @@ public class RecipeButton : MonoBehaviour
 		}
 	}//OnEnable
 	
+	void OnDisable(){
+		myButton.dButtonUp -= ButtonUp;
+	}//OnDisable
+	
 	void ButtonUp(){
 		RecipeBook.RB.SetNeededIngredients(R.sId);
 		ViewRecipe.VR.R_Current = R;

@@ -208,7 +208,7 @@ public class ViewRecipe : MonoBehaviour {
 		
 		string	scheckIt = string.Empty + deserializedDictionary["success"];
 		
-		if(scheckIt == "true"){
+		if(scheckIt.ToLower() == "true"){
 			print ("my true");
 			
 			Inventory.I.JsonDemo();

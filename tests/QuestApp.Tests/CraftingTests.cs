@@ -1,5 +1,10 @@
 using System.Linq;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using System.Text;
 using System.Text.Json.Nodes;
+using System.Threading;
 using GameServer;
 using UnityEngine;
 using Xunit;
@@ -242,6 +247,26 @@ public class CraftingTests
 
 	static string Text(string name) { return Find(name).GetComponent<TextMesh>().text; }
 
+	// STANDIN_SERVER points at a relay to the server that sends success as a JSON boolean, until disposed.
+	static System.IDisposable BooleanSuccess(Server server)
+	{
+		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
+		free.Start();
+		string url = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
+		free.Stop();
+		HttpListener l = new HttpListener();
+		l.Prefixes.Add(url);
+		l.Start();
+		HttpClient client = new HttpClient();
+		new Thread(() => { try { while (true) {
+			HttpListenerContext c = l.GetContext();
+			c.Response.OutputStream.Write(Encoding.UTF8.GetBytes(client.GetStringAsync(server.Url + c.Request.RawUrl).Result.Replace("\"success\":\"true\"", "\"success\":true")));
+			c.Response.Close();
+		} } catch (System.Exception) { } }) { IsBackground = true }.Start();
+		System.Environment.SetEnvironmentVariable("STANDIN_SERVER", url);
+		return l;
+	}
+
 	[Fact]
 	public void C1_InventoryListsIngredientsByNameWithCounts()
 	{
@@ -382,6 +407,40 @@ public class CraftingTests
 			Assert.Equal("Crafted", Row(server, "recipes", "2")["state"].ToString());
 			Assert.Equal("0", Ingredient("Gold_Ore").tmAmountIHave.text);
 			Assert.Equal("( tap to view reward )", Recipe("Land Mine Pack").tmHelpText.text);
+		}
+	}
+
+	[Fact]
+	public void C5_CraftTakesASuccessSentAsAJsonBoolean()
+	{
+		using (Server server = new Server())
+		{
+			World.Fresh();
+			Crafting();
+			Host.Tap(Find("RecipeBookButton"));
+			Host.Tap(Recipe("Land Mine Pack").gameObject);
+			using (BooleanSuccess(server))
+			{
+				Host.Tap(Find("Craft"));
+				Assert.True(Host.Until(() => Find("RewardGroup") != null));
+				Assert.True(Host.Until(() => Ingredient("Gold_Ore").tmAmountIHave.text == "0"));
+			}
+		}
+	}
+
+	[Fact]
+	public void RecipeListShownAgain_OneTapOpensTheRecipeOnce()
+	{
+		using (new Server())
+		{
+			World.Fresh();
+			Crafting();
+			Host.Tap(Find("RecipeBookButton"));
+			Host.Tap(Find("InventoryButton"));
+			Host.Tap(Find("RecipeBookButton"));
+			int n = Host.Log.Count;
+			Host.Tap(Recipe("Land Mine Pack").gameObject);
+			Assert.Single(Host.Log.Skip(n), l => l == "SetVariables()");
 		}
 	}
 
