@@ -25,12 +25,16 @@ public class NeededIngredientButton : MonoBehaviour
 	public Texture[] txThumbnailLocal;
 
 	/// <summary>
-	/// Subscribes on every enable and never unsubscribes, so each further enable adds another call
-	/// to ButtonUp.
+	/// Subscribes on enable and unsubscribes on disable, so each tap calls ButtonUp once.
 	/// </summary>
 	void OnEnable ()
 	{
 		myButton.dButtonUp += ButtonUp;
+	}
+
+	void OnDisable ()
+	{
+		myButton.dButtonUp -= ButtonUp;
 	}
 	
 	void ButtonUp ()

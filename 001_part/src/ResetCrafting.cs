@@ -32,12 +32,13 @@ public class ResetCrafting : MonoBehaviour {
 	private void ParseJson(string json){
 		print ("ParseJson");
 		var deserializedDictionary = MiniJSON.Json.Deserialize(json) as IDictionary;
+		if(deserializedDictionary == null) return;
 		
 		print ("result = " + deserializedDictionary["success"]);
 		
 		string	scheckIt = string.Empty + deserializedDictionary["success"];
 		
-		if(scheckIt == "true"){
+		if(scheckIt.ToLower() == "true"){
 			print ("my true");
 			
 			Inventory.I.JsonDemo();

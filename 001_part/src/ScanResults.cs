@@ -48,7 +48,7 @@ public class ScanResults : MonoBehaviour {
 		
 		print ("number = " + snumber);
 		
-		number = int.Parse(snumber);
+		if(!int.TryParse(snumber, out number)) return;
 		
 		if(number == GLOBAL.IHintImageIndex){
 			print ("Success!!!");
@@ -108,12 +108,13 @@ public class ScanResults : MonoBehaviour {
 	private void ParseJson(string json){
 		print ("ParseJson");
 		var deserializedDictionary = MiniJSON.Json.Deserialize(json) as IDictionary;
+		if(deserializedDictionary == null) return;
 		
 		print ("result = " + deserializedDictionary["success"]);
 		
 		string	scheckIt = string.Empty + deserializedDictionary["success"];
 		
-		if(scheckIt == "true"){
+		if(scheckIt.ToLower() == "true"){
 			print ("my true");
 			Invoke ("ShowWindow",1f);
 		}

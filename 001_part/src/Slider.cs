@@ -44,7 +44,7 @@ public class Slider : MonoBehaviour {
 			}//if
 			
 			if(transform.position.x < trLeft.position.x) transform.SetPosition("x",trLeft.position.x);
-			if(transform.position.x > trRight.position.x) { transform.position = trRight.position;transform.SetPosition("x",trRight.position.x);}
+			if(transform.position.x > trRight.position.x) transform.SetPosition("x",trRight.position.x);
 		}//if
 		
 		if(Input.GetMouseButtonUp(0) && bButtonDown){

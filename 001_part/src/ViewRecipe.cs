@@ -201,6 +201,7 @@ public class ViewRecipe : MonoBehaviour {
 	private void ParseJson(string json){
 		print ("ParseJson");
 		var deserializedDictionary = MiniJSON.Json.Deserialize(json) as IDictionary;
+		if(deserializedDictionary == null) return;
 		
 		print ("json + " + json);
 		
