@@ -201,6 +201,7 @@ public class ViewRecipe : MonoBehaviour {
 	private void ParseJson(string json){
 		print ("ParseJson");
 		var deserializedDictionary = MiniJSON.Json.Deserialize(json) as IDictionary;
+		if(deserializedDictionary == null) return;
 		
 		print ("json + " + json);
 		
@@ -208,7 +209,7 @@ public class ViewRecipe : MonoBehaviour {
 		
 		string	scheckIt = string.Empty + deserializedDictionary["success"];
 		
-		if(scheckIt == "true"){
+		if(scheckIt.ToLower() == "true"){
 			print ("my true");
 			
 			Inventory.I.JsonDemo();
