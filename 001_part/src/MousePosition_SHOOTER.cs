@@ -18,7 +18,7 @@ public class MousePosition_SHOOTER : MonoBehaviour
 	void NewLevel()
 	{
 		print("NewLevel");
-		transform.position = v3InitialPos;
+		transform.localPosition = v3InitialPos;
 		// The trigger count is cleared because the move gives no exit events.
 		trigger.iNumTouching = 0;
 	}

@@ -276,13 +276,15 @@ public class ShooterTests
 	{
 		Fresh();
 		GLOBAL_SHOOTER.SetLevelLock(2, "Unlocked"); GLOBAL_SHOOTER.SetBestScore(1, 7500);
-		using (Scene())
+		Transform mouse = null;
+		using (Scene(extra: () => (mouse = GameObject.Find("MousePosition").transform).parent = O("Pointer", null, 0, -9).transform))
 		{
 			Assert.True(lb.goButtons[1].activeSelf && lb.goButtons[2].activeSelf);
 			Assert.False(lb.goButtons[3].activeSelf || lb.goButtons[4].activeSelf);
 			Assert.Equal("Best: 7500", lb.tmBestScore[1].text);
 
 			Tap(lb.buttons[2]);
+			Assert.Equal(Vector3.zero, mouse.position); // the new level puts the pointer back where it started
 			Host.Step();
 
 			Assert.False(gs.goLevelSelect.activeSelf || gs.goLevel[1].activeSelf);
