@@ -320,6 +320,20 @@ public class ShooterTests
 	}
 
 	[Fact]
+	public void H2_AnAmountInTheUnusedFirstSlotDoesNotStallTheWave()
+	{
+		Fresh();
+		using (Scene(extra: () => { foreach (var w in ws.LevelWaves_1) w.iEnemyAmount[0] = 1; }))
+		{
+			StartLevel(1);
+			ClearLevel();
+			Assert.True(rc.goScore.activeSelf);
+			Assert.Equal("2500", sc.tmEnemyKills.text);
+			NoErrors();
+		}
+	}
+
+	[Fact]
 	public void H3_NormalChargeFreezeAndLandMineAbilities()
 	{
 		Fresh();
