@@ -60,6 +60,8 @@ public class Tutorial_SHOOTER : MonoBehaviour
     }
 
     public void Next () {
+        // A tap on Next drops the delayed Next of a reached goal, so only one page turns.
+        CancelInvoke ( "Next" );
         goTutorialPage[iTutorialIndex].SetActive(false);
         // Clear the window flag first, so it stays false when the last page closes.
         SHOOTER_Mechanic.SM.bWindowOpen = false;

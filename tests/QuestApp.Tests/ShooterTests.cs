@@ -409,6 +409,23 @@ public class ShooterTests
 	}
 
 	[Fact]
+	public void H5_NextTappedWhileTheLastTargetsPageWaitsTurnsOnlyOnePage()
+	{
+		Fresh(false);
+		Button3D next1 = null;
+		using (Scene(extra: () => ts.nextButton = ts.nextButton.Append(next1 = B3("Next1", 0, 6, ts.goTutorialPage[1].transform)).ToArray()))
+		{
+			StartLevel(1);
+			Tap(ts.nextButton[0]);
+			foreach (Enemy_SHOOTER t in ts.enemyTarget) { Tap(t); Assert.True(Host.Until(() => t == null, 2f)); Host.Seconds(0.5f); }
+			Tap(next1);
+			Host.Seconds(1f);
+			Assert.True(ts.goTutorialPage[2].activeSelf);
+			NoErrors();
+		}
+	}
+
+	[Fact]
 	public void H6_PauseStopsTheLaneResumeGoesOnAndRestartStartsOver()
 	{
 		Fresh();
