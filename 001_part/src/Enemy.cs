@@ -279,6 +279,11 @@ public class Enemy_SHOOTER : MonoBehaviour
 	
 	void Score()
 	{
+		// An enemy hit again in the frame it died (two blasts, or a blast and a mine) scores once.
+		if (bDead)
+		{
+			return;
+		}
 		Instantiate(goDeathParticles, FPN.transform.position, goDeathParticles.transform.rotation);
 		Game_SHOOTER.GS.AddScore(ES_Type.iScoreValue);
 		GameObject go = Instantiate(goScorePopUp, transform.position, goScorePopUp.transform.rotation) as GameObject;
