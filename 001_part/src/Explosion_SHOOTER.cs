@@ -12,7 +12,7 @@ public class Explosion_SHOOTER : MonoBehaviour
 	void Start () 
 	{
 		// The explosion grows from zero toward the level size. Mini explosions live a third as
-		// long, and smoke always spawns at half of fLifeSpan.
+		// long, and smoke always spawns at half of the explosion's life.
 		transform.localScale = new Vector3(0,0,0);
 		if (bMini == false)
 		{
@@ -24,7 +24,8 @@ public class Explosion_SHOOTER : MonoBehaviour
 		{
 			float f = GameBalance_SHOOTER.GBS.MiniExplosionSize[GLOBAL_SHOOTER.iLevel];
 			v3EndScale = new Vector3(f,f,f);
-			Invoke("Die", fLifeSpan/3);
+			fLifeSpan = fLifeSpan/3;
+			Invoke("Die", fLifeSpan);
 		}
 		Invoke("Smoke", fLifeSpan/2);
 	}
