@@ -67,9 +67,9 @@ public class LandMine_SHOOTER : MonoBehaviour
 	{
 		if(other.tag == "Enemy")
 		{
-			// Only an enemy's first mine contact can arm a mine; the enemy is still recorded so
-			// later blasts from this mine can kill it.
-			if(other.GetComponent<Enemy_SHOOTER>().bTriggeredLandMine == false)
+			// Only an enemy's first mine contact can arm a mine, but a showing blast kills any
+			// arriving enemy; the enemy is still recorded so later blasts from this mine can kill it.
+			if(other.GetComponent<Enemy_SHOOTER>().bTriggeredLandMine == false || CurrentState == LandMineState.Explode)
 			{
 				other.GetComponent<Enemy_SHOOTER>().bTriggeredLandMine = true;
 				Triggered(other);
