@@ -59,7 +59,7 @@ public class GLOBAL_SHOOTER : MonoBehaviour
 		}
 	}
 	/// <summary>
-	/// Music and vibrate read and write SoundOn rather than their own fields.
+	/// Music and vibrate read and write their own fields, MusicOn and VibrateOn.
 	/// </summary>
 	public static bool BMusicOn
 	{
@@ -68,17 +68,17 @@ public class GLOBAL_SHOOTER : MonoBehaviour
 			switch(PlayerPrefs.GetInt("MUSIC"))
 			{
 				case 0:
-					SoundOn = false;
+					MusicOn = false;
 					break;
 				case 1:
-					SoundOn = true;
+					MusicOn = true;
 					break;
 			}
-			return SoundOn;
+			return MusicOn;
 		}
 		set
 		{
-			SoundOn = value;
+			MusicOn = value;
 			if (value == false)
 			{
 				PlayerPrefs.SetInt("MUSIC", 0);
@@ -96,17 +96,17 @@ public class GLOBAL_SHOOTER : MonoBehaviour
 			switch(PlayerPrefs.GetInt("VIBRATE"))
 			{
 				case 0:
-					SoundOn = false;
+					VibrateOn = false;
 					break;
 				case 1:
-					SoundOn = true;
+					VibrateOn = true;
 					break;
 			}
-			return SoundOn;
+			return VibrateOn;
 		}
 		set
 		{
-			SoundOn = value;
+			VibrateOn = value;
 			if (value == false)
 			{
 				PlayerPrefs.SetInt("VIBRATE", 0);
