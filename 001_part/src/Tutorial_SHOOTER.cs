@@ -39,6 +39,18 @@ public class Tutorial_SHOOTER : MonoBehaviour
 
     }
 
+    void OnDisable () {
+
+        for ( int i = 0; i < nextButton.Length; i++ ) {
+            nextButton[i].dButtonUp -= Next;
+        }
+
+        for ( int i = 0; i < enemyTarget.Length; i++ ) {
+            enemyTarget[i].dDie -= TargetCheck;
+        }
+
+    }
+
     public void TargetCheck () {
         iTargetsDestroyed++;
         // iTargetGoal is indexed by page, so it needs an entry for every page that counts targets.
