@@ -182,7 +182,6 @@ public class Game_SHOOTER : MonoBehaviour
 	
 	public void Tutorial()
 	{
-		Play();
 		goPauseMenuButton.SetActive(false);
 		PlayGameButton.gameObject.SetActive(false);
 		
