@@ -39,6 +39,18 @@ public class Tutorial_SHOOTER : MonoBehaviour
 
     }
 
+    void OnDisable () {
+
+        for ( int i = 0; i < nextButton.Length; i++ ) {
+            nextButton[i].dButtonUp -= Next;
+        }
+
+        for ( int i = 0; i < enemyTarget.Length; i++ ) {
+            enemyTarget[i].dDie -= TargetCheck;
+        }
+
+    }
+
     public void TargetCheck () {
         iTargetsDestroyed++;
         // iTargetGoal is indexed by page, so it needs an entry for every page that counts targets.
@@ -60,6 +72,8 @@ public class Tutorial_SHOOTER : MonoBehaviour
     }
 
     public void Next () {
+        // A tap on Next drops the delayed Next of a reached goal, so only one page turns.
+        CancelInvoke ( "Next" );
         goTutorialPage[iTutorialIndex].SetActive(false);
         // Clear the window flag first, so it stays false when the last page closes.
         SHOOTER_Mechanic.SM.bWindowOpen = false;

@@ -276,13 +276,15 @@ public class ShooterTests
 	{
 		Fresh();
 		GLOBAL_SHOOTER.SetLevelLock(2, "Unlocked"); GLOBAL_SHOOTER.SetBestScore(1, 7500);
-		using (Scene())
+		Transform mouse = null;
+		using (Scene(extra: () => (mouse = GameObject.Find("MousePosition").transform).parent = O("Pointer", null, 0, -9).transform))
 		{
 			Assert.True(lb.goButtons[1].activeSelf && lb.goButtons[2].activeSelf);
 			Assert.False(lb.goButtons[3].activeSelf || lb.goButtons[4].activeSelf);
 			Assert.Equal("Best: 7500", lb.tmBestScore[1].text);
 
 			Tap(lb.buttons[2]);
+			Assert.Equal(Vector3.zero, mouse.position); // the new level puts the pointer back where it started
 			Host.Step();
 
 			Assert.False(gs.goLevelSelect.activeSelf || gs.goLevel[1].activeSelf);
@@ -313,6 +315,20 @@ public class ShooterTests
 			Tap(retry);
 			Assert.False(gs.goResultsMenu.activeSelf);
 			Assert.Equal("2", gs.tmHealth.text);
+			NoErrors();
+		}
+	}
+
+	[Fact]
+	public void H2_AnAmountInTheUnusedFirstSlotDoesNotStallTheWave()
+	{
+		Fresh();
+		using (Scene(extra: () => { foreach (var w in ws.LevelWaves_1) w.iEnemyAmount[0] = 1; }))
+		{
+			StartLevel(1);
+			ClearLevel();
+			Assert.True(rc.goScore.activeSelf);
+			Assert.Equal("2500", sc.tmEnemyKills.text);
 			NoErrors();
 		}
 	}
@@ -388,6 +404,23 @@ public class ShooterTests
 			Assert.Equal(1, PlayerPrefs.GetInt("BShowedTutorial_SHOOTER"));
 			Assert.True(ws.tmWaveNumber.gameObject.activeSelf);
 			NewEnemy();
+			NoErrors();
+		}
+	}
+
+	[Fact]
+	public void H5_NextTappedWhileTheLastTargetsPageWaitsTurnsOnlyOnePage()
+	{
+		Fresh(false);
+		Button3D next1 = null;
+		using (Scene(extra: () => ts.nextButton = ts.nextButton.Append(next1 = B3("Next1", 0, 6, ts.goTutorialPage[1].transform)).ToArray()))
+		{
+			StartLevel(1);
+			Tap(ts.nextButton[0]);
+			foreach (Enemy_SHOOTER t in ts.enemyTarget) { Tap(t); Assert.True(Host.Until(() => t == null, 2f)); Host.Seconds(0.5f); }
+			Tap(next1);
+			Host.Seconds(1f);
+			Assert.True(ts.goTutorialPage[2].activeSelf);
 			NoErrors();
 		}
 	}
