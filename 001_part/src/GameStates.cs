@@ -49,7 +49,7 @@ public class GameStates : MonoBehaviour
 	{
 		if(Tutorial.T != null)
 		{
-			Tutorial.T.dOnEndOfTutorial += Play;
+			Tutorial.T.dOnEndOfTutorial += StartGame;
 		}
 		
 		if(PlayGameButton != null)
@@ -101,9 +101,9 @@ public class GameStates : MonoBehaviour
 		}
 		
 		
-		// Subscribes StartGame after Play on the same event, so ending the tutorial runs Play
-		// first and then StartGame.
-		Tutorial.T.dOnEndOfTutorial += StartGame;
+		// Subscribes Play after StartGame on the same event, so ending the tutorial starts the level
+		// afresh and then plays it.
+		Tutorial.T.dOnEndOfTutorial += Play;
 	}
 	
 	public virtual void LevelSelect()

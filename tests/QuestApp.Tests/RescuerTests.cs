@@ -302,14 +302,18 @@ public class RescuerTests
 			Assert.True(s.huts[0].goHut.GetComponent<Hut>().bOccupied);
 			Assert.Equal("2", s.tmHealth.text);
 
+			// The last page starts the level afresh and plays it.
 			Host.Tap(s.nextPage.gameObject);
 			Assert.False(s.pages[2].activeSelf);
-			Assert.True(s.Open("StartGame") && s.Open("PlayGameButton"));
+			Assert.True(s.Open("Play") && !s.Open("PlayGameButton") && s.pause.gameObject.activeSelf);
+			Assert.False(s.huts[0].goHut.GetComponent<Hut>().bOccupied);
 			Assert.Equal("true", PlayerPrefs.GetString("RescuerbShowedTutorial"));
+			Assert.True(Host.Until(() => Faller() != null && Faller().GetType() == typeof(BounceObject), 3f));
+			Host.Tap(s.pause.gameObject);
+			Host.Tap(s.restart.gameObject);
 			Host.Tap(s.play.gameObject);
 			Assert.True(s.Open("Play"));
 			Assert.False(s.pages[0].activeSelf);
-			Assert.IsType<BounceObject>(Faller());
 		}
 	}
 
