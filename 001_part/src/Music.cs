@@ -5,6 +5,7 @@ public class Music : MonoBehaviour {
 	public AudioSource AS;
 	private string sMusicname;
 	public bool bLoadFromAssetBundle;
+	private bool bStarted;
 
 	void Awake()
 	{
@@ -13,6 +14,11 @@ public class Music : MonoBehaviour {
 
 	void OnEnable()
 	{
+		// Start subscribes the first time; enabled again, Music gets back what OnDisable took off.
+		if(bStarted)
+		{
+			Start();
+		}
 	}
 
 	void OnDisable()
@@ -21,16 +27,21 @@ public class Music : MonoBehaviour {
 		{
 			GameState_FROGGER.GSF.dOnPause -= Pause;
 			GameState_FROGGER.GSF.dOnPlay -= Resume;
+			GameState_FROGGER.GSF.dOnPlay -= Resume;
+			GameState_FROGGER.GSF.dOnMenu -= Stop;
 		}
 		if(GameStates.GS != null)
 		{
 			GameStates.GS.dOnPause -= Pause;
+			GameStates.GS.dOnPlay -= Resume;
 			GameStates.GS.dOnResume -= Resume;
+			GameStates.GS.dOnLevelSelect -= Stop;
 		}
 	}
 
 	void Start()
 	{
+		bStarted = true;
 		if(GameState_FROGGER.GSF != null)
 		{
 			GameState_FROGGER.GSF.dOnPause += Pause;

@@ -409,6 +409,25 @@ public class RescuerTests
 	}
 
 	[Fact]
+	public void Music_GoneWhileTheLevelLivesOn_IsCalledNoMore()
+	{
+		using (new Server())
+		{
+			Scene s = Rescuer();
+			GLOBAL_OPTIONS.BMusicOn = true;
+			Play(s, 1);
+			Assert.Contains("Play = eq_kelethin", Host.Log);
+			Object.Destroy(Music.M.gameObject);
+			Host.Step();
+			int n = Host.Log.Count;
+			Host.Tap(s.pause.gameObject);
+			Host.Tap(s.selectFromPause.gameObject);
+			Assert.True(s.Open("LevelSelect"));
+			Assert.DoesNotContain(Host.Log.Skip(n), l => l.StartsWith("Stop = ") || l.StartsWith("Resume = "));
+		}
+	}
+
+	[Fact]
 	public void Results_WinningLevelFourCompletesTheRescuerQuestAndOpensTheRewards()
 	{
 		using (new Server())
