@@ -23,6 +23,9 @@ public class GameStates_RESCUER : GameStates {
     public override void Start() {
         GSR = this;
         // A level button selects its level (health, mode) before the base class's StartGame runs.
+        for(int i = 1; i < LevelButton.Length; i++) {
+            if(LevelButton[i] != null) { LevelButton[i].dButtonUpValue += SelectLevel; }
+        }
         LevelSelection();
         base.Start();
 		print ("Start Rescuer");
@@ -51,8 +54,11 @@ public class GameStates_RESCUER : GameStates {
         Windows.W.OpenState("StartGame");
         Windows.W.OpenWindow("PlayGameButton");
         if(dOnStartGame != null) { dOnStartGame(); }
-        // Subscribed on every start, so repeated games add more ResultsState handlers.
+        // Taken off before it is added, so repeated games keep one ResultsState handler, after
+        // Results' Lose.
+        Health.H.dOnDie -= ResultsState;
         Health.H.dOnDie += ResultsState;
+        HealthEndless.HE.dOnDie -= ResultsState;
         HealthEndless.HE.dOnDie += ResultsState;
         Music.M.Play("eq_kelethin");
         if(PauseMenuButton != null) { PauseMenuButton.gameObject.SetActive(false); }
@@ -73,8 +79,6 @@ public class GameStates_RESCUER : GameStates {
         if(GetLevelLock(6) == 1) { EndlessButton.gameObject.SetActive(true); }
         
         for(int i = 1; i < LevelButton.Length; i++) {
-            // Adds the handler each time this runs, so repeated level selects stack it.
-            if(LevelButton[i] != null) { LevelButton[i].dButtonUpValue += SelectLevel; }
             if(GetLevelLock(i) == 1) { LevelButton[i].gameObject.SetActive(true); }
         }
     }
@@ -104,9 +108,8 @@ public class GameStates_RESCUER : GameStates {
         // Levels run 1 to 5; clearing level 5 unlocks endless mode rather than a sixth level.
         if(iLevel < 5) {
             SetLevelLock(iLevel + 1, 1);
-            // LevelButton at iLevel is the next level's button only if buttons are offset by one
-            // from level numbers.
-            LevelButton[iLevel].gameObject.SetActive(true);
+            // LevelButton at i is level i's button, as in LevelSelection.
+            LevelButton[iLevel + 1].gameObject.SetActive(true);
         }
 
         if(iLevel == 5) {
