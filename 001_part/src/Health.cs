@@ -29,7 +29,7 @@ public class Health : MonoBehaviour {
 		H = this;
 	}
 	
-	void Start()
+	void OnEnable()
 	{
 		GameStates.GS.dOnStartGame += Reset;	
 	}

@@ -116,6 +116,8 @@ public class Hut : MonoBehaviour {
 
 	public void MakeVacant()
 	{
+		// A restart or a hut switched on vacates it at once; the pending timed call goes with it.
+		CancelInvoke("MakeVacant");
 		bOccupied = false;
 		goDoor.SetActive(false);
 		reTexture.material.color = Color.white;

@@ -52,6 +52,13 @@ public class Tutorial : MonoBehaviour {
 		}
 	}
 	
+	void OnDisable()
+	{
+		for (int i = 0; i < nextButton.Length; i++){
+			nextButton[i].dButtonUp -= Next;
+		}
+	}
+	
 	public void ConditionMet(int type)
 	{
 		print("ConditionMet( type )");
