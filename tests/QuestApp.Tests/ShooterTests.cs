@@ -359,7 +359,7 @@ public class ShooterTests
 			var c = NewEnemy();
 			Tap(new Vector3(-3, 0, 0));
 			Assert.True(Host.Until(() => c.fSpeed < 4f, 2f));
-			Host.Step();
+			Host.Seconds(Time.fixedDeltaTime); // frames of 1/60 s: one may hold no physics step
 			Assert.Equal(4f / 3f, c.rigidbody.velocity.x, 3);
 
 			Tap(icons[2]);
