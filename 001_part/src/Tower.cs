@@ -9,7 +9,7 @@ using System.Collections.Generic;
 public class Tower : MonoBehaviour {
 
 	/// <summary>
-	/// Incremented in Start. TowerUI offers crafting only while this is above 1.
+	/// Incremented in Start and decremented in Die. TowerUI offers crafting only while this is above 1.
 	/// </summary>
 	public static int 			iTowersInGame 		= 0;
 	public TowerPost 			TP;
@@ -266,6 +266,7 @@ public class Tower : MonoBehaviour {
 	{
 		// Frees the post so a new tower can be built on it.
 		TP.Tower_Current 	= null;
+		iTowersInGame--;
 		Destroy(this.gameObject);
 	}
 }
