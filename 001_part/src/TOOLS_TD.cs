@@ -313,6 +313,7 @@ public class TOOLS_TD : MonoBehaviour
 		goNavigationArrows.SetActive (true);
 		goEnemyStats [0].SetActive (true);
 		goCurrent = goEnemyStats [0];
+		iNavIndex = 0;
 	}
 	public void ShowTowerStats()
 	{
@@ -323,6 +324,7 @@ public class TOOLS_TD : MonoBehaviour
 		goNavigationArrows.SetActive (true);
 		goTowerStats [0].SetActive (true);
 		goCurrent = goTowerStats [0];
+		iNavIndex = 0;
 	}
 	public void ShowLevelStats()
 	{
@@ -331,10 +333,11 @@ public class TOOLS_TD : MonoBehaviour
 		goMenu.SetActive (false);
 		
 		goNavigationArrows.SetActive (true);
-		// This shows the page for the current level but marks page 0 as current, so navigation
-		// starts counting from 0.
+		// This shows the page for the current level and marks it as current, so navigation
+		// starts counting from it.
 		goLevelStats [iLevel - 1].SetActive (true);
-		goCurrent = goLevelStats [0];
+		goCurrent = goLevelStats [iLevel - 1];
+		iNavIndex = iLevel - 1;
 	}
 	public void ShowGlobalStats()
 	{
@@ -345,6 +348,7 @@ public class TOOLS_TD : MonoBehaviour
 		goNavigationArrows.SetActive (true);
 		goGlobalStats [0].SetActive (true);
 		goCurrent = goGlobalStats [0];
+		iNavIndex = 0;
 	}
 	/// <summary>
 	/// Arrow buttons pass a signed step; going below 0 closes the page and reopens the menu, and

@@ -187,7 +187,7 @@ public class TowerDefenceTests
 			ts.goButtons = new[] { ts.Type1Button.gameObject, ts.Type2Button.gameObject, ts.Type3Button.gameObject, ts.Type4Button.gameObject };
 			t.goEnemyStats = new[] { page };
 			t.goTowerStats = new[] { World.Object("TowerPage0", Vector3.zero) };
-			t.goLevelStats = new[] { World.Object("LevelPage0", Vector3.zero) };
+			t.goLevelStats = new[] { World.Object("LevelPage0", Vector3.zero), World.Object("LevelPage1", Vector3.zero) };
 			t.goGlobalStats = new GameObject[0];
 			t.tmSaveLevel = World.Text("SaveLevel"); t.tmLevelNumber = World.Text("LevelNumber");
 
@@ -229,7 +229,7 @@ public class TowerDefenceTests
 			u.tmUpgradeCost = World.Text("UpgradeCost", ut);
 
 			foreach (GameObject go in new[] { s.delete.gameObject, t.goPlusMinus, t.goNavigationArrows, s.menu, s.saveMenu, t.goBackground, page,
-				t.goTowerStats[0], t.goLevelStats[0], u.goTowerGroup, u.goUpgradeGroup, u.goCloseButton })
+				t.goTowerStats[0], t.goLevelStats[0], t.goLevelStats[1], u.goTowerGroup, u.goUpgradeGroup, u.goCloseButton })
 				go.SetActive(false);
 		});
 		Host.Step();
@@ -299,6 +299,30 @@ public class TowerDefenceTests
 		Assert.Equal(moved.z, post.transform.position.z, 1);
 		Host.Tap(post);
 		Assert.True(s.delete.gameObject.activeSelf);
+	}
+
+	[Fact]
+	public void StatsPagesCloseWithTheMenuAndArrowsStepFromTheShownPage()
+	{
+		World.Fresh();
+		Scene s = Build();
+		GameObject[] pages = s.tools.goLevelStats;
+		Host.Tap(s.menuButton.gameObject);
+		Host.Tap(s.tools.LevelStatsButton.gameObject);
+		Host.Tap(s.tools.RightButton.gameObject);
+		Assert.True(pages[1].activeSelf);
+		Host.Tap(s.menuButton.gameObject);
+		Host.Tap(s.tools.LevelStatsButton.gameObject);
+		Host.Tap(s.tools.LeftButton.gameObject);
+		Assert.True(s.menu.activeSelf);
+		Assert.False(pages[0].activeSelf);
+
+		Host.Tap(s.work2.gameObject); Host.Tap(s.no.gameObject);
+		Host.Tap(s.menuButton.gameObject);
+		Host.Tap(s.tools.LevelStatsButton.gameObject);
+		Assert.True(pages[1].activeSelf);
+		Host.Tap(s.menuButton.gameObject);
+		Assert.False(pages[1].activeSelf);
 	}
 
 	static void Play(Scene s)
