@@ -1,4 +1,5 @@
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Holds the editable balance values and the placed objects, and writes them to or rebuilds them
@@ -112,13 +113,6 @@ public class TOOLS_Balance : MonoBehaviour
 
 	void Start()
 	{
-		// Every start wipes all five saved levels before anything is read, so the Start flags
-		// below and OpenLevel(1) only ever see what was written in this same Start.
-		SLevel1Design = string.Empty;
-		SLevel2Design = string.Empty;
-		SLevel3Design = string.Empty;
-		SLevel4Design = string.Empty;
-		SLevel5Design = string.Empty;
 		if (bTestSave)
 		{
 			SaveData ();
@@ -152,7 +146,11 @@ public class TOOLS_Balance : MonoBehaviour
 				save = SLevel5Design;
 				break;
 		}
-		RebuildData (save);
+		// A level with no saved record has nothing to apply, as OpenLevel treats it.
+		if (save != string.Empty)
+		{
+			RebuildData (save);
+		}
 	}
 	
 	/// <summary>
@@ -263,9 +261,9 @@ public class TOOLS_Balance : MonoBehaviour
 
 		for (int i = 0; i < itIndex; i++)
 		{
-			// An all-zero quaternion is used as the rotation here, unlike the obstacle loop which
-			// takes the prefab rotation.
-			GameObject go = Instantiate(TOOLS_TD.TTD.goTowerPost, v3Positions[iindex], new Quaternion(0,0,0,0)) as GameObject;
+			// The identity rotation is used here, unlike the obstacle loop which takes the prefab
+			// rotation.
+			GameObject go = Instantiate(TOOLS_TD.TTD.goTowerPost, v3Positions[iindex], Quaternion.identity) as GameObject;
 
 			iindex++;
 			// Assign go to |goTowers|
@@ -314,7 +312,7 @@ public class TOOLS_Balance : MonoBehaviour
 	
 	/// <summary>
 	/// Takes up to three comma-separated numbers into x, y, z; extra numbers are ignored and
-	/// missing ones stay 0. float.Parse follows the current culture.
+	/// missing ones stay 0. Numbers are read in the invariant culture, as SaveData writes them.
 	/// </summary>
 	private Vector3 StringToV3(string s)
 	{
@@ -329,15 +327,15 @@ public class TOOLS_Balance : MonoBehaviour
 				switch (x)
 				{
 					case 1:
-						v3Save.x = float.Parse(S);
+						v3Save.x = float.Parse(S, CultureInfo.InvariantCulture);
 						x++;
 						break;
 					case 2:
-						v3Save.y = float.Parse(S);
+						v3Save.y = float.Parse(S, CultureInfo.InvariantCulture);
 						x++;
 						break;
 					case 3:
-						v3Save.z = float.Parse(S);
+						v3Save.z = float.Parse(S, CultureInfo.InvariantCulture);
 						x++;
 						break;
 				}
@@ -345,6 +343,14 @@ public class TOOLS_Balance : MonoBehaviour
 		}
 		
 		return v3Save;
+	}
+	/// <summary>
+	/// Vector3's own string form, written in the invariant culture so that StringToV3 reads it back
+	/// in any locale.
+	/// </summary>
+	private string V3ToString(Vector3 v3)
+	{
+		return string.Format (CultureInfo.InvariantCulture, "({0:F1}, {1:F1}, {2:F1})", v3.x, v3.y, v3.z);
 	}
 	
 	/// <summary>
@@ -398,8 +404,8 @@ public class TOOLS_Balance : MonoBehaviour
 		{
 			for (t = 0; t < tower[i].fRadius.Length; t++)
 			{
-				save = save + "(" + tower[i].fRadius[t] + ")";
-				save = save + "(" + tower[i].fAttackSpeed[t] + ")";
+				save = save + "(" + tower[i].fRadius[t].ToString (CultureInfo.InvariantCulture) + ")";
+				save = save + "(" + tower[i].fAttackSpeed[t].ToString (CultureInfo.InvariantCulture) + ")";
 				save = save + "(" + tower[i].iAttackPower[t] + ")";
 				save = save + "(" + tower[i].iUpgradeCost[t] + ")";
 			}
@@ -427,24 +433,24 @@ public class TOOLS_Balance : MonoBehaviour
 		}
 		for (i = 0; i < fEnemySpeed.Length; i++)
 		{
-			save = save + "(" + fEnemySpeed[i] + ")";
+			save = save + "(" + fEnemySpeed[i].ToString (CultureInfo.InvariantCulture) + ")";
 		}
 		for (i = 0; i < fShotSpeed.Length; i++)
 		{
-			save = save + "(" + fShotSpeed[i] + ")";
+			save = save + "(" + fShotSpeed[i].ToString (CultureInfo.InvariantCulture) + ")";
 		}
 		for (i = 0; i < fRadius.Length; i++)
 		{
-			save = save + "(" + fRadius[i] + ")";
+			save = save + "(" + fRadius[i].ToString (CultureInfo.InvariantCulture) + ")";
 		}
 		
 		int index = 0;
 		int Tindex = 0;
 
-		// Vector3's string form is "(x, y, z)", which fits the bracket format; it is rounded to
-		// one decimal by default, so saved positions lose precision.
-		save = save + string.Empty + trPathStart.position;
-		save = save + string.Empty + trPathEnd.position;
+		// V3ToString gives "(x, y, z)", which fits the bracket format; it is rounded to one
+		// decimal, so saved positions lose precision.
+		save = save + V3ToString (trPathStart.position);
+		save = save + V3ToString (trPathEnd.position);
 
 		// Only non-null slots are written and counted, so the counts in the trailer match the
 		// positions written.
@@ -452,7 +458,7 @@ public class TOOLS_Balance : MonoBehaviour
 		{
 			if (goTowers[i] != null)
 			{
-				save = save + string.Empty + goTowers[i].transform.position;
+				save = save + V3ToString (goTowers[i].transform.position);
 				index++;
 			}
 		}
@@ -460,7 +466,7 @@ public class TOOLS_Balance : MonoBehaviour
 		{
 			if (goPathObstacles[i] != null)
 			{
-				save = save + string.Empty + goPathObstacles[i].transform.position;
+				save = save + V3ToString (goPathObstacles[i].transform.position);
 				Tindex++;
 			}
 		}
@@ -470,7 +476,7 @@ public class TOOLS_Balance : MonoBehaviour
 		{
 			if (goPathObstacles[i] != null)
 			{
-				save = save + "(" + goPathObstacles[i].transform.eulerAngles.y + ")";
+				save = save + "(" + goPathObstacles[i].transform.eulerAngles.y.ToString (CultureInfo.InvariantCulture) + ")";
 			}
 		}
 
@@ -601,8 +607,9 @@ public class TOOLS_Balance : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// Index 0 of each array is skipped; that object is kept and moved back to its starting
-	/// position. The other slots are not set to null here.
+	/// Index 0 of each array is skipped; that object is kept (or made again when a rebuild or a
+	/// delete left the slot empty) and moved back to its starting position. The other slots are not
+	/// set to null here.
 	/// </summary>
 	public void ClearAndResetLevel()
 	{
@@ -623,7 +630,15 @@ public class TOOLS_Balance : MonoBehaviour
 		
 		trPathStart.position = v3InitialPositions[0];
 		trPathEnd.position = v3InitialPositions[1];
+		if (goTowers[0] == null)
+		{
+			goTowers[0] = Instantiate(TOOLS_TD.TTD.goTowerPost, v3InitialPositions[2], Quaternion.identity) as GameObject;
+		}
 		goTowers[0].transform.position = v3InitialPositions[2];
+		if (goPathObstacles[0] == null)
+		{
+			goPathObstacles[0] = Instantiate(TOOLS_TD.TTD.goPathObstacle, v3InitialPositions[3], TOOLS_TD.TTD.goPathObstacle.transform.rotation) as GameObject;
+		}
 		goPathObstacles[0].transform.position = v3InitialPositions[3];
 	}
 }

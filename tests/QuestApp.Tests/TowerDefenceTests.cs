@@ -134,7 +134,10 @@ public class TowerDefenceTests
 		return tb;
 	}
 
-	static Scene Build(params Vector3[] extraPosts)
+	static Scene Build(params Vector3[] extraPosts) { return Build(0, extraPosts); }
+
+	// testApply: the level that the balance's test-apply flag loads at start (0: off).
+	static Scene Build(int testApply, Vector3[] extraPosts)
 	{
 		Scene s = new Scene();
 		Prefabs();
@@ -198,6 +201,7 @@ public class TowerDefenceTests
 			s.tb.trPathStart = start.transform; s.tb.trPathEnd = s.pathEnd.transform;
 			s.tb.goTowers = new GameObject[] { s.post0, null, null, null, null, null };
 			s.tb.goPathObstacles = new GameObject[] { s.obstacle0, null, null };
+			s.tb.bTestApply = testApply > 0; s.tb.iTestLevelNumber = testApply;
 
 			s.game = World.Add<GAME_TD>("GAME_TD");
 			GAME_TD g = s.game;
@@ -323,6 +327,62 @@ public class TowerDefenceTests
 		Assert.True(pages[1].activeSelf);
 		Host.Tap(s.menuButton.gameObject);
 		Assert.False(pages[1].activeSelf);
+	}
+
+	// Saves level 1 on the way to level 2, then relaunches: the device keeps its PlayerPrefs.
+	static Scene SaveLevel1AndRelaunch(Scene s)
+	{
+		Host.Tap(s.menuButton.gameObject); Host.Tap(s.work2.gameObject); Host.Tap(s.save.gameObject);
+		Host.Step();
+		string design = PlayerPrefs.GetString("SLevel1Design");
+		World.Fresh();
+		PlayerPrefs.SetString("SLevel1Design", design);
+		return Build();
+	}
+
+	[Fact]
+	public void DesignSavedInACommaLocaleOutlivesARestart()
+	{
+		System.Globalization.CultureInfo ciWas = System.Globalization.CultureInfo.CurrentCulture;
+		try
+		{
+			System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+			World.Fresh();
+			Scene s = Build();
+			Vector3 from = Host.ScreenPoint(s.post0);
+			Host.Drag(from, from + new Vector3(0f, 120f, 0f), 20);
+			float fMovedZ = s.post0.transform.position.z;
+			s = SaveLevel1AndRelaunch(s);
+
+			Assert.Equal(fMovedZ, s.tb.goTowers[0].transform.position.z, 1);
+			Assert.Equal(0.05f, s.tb.fShotSpeed[0]);
+		}
+		finally { System.Globalization.CultureInfo.CurrentCulture = ciWas; }
+	}
+
+	[Fact]
+	public void TestApplyAtStartOfAnUnsavedLevelChangesNothing()
+	{
+		World.Fresh();
+		Scene s = Build(2, new Vector3[0]);
+		Assert.Empty(Host.Errors);
+		Assert.Equal(20, s.tb.enemy[0].health);
+	}
+
+	[Fact]
+	public void OpenAnUnsavedLevelAfterASavedOneWithoutPostsOrObstacles()
+	{
+		World.Fresh();
+		Scene s = Build();
+		Host.Tap(s.post0); Host.Tap(s.delete.gameObject);
+		Host.Tap(s.obstacle0); Host.Tap(s.delete.gameObject);
+		s = SaveLevel1AndRelaunch(s);
+		Host.Tap(s.menuButton.gameObject); Host.Tap(s.work2.gameObject); Host.Tap(s.no.gameObject);
+		Host.Step();
+
+		Assert.Empty(Host.Errors);
+		Assert.Equal(new Vector3(2f, 0f, -2f), s.tb.goTowers[0].transform.position);
+		Assert.Equal(new Vector3(-3f, 0f, 5f), s.tb.goPathObstacles[0].transform.position);
 	}
 
 	static void Play(Scene s)
