@@ -75,11 +75,13 @@ public class BackgroundImages : MonoBehaviour
     {
         for (int j = 0; j < reLayer1.Length; j++)
         {
+            // Once every texture has been used, the flags are cleared and the textures come round
+            // again. Each call uses up as many textures as the layer has renderers.
+            if (Array.IndexOf(bUsed, false, 0, txTexture.Length) < 0) Array.Clear(bUsed, 0, bUsed.Length);
+
             int i = UnityEngine.Random.Range(0, txTexture.Length);
 
-            // It redraws until it finds an unused texture. Once every entry in bUsed is true, this
-            // loop never ends; only Reset clears the flags. Each call uses up as many textures as
-            // the layer has renderers.
+            // It redraws until it finds an unused texture.
             while (UsedCheck(i))
             {
                 i = UnityEngine.Random.Range(0, txTexture.Length);
@@ -94,6 +96,8 @@ public class BackgroundImages : MonoBehaviour
     {
         for (int j = 0; j < reLayer2.Length; j++)
         {
+            if (Array.IndexOf(bUsed, false, 0, txTexture.Length) < 0) Array.Clear(bUsed, 0, bUsed.Length);
+
             int i = UnityEngine.Random.Range(0, txTexture.Length);
 
             while (UsedCheck(i))

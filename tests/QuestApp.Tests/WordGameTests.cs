@@ -451,6 +451,15 @@ public class WordGameTests
 	}
 
 	[Fact]
+	public void LongRound_TheBackgroundKeepsChangingUntilTimeIsUp()
+	{
+		World.Fresh();
+		PlayerPrefs.SetInt("ShowedTutorial_WORDGAME_Letters", 1);
+		Round(90);
+		Assert.True(Host.Until(() => Find("TimesUp") != null, 100f));
+	}
+
+	[Fact]
 	public void Check_ShortOrUnknownWordsAreRefused()
 	{
 		World.Fresh();
