@@ -727,13 +727,19 @@ public class WORDGAME : MonoBehaviour
 	{
 		bool B_CheckScore = true;
 		
+		// A clock tick or a delayed reveal can come after the whole word is shown; then there is
+		// nothing left to reveal.
+		if (EntireWordRevealedCheck())
+		{
+			return;
+		}
+		
 		int length = sRootWord.Length;
 		int i = Random.Range (0, length);
 		
 		
 		
-		// Draws until it finds an unrevealed position. Once every position is revealed this loop
-		// never ends, so it must not run after the word is fully revealed.
+		// Draws until it finds an unrevealed position.
 		while(goUnlockedLetters[i] == null)
 		{
 			i = Random.Range (0, length);

@@ -451,6 +451,25 @@ public class WordGameTests
 	}
 
 	[Fact]
+	public void Reveal_TheClockShowsTheLastLetterJustBeforeAGuessesRevealTheWordStillScores()
+	{
+		World.Fresh();
+		PlayerPrefs.SetInt("ShowedTutorial_WORDGAME", 1);
+		PlayerPrefs.SetInt("ShowedTutorial_WORDGAME_Letters", 1);
+		dSet = wg => { wg.taEQWords = new TextAsset("TEA"); wg.iGuessIndexes = new int[0]; };
+		Open();
+		Tap("Easy");
+		Tap("Play");
+		Assert.True(Host.Until(() => Spaces().Count(s => s.bUnlocked) == 2, 15f));
+		Spell("EAT");
+		Assert.True(Host.Until(() => Clock.C.iEventCount == 1));
+		Host.Seconds(0.5f);
+		Tap("Check");
+		Assert.True(Host.Until(() => WG.iEQWords == 1));
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
 	public void LongRound_TheBackgroundKeepsChangingUntilTimeIsUp()
 	{
 		World.Fresh();
