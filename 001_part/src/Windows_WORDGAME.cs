@@ -45,19 +45,20 @@ public class Windows_WORDGAME : MonoBehaviour
 		print ("NextTutorial()");
 		
 		
-		// Opens the next tutorial page until the array runs out, then closes the window and starts
-		// the game.
+		// Opens the next tutorial page until the array runs out, then closes the window, starts
+		// the game and rewinds the page index for the next time.
 		if (iTutorialPage < goTutorial.Length)
 		{
-			UI_MATCHTHREE.UIM3.OpenWindow(goTutorial[iTutorialPage]);
+			UI_WORDGAME.UIWG.OpenWindow(goTutorial[iTutorialPage]);
 			iTutorialPage++;
 		}
 		else
 		{
 			print ("Open Start");
-			UI_MATCHTHREE.UIM3.CloseWindow();
+			UI_WORDGAME.UIWG.CloseWindow();
 			
-			RULES_MATCHTHREE.RM3.StartGame(RULES_MATCHTHREE.RM3.iLevel, false);
+			UI_WORDGAME.UIWG.ResumeGame();
+			iTutorialPage = 2;
 		
 		}
 	}

@@ -479,6 +479,24 @@ public class WordGameTests
 	}
 
 	[Fact]
+	public void Tutorial_TheWindowsPagesEndInTheRound()
+	{
+		World.Fresh();
+		Open();
+		Tap("Easy");
+		GameObject[] pages = Windows_WORDGAME.WWG.goTutorial = new[] { World.Hidden("Page0"), World.Hidden("Page1"), World.Hidden("Page2") };
+		foreach (GameObject p in pages) Btn("PageNext", 0f, -4f, -3f, p, "NextTutorial");
+		UI_WORDGAME.UIWG.OpenWindow(pages[1]);
+		Tap("PageNext");
+		Assert.True(pages[2].activeSelf);
+		Tap("PageNext");
+		Assert.False(pages[2].activeSelf);
+		Assert.NotNull(Find("Start"));
+		Assert.Equal(WordGameState.PlayGame, WG.WGS_Current);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
 	public void Check_ShortOrUnknownWordsAreRefused()
 	{
 		World.Fresh();
