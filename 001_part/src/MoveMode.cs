@@ -142,10 +142,11 @@ public class MoveMode : MonoBehaviour {
 			goText.SetActive(true);
 			
 			// With no moves left, the button shows the "none left" texture and the counter turns
-			// red. It stays so until AddMove or Reset turns it white.
+			// red. It stays so until AddMove or Reset turns it white. The clock restarts only in
+			// the same states as above.
 			if (RM3.iMoveModeCurrent == 0) {
 				Debug.Log("StartClock MoveMode2");
-				RM3.StartClock();
+				if (MATCHTHREE.M3.GSM3_Current == GameStateM3.Play || MATCHTHREE.M3.GSM3_Current == GameStateM3.CheckForChains) RM3.StartClock();
 				
 				renderer.material.mainTexture = txButton[2];
 				reCountBlock.material.color = Color.red;

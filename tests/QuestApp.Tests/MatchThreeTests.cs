@@ -319,6 +319,18 @@ public class MatchThreeTests
 		Assert.Equal(1, PlayerPrefs.GetInt("ShowedTutorial_MoveMode"));
 	}
 
+	[Fact]
+	public void MoveMode_ALevelWithNoMovesLeftForLevelSelectKeepsTheClockStopped()
+	{
+		World.Fresh();
+		Scene s = Round(1, 5, x => { x.Balance.iMoveModeLimit[1] = 0; x.Balance.iTime[1] = 5; });
+		Host.Tap(s.Help);
+		Host.Tap(s.Quit);
+		Host.Seconds(7f);
+		Assert.Equal("5", s.Rules.tmTimeLimit.text);
+		Assert.False(s.Win.goTimesUp.activeSelf);
+	}
+
 	static bool Shown(GameObject go) { return Host.Until(() => go.activeSelf, 30f); }
 
 	// Swaps (2,1) up into (2,0) with gem 4 in (0,0) and (1,0): one chain of three, scoring 100.
