@@ -212,9 +212,10 @@ public class Debug_MATCHTHREE : MonoBehaviour {
             {
                 if (keyboard.active)
                 {
-                    // This parses sCurrentValue before it is replaced with keyboard.text below.
-                    // The stored value therefore trails the typed text by one frame. Whatever text
-                    // stands when the keyboard closes is the last one parsed.
+                    // Takes the latest keyboard text first, so the text standing when the keyboard
+                    // closes is the one parsed and shown.
+                    sCurrentValue = keyboard.text;
+
                     switch(gb)
                     {
                         case GBType.Time1: 
@@ -345,9 +346,6 @@ public class Debug_MATCHTHREE : MonoBehaviour {
                             int.TryParse(sCurrentValue, out GameBalance_MATCHTHREE.GBM3.iFlavorTextMatchCount_Rare); 
                             break;
                     }
-
-                    // Takes the latest keyboard text for display and for the next frame's parse.
-                    sCurrentValue = keyboard.text;
 
                     tmValue.text = sCurrentValue;
                 }
