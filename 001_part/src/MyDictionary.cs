@@ -165,21 +165,21 @@ public class MyDictionary : MonoBehaviour {
 
 
 	/// <summary>
-	/// Writes only the words starting with "A", appending to AWords, which CreateWordList has
-	/// already replaced with a fixed-size array, so Add would throw.
+	/// Writes only the words starting with "A", gathered in a list of its own, since CreateWordList
+	/// has already replaced AWords with a fixed-size array.
 	/// </summary>
 	void SeparateWordsToFile(){
+		IList<string> lAWords = new List<string>();
 		for(int words = 0; words < lDictionary.Count; words++){
 			if( lDictionary[words].StartsWith("A") )
-				AWords.Add(lDictionary[words]);
+				lAWords.Add(lDictionary[words]);
 		}
-		ToFile(AWords, "AWords");
+		ToFile(lAWords, "AWords");
 	}
 
 	public void ToFile(IList<string> words, string fileName){
-		// Checks the name without ".txt" but creates the name with it, so an existing .txt file is
-		// overwritten.
-		if(File.Exists(fileName)){
+		// Checks the same ".txt" name that it creates, so an existing file is kept.
+		if(File.Exists(string.Empty+fileName+".txt")){
 			Debug.Log(fileName+" already exists.");
 			return;
 		}
