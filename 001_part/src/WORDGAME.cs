@@ -1197,8 +1197,8 @@ public class WORDGAME : MonoBehaviour
 	
 	/// <summary>
 	/// Fills wl with one entry per distinct letter and how many times it appears. For "LETTER": L
-	/// 1, E 2, T 2, R 1. Entries past the last filled one keep what they held before, so a repeated
-	/// letter left over from an older word is treated as already present and is skipped.
+	/// 1, E 2, T 2, R 1. Entries past the last filled one keep what they held before; a repeated
+	/// letter is looked for only in the entries filled for this word.
 	/// </summary>
 	void SetWordLetters(string word)
 	{
@@ -1240,7 +1240,7 @@ public class WORDGAME : MonoBehaviour
 				bool letter = false;
 				
 				
-				for (int k=0 ; k < wl.Length ; k++)
+				for (int k=0 ; k < count ; k++)
 				{
 					if (s == wl[k].sLetter)
 					{
