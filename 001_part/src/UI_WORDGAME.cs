@@ -38,7 +38,8 @@ public class UI_WORDGAME : MonoBehaviour {
 		PauseButton.dButtonUp += PauseMenu;
 		TutorialButton.dButtonUp += TutorialMenu;
 		ResumeButton.dButtonUp += ResumeGame;
-		// Finishing the tutorial resumes the game the same way as the resume button.
+		// Finishing the tutorial resumes the game the same way as the resume button; the static
+		// event lets go of this instance in OnDestroy.
 		TutorialManager.OnTutorialEndEvent += ResumeGame;
 		LettersTutorialButton.dButtonUp += ResumeGame;
 
@@ -46,6 +47,10 @@ public class UI_WORDGAME : MonoBehaviour {
 		if (GLOBAL.BHardModeAvailable_WORDGAME) {
 			UnlockHardMode();
 		}
+	}
+
+	private void OnDestroy() {
+		TutorialManager.OnTutorialEndEvent -= ResumeGame;
 	}
 
 	public void UnlockHardMode() {
