@@ -5,8 +5,14 @@ public class ChainText : MonoBehaviour {
 	bool bDead;
 	void OnEnable ()
 	{
-		// The handler is never removed, so bDead stops a second Destroy on the same object.
+		// The handler is removed again in OnDisable; bDead stops a second Destroy on the same
+		// object before the destroy takes effect.
 		E.OnDestroyBlocksEvent+=DestroyBlockEvent;
+	}
+
+	void OnDisable ()
+	{
+		E.OnDestroyBlocksEvent-=DestroyBlockEvent;
 	}
 
 	void DestroyBlockEvent ()
