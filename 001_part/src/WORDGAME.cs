@@ -727,13 +727,19 @@ public class WORDGAME : MonoBehaviour
 	{
 		bool B_CheckScore = true;
 		
+		// A clock tick or a delayed reveal can come after the whole word is shown; then there is
+		// nothing left to reveal.
+		if (EntireWordRevealedCheck())
+		{
+			return;
+		}
+		
 		int length = sRootWord.Length;
 		int i = Random.Range (0, length);
 		
 		
 		
-		// Draws until it finds an unrevealed position. Once every position is revealed this loop
-		// never ends, so it must not run after the word is fully revealed.
+		// Draws until it finds an unrevealed position.
 		while(goUnlockedLetters[i] == null)
 		{
 			i = Random.Range (0, length);
@@ -1191,8 +1197,8 @@ public class WORDGAME : MonoBehaviour
 	
 	/// <summary>
 	/// Fills wl with one entry per distinct letter and how many times it appears. For "LETTER": L
-	/// 1, E 2, T 2, R 1. Entries past the last filled one keep what they held before, so a repeated
-	/// letter left over from an older word is treated as already present and is skipped.
+	/// 1, E 2, T 2, R 1. Entries past the last filled one keep what they held before; a repeated
+	/// letter is looked for only in the entries filled for this word.
 	/// </summary>
 	void SetWordLetters(string word)
 	{
@@ -1234,7 +1240,7 @@ public class WORDGAME : MonoBehaviour
 				bool letter = false;
 				
 				
-				for (int k=0 ; k < wl.Length ; k++)
+				for (int k=0 ; k < count ; k++)
 				{
 					if (s == wl[k].sLetter)
 					{

@@ -451,6 +451,52 @@ public class WordGameTests
 	}
 
 	[Fact]
+	public void Reveal_TheClockShowsTheLastLetterJustBeforeAGuessesRevealTheWordStillScores()
+	{
+		World.Fresh();
+		PlayerPrefs.SetInt("ShowedTutorial_WORDGAME", 1);
+		PlayerPrefs.SetInt("ShowedTutorial_WORDGAME_Letters", 1);
+		dSet = wg => { wg.taEQWords = new TextAsset("TEA"); wg.iGuessIndexes = new int[0]; };
+		Open();
+		Tap("Easy");
+		Tap("Play");
+		Assert.True(Host.Until(() => Spaces().Count(s => s.bUnlocked) == 2, 15f));
+		Spell("EAT");
+		Assert.True(Host.Until(() => Clock.C.iEventCount == 1));
+		Host.Seconds(0.5f);
+		Tap("Check");
+		Assert.True(Host.Until(() => WG.iEQWords == 1));
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
+	public void LongRound_TheBackgroundKeepsChangingUntilTimeIsUp()
+	{
+		World.Fresh();
+		PlayerPrefs.SetInt("ShowedTutorial_WORDGAME_Letters", 1);
+		Round(90);
+		Assert.True(Host.Until(() => Find("TimesUp") != null, 100f));
+	}
+
+	[Fact]
+	public void Tutorial_TheWindowsPagesEndInTheRound()
+	{
+		World.Fresh();
+		Open();
+		Tap("Easy");
+		GameObject[] pages = Windows_WORDGAME.WWG.goTutorial = new[] { World.Hidden("Page0"), World.Hidden("Page1"), World.Hidden("Page2") };
+		foreach (GameObject p in pages) Btn("PageNext", 0f, -4f, -3f, p, "NextTutorial");
+		UI_WORDGAME.UIWG.OpenWindow(pages[1]);
+		Tap("PageNext");
+		Assert.True(pages[2].activeSelf);
+		Tap("PageNext");
+		Assert.False(pages[2].activeSelf);
+		Assert.NotNull(Find("Start"));
+		Assert.Equal(WordGameState.PlayGame, WG.WGS_Current);
+		Assert.Empty(Host.Errors);
+	}
+
+	[Fact]
 	public void Check_ShortOrUnknownWordsAreRefused()
 	{
 		World.Fresh();
