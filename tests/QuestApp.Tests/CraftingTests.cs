@@ -1,7 +1,6 @@
 using System.Linq;
 using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
 using System.Text;
 using System.Text.Json.Nodes;
 using System.Threading;
@@ -250,20 +249,13 @@ public class CraftingTests
 	// STANDIN_SERVER points at a relay to the server that sends success as a JSON boolean, until disposed.
 	static System.IDisposable BooleanSuccess(Server server)
 	{
-		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
-		free.Start();
-		string url = "http://127.0.0.1:" + ((IPEndPoint)free.LocalEndpoint).Port + "/";
-		free.Stop();
-		HttpListener l = new HttpListener();
-		l.Prefixes.Add(url);
-		l.Start();
+		HttpListener l = Session.Listen();
 		HttpClient client = new HttpClient();
 		new Thread(() => { try { while (true) {
 			HttpListenerContext c = l.GetContext();
 			c.Response.OutputStream.Write(Encoding.UTF8.GetBytes(client.GetStringAsync(server.Url + c.Request.RawUrl).Result.Replace("\"success\":\"true\"", "\"success\":true")));
 			c.Response.Close();
 		} } catch (System.Exception) { } }) { IsBackground = true }.Start();
-		System.Environment.SetEnvironmentVariable("STANDIN_SERVER", url);
 		return l;
 	}
 

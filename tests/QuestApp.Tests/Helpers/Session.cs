@@ -50,6 +50,14 @@ public static class Session
 	// STANDIN_SERVER points at a server whose every reply is empty (with that status), until disposed.
 	public static IDisposable EmptyReplies(int status = 200)
 	{
+		HttpListener l = Listen();
+		new Thread(() => { try { while (true) { HttpListenerResponse r = l.GetContext().Response; r.StatusCode = status; r.Close(); } } catch (Exception) { } }) { IsBackground = true }.Start();
+		return new Closer(() => { Environment.SetEnvironmentVariable("STANDIN_SERVER", null); l.Stop(); });
+	}
+
+	// A listener on a free loopback port, with STANDIN_SERVER pointed at it.
+	public static HttpListener Listen()
+	{
 		TcpListener free = new TcpListener(IPAddress.Loopback, 0);
 		free.Start();
 		int port = ((IPEndPoint)free.LocalEndpoint).Port;
@@ -57,9 +65,8 @@ public static class Session
 		HttpListener l = new HttpListener();
 		l.Prefixes.Add("http://127.0.0.1:" + port + "/");
 		l.Start();
-		new Thread(() => { try { while (true) { HttpListenerResponse r = l.GetContext().Response; r.StatusCode = status; r.Close(); } } catch (Exception) { } }) { IsBackground = true }.Start();
 		Environment.SetEnvironmentVariable("STANDIN_SERVER", "http://127.0.0.1:" + port);
-		return new Closer(() => { Environment.SetEnvironmentVariable("STANDIN_SERVER", null); l.Stop(); });
+		return l;
 	}
 
 	sealed class Closer : IDisposable
