@@ -32,17 +32,13 @@ public class GLOBAL_OPTIONS : MonoBehaviour
 		}
 		set
 		{
-			bool t_yes;
-			
-			t_yes = true;
-			
 			PlayerChangedDefault = value;
 			
 			if(value == false)
 			{
 				PlayerPrefs.SetInt("DefaultChanged",0);
 			}
-			else if(value == t_yes)
+			else if(value == true)
 			{
 				PlayerPrefs.SetInt("DefaultChanged",1);	
 			}
@@ -82,17 +78,13 @@ public class GLOBAL_OPTIONS : MonoBehaviour
 		}
 		set
 		{
-			bool t_yes;
-			
-			t_yes = true;
-			
 			SoundOn = value;
 			
 			if(value == false)
 			{
 				PlayerPrefs.SetInt("SOUND",0);
 			}
-			else if(value == t_yes)
+			else if(value == true)
 			{
 				PlayerPrefs.SetInt("SOUND",1);	
 			}
@@ -127,17 +119,13 @@ public class GLOBAL_OPTIONS : MonoBehaviour
 		}
 		set
 		{
-			bool t_yes;
-			
-			t_yes = true;
-			
 			MusicOn = value;
 			
 			if(value == false)
 			{
 				PlayerPrefs.SetInt("MUSIC",0);
 			}
-			else if(value == t_yes)
+			else if(value == true)
 			{
 				PlayerPrefs.SetInt("MUSIC",1);	
 			}
@@ -172,17 +160,13 @@ public class GLOBAL_OPTIONS : MonoBehaviour
 		}
 		set
 		{
-			bool t_yes;
-			
-			t_yes = true;
-			
 			VibrateOn = value;
 			
 			if(value == false)
 			{
 				PlayerPrefs.SetInt("VIBRATE",0);
 			}
-			else if(value == t_yes)
+			else if(value == true)
 			{
 				PlayerPrefs.SetInt("VIBRATE",1);	
 			}
