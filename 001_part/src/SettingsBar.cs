@@ -19,8 +19,7 @@ public class SettingsBar : MonoBehaviour {
 	void ButtonUpEvent(){
 		// Each tap flips the bar between shown and hidden.
 		this.bOn = !bOn;
-		bool _flag = this.bOn;
-		switch(_flag){
+		switch(this.bOn){
 			case false:
 				SettingsBarOff();
 				break;
