@@ -33,7 +33,7 @@ public class AspectRatio : MonoBehaviour
 	
 	private void ChangeAspectRatio()
 	{	
-		windowaspect = (float)Screen.width / (float)Screen.height;
+		windowaspect = (float)Screen.width / Screen.height;
 		
 		// Below 1 the window is narrower than the target, so the height shrinks; e.g. a 1.5 window
 		// against 1.775 gives height 0.845 and y offset 0.0775.

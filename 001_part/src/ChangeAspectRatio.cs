@@ -17,7 +17,7 @@ public class ChangeAspectRatio : MonoBehaviour {
 		// A 16:9 window against a 9:16 target gives scaleheight 3.16, so the viewport is about
 		// 0.32 wide and centred at x 0.34.
 		float targetaspect = width/height;
-		float windowaspect = (float)Screen.width / (float)Screen.height;
+		float windowaspect = (float)Screen.width / Screen.height;
 		float scaleheight = windowaspect / targetaspect;
 		
 		Camera camera = GetComponent<Camera>();
