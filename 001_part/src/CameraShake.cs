@@ -22,10 +22,10 @@ public class CameraShake : MonoBehaviour
 	/// Levels 1, 2 and 3 scale both duration and amplitude. Any other value reuses the last
 	/// settings. A repeat call restarts the timer instead of stacking it.
 	/// </summary>
-	public void Shake(int i)
+	public void Shake(int iStrength)
 	{
 		CancelInvoke("StopShake");
-		switch(i)
+		switch(iStrength)
 		{
 			case 1:
 				fShakeTime = 0.035f;
