@@ -200,12 +200,12 @@ public class Button3D : MonoBehaviour {
 		}
 	}
 
-	public bool Moved (Vector3 v3)
+	public bool Moved (Vector3 v3MousePos)
 	{
 	
 		if(dist < fMoveDistance)
 		{
-			dist = Vector3.Distance(v3, v3InitialMousePos);
+			dist = Vector3.Distance(v3MousePos, v3InitialMousePos);
 		}
 		
 				
