@@ -55,11 +55,11 @@ public class ParticlesFade : MonoBehaviour
 				
 			// At fTimer 0.25, emission and speed are 75% of their starting values; they hit zero
 			// at one second.
-			float f = 1.0f - fTimer;
+			float fRemaining = 1.0f - fTimer;
 			
 			
-			psParticles.emissionRate = fInitialEmission * f;
-			psParticles.startSpeed = fInitialSpeed * f;
+			psParticles.emissionRate = fInitialEmission * fRemaining;
+			psParticles.startSpeed = fInitialSpeed * fRemaining;
 			
 			print(psParticles.startSpeed);
 		}
