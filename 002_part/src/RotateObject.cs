@@ -11,11 +11,11 @@ using UnityEngine;
  * *****************************************************/
 
 
+/// <summary>
+/// Rotations go through transform.Rotate, so they are about the object's local axes.
+/// </summary>
 public enum Axis
 {
-    /// <summary>
-    /// Rotations go through transform.Rotate, so they are about the object's local axes.
-    /// </summary>
     X,
     Y,
     Z
