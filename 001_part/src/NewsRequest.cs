@@ -16,17 +16,17 @@ public class NewsRequest : MonoBehaviour {
 	/// URL is requested.
 	/// </summary>
 	void ButtonUpEvent(){
-		string s1 = string.Empty;
+		string sUrl = string.Empty;
 		if (bNewsFeed == true){
 			print ("Send NewsFeed");
-			s1 = "http://stats.studio.example/TrackNews?udid=" + GLOBAL.UDID;
+			sUrl = "http://stats.studio.example/TrackNews?udid=" + GLOBAL.UDID;
 		}
 		if (bYoutubeFeed == true){
 			print ("Send YoutubeFeed");
-			s1 = "http://stats.studio.example/TrackYouTube?udid=" + GLOBAL.UDID;
+			sUrl = "http://stats.studio.example/TrackYouTube?udid=" + GLOBAL.UDID;
 		}
-		print (s1);
-		WWW www = new WWW (s1);
+		print (sUrl);
+		WWW www = new WWW (sUrl);
 		StartCoroutine (WaitForConnection (www));
 	}
 

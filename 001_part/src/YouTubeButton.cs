@@ -53,9 +53,9 @@ public class YouTubeButton : MonoBehaviour {
 	}
 
 	void SetThumbnail(){
-		string s1 = "http://img.youtube.com/vi/" + myYouTube.id + "/0.jpg";
-		print (s1);
-		WWW www = new WWW (s1);
+		string sUrl = "http://img.youtube.com/vi/" + myYouTube.id + "/0.jpg";
+		print (sUrl);
+		WWW www = new WWW (sUrl);
 		StartCoroutine (WaitForPic (www));
 	}
 
