@@ -178,8 +178,8 @@ public class NewsFeed : MonoBehaviour {
 	void JsonDemo(){
 		RemoveCurrentNews ();
 
-		string s1 = "http://api.newsportal.example/query?type=global_newscast&subtypeAnyOf=eqn,eql,eq,eq2&queryType=getList&limit=30&newestFirst=true";
-		wwwNews = new WWW (s1);
+		string sUrl = "http://api.newsportal.example/query?type=global_newscast&subtypeAnyOf=eqn,eql,eq,eq2&queryType=getList&limit=30&newestFirst=true";
+		wwwNews = new WWW (sUrl);
 		StartCoroutine (WaitForJSON (wwwNews));
 	}
 
@@ -219,8 +219,8 @@ public class NewsFeed : MonoBehaviour {
 				myNews[i].type = item["type"] as string;
 				myNews[i].subtypeString = item["subtypeString"] as string;
 				myNews[i].subtypeArray = item["subtypeArray"] as string;
-				IList list = (IList)item["subtypeArray"];
-				for(int j=0; j<list.Count;j++){
+				IList lSubtypes = (IList)item["subtypeArray"];
+				for(int j=0; j<lSubtypes.Count;j++){
 
 				}
 				myNews[i].start_date = item["start_date"] as string;
@@ -252,42 +252,42 @@ public class NewsFeed : MonoBehaviour {
 	/// so "eq, eq2" matches eq but not eq2.
 	/// </summary>
 	public bool SpawnCheck(string subtypestring){
-		bool b = false;
-		string[] sa1 = subtypestring.Split (new char[]{ ',' });
-		foreach (string s in sa1){
+		bool bMatch = false;
+		string[] sSubtypes = subtypestring.Split (new char[]{ ',' });
+		foreach (string s in sSubtypes){
 			if (s.Trim () != string.Empty){
 				print (s);
 			}
 		}
 		if (bEQ == true){
-			foreach(string s in sa1){
+			foreach(string s in sSubtypes){
 				if (s == "eq"){
-					b = true;
+					bMatch = true;
 				}
 			}
 		}
 		if (bEQ2 == true){
-			foreach(string s in sa1){
+			foreach(string s in sSubtypes){
 				if (s == "eq2"){
-					b = true;
+					bMatch = true;
 				}
 			}
 		}
 		if (bEQN == true){
-			foreach(string s in sa1){
+			foreach(string s in sSubtypes){
 				if (s == "eqn"){
-					b = true;
+					bMatch = true;
 				}
 			}
 		}
 		if (bEQL == true){
-			foreach(string s in sa1){
+			foreach(string s in sSubtypes){
 				if (s == "eql"){
-					b = true;
+					bMatch = true;
 				}
 			}
 		}
-		return b;
+		return bMatch;
 	}
 
 	void SpawnButton(int i){
