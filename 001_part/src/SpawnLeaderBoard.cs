@@ -13,7 +13,7 @@ public class SpawnLeaderBoard : MonoBehaviour
 		if (JSON.J.my_QuestLine.Length > 0) {
 			print ("test null = " + JSON.J.my_QuestLine[0].mini_game_scene);
 		}
-		int z = 0;
+		int index = 0;
 		for (int x = 0; x < JSON.J.my_QuestLine.Length; x++)
 		{
 			if (JSON.J.my_QuestLine[x].quest_line_id != string.Empty && 
@@ -21,8 +21,8 @@ public class SpawnLeaderBoard : MonoBehaviour
 			    JSON.J.my_QuestLine[x].enabled == "1" &&
 			    JSON.J.my_QuestLine[x].iQuestCount > 0)
 			{
-				Spawn (JSON.J.my_QuestLine[x], z);
-				z++;
+				Spawn (JSON.J.my_QuestLine[x], index);
+				index++;
 			}
 		}
 	}
