@@ -25,10 +25,10 @@ public class ScanButton : MonoBehaviour {
 		print("ActionCheck()");
 		// Checks current quest.
 		
-		int i = GLOBAL.IQuestNumber;
+		int iQuestNumber = GLOBAL.IQuestNumber;
 		
 		// Quest 51 is excluded in every quest line below, so it never loads a scene from here.
-		print(i);
+		print(iQuestNumber);
 		
 		// The locked field is text and is parsed, so a non-numeric value throws a FormatException.
 		// Lock state 0 opens the AR camera; state 2 replays the result or the movie.
@@ -36,26 +36,26 @@ public class ScanButton : MonoBehaviour {
 		
 		print(lockState);
 		
-		string level = GLOBAL.SQuestLine;
+		string sQuestLine = GLOBAL.SQuestLine;
 		
-		print(level);
+		print(sQuestLine);
 		
 		// do this on specific levels
-		switch(level){ 
+		switch(sQuestLine){ 
 
 			case "QUAMEVIKLive_Q1_":
-				if(i != 51){	//non webquests
+				if(iQuestNumber != 51){	//non webquests
 					if(lockState == 0){
 							LoadScene ("3_ARCamera");
 					}else if(lockState == 2){
 							// Go directly to results screen
-							LoadScene("Scene" + i); 		// i <- quest number
+							LoadScene("Scene" + iQuestNumber); 		// iQuestNumber <- quest number
 					}
 				}
 				break;
 			
 			case "QUAMEVIKLive_Q2_":
-				if(i != 51){ 	//non webquests
+				if(iQuestNumber != 51){ 	//non webquests
 					if(lockState == 0){
 							LoadScene ("3_ARCamera");
 					}else if(lockState == 2){
@@ -66,7 +66,7 @@ public class ScanButton : MonoBehaviour {
 				break;
 				
 			case "WebQuests_Q1_":
-				if(i != 51){
+				if(iQuestNumber != 51){
 					if(lockState == 0){
 							LoadScene ("3_ARCamera");
 					}
@@ -74,19 +74,19 @@ public class ScanButton : MonoBehaviour {
 				break;
 				
 			case "WebQuests_Q2_":
-				if(i != 51){
+				if(iQuestNumber != 51){
 					if(lockState == 0){
 							LoadScene ("3_ARCamera");
 					}
 				}
 				break;
 			case "Phase2_Q1_":
-				if(i != 51 && lockState == 0){
+				if(iQuestNumber != 51 && lockState == 0){
 					LoadScene ("3_ARCamera");
 				}
 				break;
 			case "Phase2_Q2_":
-				if(i != 51 && lockState == 0){
+				if(iQuestNumber != 51 && lockState == 0){
 					LoadScene ("3_ARCamera");
 				}
 				break;	
@@ -133,10 +133,9 @@ public class ScanButton : MonoBehaviour {
 		this.bFlipOrientation = false;
 		
 		this.startTime = Time.realtimeSinceStartup;
-		int i = GLOBAL.IQuestNumber;
 		// Movie files are numbered from quest 23: quest 23 plays 2_1.mp4 and quest 25 plays
 		// 2_3.mp4.
-		int movieNumber = i - 23 + 1;
+		int movieNumber = GLOBAL.IQuestNumber - 23 + 1;
 		
 		print("PlayMovie = 2_" + (movieNumber) + ".mp4");
 		Handheld.PlayFullScreenMovie("2_" + movieNumber + ".mp4", Color.black, FullScreenMovieControlMode.Full, FullScreenMovieScalingMode.AspectFit);
