@@ -108,9 +108,9 @@ public class RewardButton : MonoBehaviour
 	/// </summary>
 	void NewCheck()
 	{
-		// go never changes, so the else-if branches compare with true and cover every flag that
+		// bSeen never changes, so the else-if branches compare with true and cover every flag that
 		// was already set.
-		bool go = true;
+		bool bSeen = true;
 
 		print ("NewCheck()");
 		
@@ -129,7 +129,7 @@ public class RewardButton : MonoBehaviour
 					goNewReward.SetActive(true);
 					GLOBAL.BNewRewardBOM = true;
 				}
-				else if(hasBeenSeenBOM == go)
+				else if(hasBeenSeenBOM == bSeen)
 				{
 					goNewReward.SetActive(false);
 				}
@@ -147,7 +147,7 @@ public class RewardButton : MonoBehaviour
 					goNewReward.SetActive(true);
 					GLOBAL.BNewRewardQUAMEVIKLive_Q1 = true;
 				}
-				else if(hasBeenSeenS == go)
+				else if(hasBeenSeenS == bSeen)
 				{
 					goNewReward.SetActive(false);
 				}
@@ -165,7 +165,7 @@ public class RewardButton : MonoBehaviour
 					goNewReward.SetActive(true);
 					GLOBAL.BNewRewardQUAMEVIKLive_Q2 = true;
 				}
-				else if(hasBeenSeenS2 == go)
+				else if(hasBeenSeenS2 == bSeen)
 				{
 					goNewReward.SetActive(false);
 				}
@@ -184,7 +184,7 @@ public class RewardButton : MonoBehaviour
 					goNewReward.SetActive(true);
 					GLOBAL.BNewRewardWebQuests_Q1 = true;
 				}
-				else if(hasBeenSeenW == go)
+				else if(hasBeenSeenW == bSeen)
 				{
 					goNewReward.SetActive(false);
 				}
@@ -203,7 +203,7 @@ public class RewardButton : MonoBehaviour
 					goNewReward.SetActive(true);
 					GLOBAL.BNewRewardWebQuests_Q2 = true;
 				}
-				else if(hasBeenSeenW2 == go)
+				else if(hasBeenSeenW2 == bSeen)
 				{
 					goNewReward.SetActive(false);
 				}
@@ -229,7 +229,7 @@ public class RewardButton : MonoBehaviour
 							goNewReward.SetActive(true);
 							GLOBAL.BNewRewardQuizQuest_Q1_7 = true;
 						}
-						else if(hasBeenSeenQ1R7 == go)
+						else if(hasBeenSeenQ1R7 == bSeen)
 						{
 							goNewReward.SetActive(false);
 						}
@@ -248,7 +248,7 @@ public class RewardButton : MonoBehaviour
 							goNewReward.SetActive(true);
 							GLOBAL.BNewRewardQuizQuest_Q1_8 = true;
 						}
-						else if(hasBeenSeenQ1R8 == go)
+						else if(hasBeenSeenQ1R8 == bSeen)
 						{
 							goNewReward.SetActive(false);
 						}
@@ -267,7 +267,7 @@ public class RewardButton : MonoBehaviour
 							goNewReward.SetActive(true);
 							GLOBAL.BNewRewardQuizQuest_Q1_9 = true;
 						}
-						else if(hasBeenSeenQ1R9 == go)
+						else if(hasBeenSeenQ1R9 == bSeen)
 						{
 							goNewReward.SetActive(false);
 						}
@@ -286,7 +286,7 @@ public class RewardButton : MonoBehaviour
 							goNewReward.SetActive(true);
 							GLOBAL.BNewRewardQuizQuest_Q1_10 = true;
 						}
-						else if(hasBeenSeenQ1R10 == go)
+						else if(hasBeenSeenQ1R10 == bSeen)
 						{
 							goNewReward.SetActive(false);
 						}
@@ -314,7 +314,7 @@ public class RewardButton : MonoBehaviour
 							goNewReward.SetActive(true);
 							GLOBAL.BNewRewardQuizQuest_Q2_7 = true;
 						}
-						else if(hasBeenSeenQ2R7 == go)
+						else if(hasBeenSeenQ2R7 == bSeen)
 						{
 							goNewReward.SetActive(false);
 						}
@@ -333,7 +333,7 @@ public class RewardButton : MonoBehaviour
 							goNewReward.SetActive(true);
 							GLOBAL.BNewRewardQuizQuest_Q2_8 = true;
 						}
-						else if(hasBeenSeenQ2R8 == go)
+						else if(hasBeenSeenQ2R8 == bSeen)
 						{
 							goNewReward.SetActive(false);
 						}
@@ -352,7 +352,7 @@ public class RewardButton : MonoBehaviour
 							goNewReward.SetActive(true);
 							GLOBAL.BNewRewardQuizQuest_Q2_9 = true;
 						}
-						else if(hasBeenSeenQ2R9 == go)
+						else if(hasBeenSeenQ2R9 == bSeen)
 						{
 							goNewReward.SetActive(false);
 						}
@@ -371,7 +371,7 @@ public class RewardButton : MonoBehaviour
 							goNewReward.SetActive(true);
 							GLOBAL.BNewRewardQuizQuest_Q2_10 = true;
 						}
-						else if(hasBeenSeenQ2R10 == go)
+						else if(hasBeenSeenQ2R10 == bSeen)
 						{
 							goNewReward.SetActive(false);
 						}
@@ -392,7 +392,7 @@ public class RewardButton : MonoBehaviour
 					goNewReward.SetActive(true);
 					GLOBAL.BNewRewardPhase2_Q1 = true;
 				}
-				else if(hasBeenSeenPhase2_1 == go)
+				else if(hasBeenSeenPhase2_1 == bSeen)
 				{
 					goNewReward.SetActive(false);
 				}
@@ -410,7 +410,7 @@ public class RewardButton : MonoBehaviour
 					goNewReward.SetActive(true);
 					GLOBAL.BNewRewardPhase2_Q2 = true;
 				}
-				else if(hasBeenSeenPhase2_2 == go)
+				else if(hasBeenSeenPhase2_2 == bSeen)
 				{
 					goNewReward.SetActive(false);
 				}
@@ -476,9 +476,7 @@ public class Rewards : MonoBehaviour
 		
 		string strURL = string.Empty;
 		
-		bool test = Debug.isDebugBuild;
-		
-		if(test == true)
+		if(Debug.isDebugBuild == true)
 		{
 		}
 		else
@@ -487,8 +485,8 @@ public class Rewards : MonoBehaviour
 		}
 		
 		print ("Rewards url = " + strURL);
-		WWW www2 = new WWW(strURL);
-		StartCoroutine(WaitForJSON(www2));
+		WWW www = new WWW(strURL);
+		StartCoroutine(WaitForJSON(www));
 	}
 	
 	IEnumerator WaitForJSON(WWW www)
