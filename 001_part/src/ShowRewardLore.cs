@@ -19,8 +19,7 @@ public class ShowRewardLore : MonoBehaviour {
 	}
 
 	void ShowLore () {
-		int i = GLOBAL.LoreRewardNumber;
-		tmTitle.text = "EQN Lore Excerpt " + i;
+		tmTitle.text = "EQN Lore Excerpt " + GLOBAL.LoreRewardNumber;
 		tmExcerpt.text = GLOBAL.LoreRewardExcerpt;
 	}
 }
