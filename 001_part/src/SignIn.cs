@@ -288,9 +288,9 @@ public class SignIn : MonoBehaviour
     }
 
     /// <summary>
-    /// i picks which of three error renderers shows. Any other value leaves them as they were.
+    /// iError picks which of three error renderers shows. Any other value leaves them as they were.
     /// </summary>
-    public void Results(bool success, int i)
+    public void Results(bool success, int iError)
     {
         print("Results()");
 
@@ -307,7 +307,7 @@ public class SignIn : MonoBehaviour
 
                 goErrorMenu.SetActive(true);
 
-                switch (i)
+                switch (iError)
                 {
                     case 1:
                         reError1.enabled = true;
