@@ -39,7 +39,7 @@ public class TwitchQuest : SpawnedQuest {
 		JSON.J.dOnQuestFailed -= new JSON.DJSONParsed(NotCompleted);
 		JSON.J.dOnQuestNotComplete -= new JSON.DJSONParsed(NotCompleted);
 	}
-	void OnApplicationPause(bool focus){
+	void OnApplicationPause(bool bPaused){
 		print ("OnApplicationPause()");
 		// Verify, after they have gone to follow. 
 		// AND They have a name
@@ -94,13 +94,13 @@ public class TwitchQuest : SpawnedQuest {
 	// Callback for the Json response
 	void JsonResponse(string response){
 		print ("Json Response = " + response);
-		IDictionary tmpObj = (IDictionary)MiniJSON.Json.Deserialize(response);
+		IDictionary dictResponse = (IDictionary)MiniJSON.Json.Deserialize(response);
 		
-		if(tmpObj["created_at"] is string) {
+		if(dictResponse["created_at"] is string) {
 			print ("Following!!!");
 			JSON.J.CompleteQuest();
 		}
-		if(tmpObj["error"] is string)
+		if(dictResponse["error"] is string)
 		{
 			print ("Not Following");
 			goNotFollowing.SetActive(true);
