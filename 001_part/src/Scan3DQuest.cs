@@ -28,8 +28,8 @@ public class Scan3DQuest : SpawnedQuest {
         print("ButtonUp()");
 
         // A yes/no menu is spawned at this window's position before the window closes itself.
-        GameObject spawned = Instantiate(goYesNoMenu, transform.position,
-            goYesNoMenu.transform.rotation) as GameObject;
+        Instantiate(goYesNoMenu, transform.position,
+            goYesNoMenu.transform.rotation);
 
         Close();
     }

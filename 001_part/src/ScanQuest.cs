@@ -24,8 +24,8 @@ public class ScanQuest : SpawnedQuest {
         print("ButtonUp()");
 
         // The menu is spawned before Close, using this window's position.
-        GameObject spawned = Instantiate(goYesNoMenu, transform.position,
-            goYesNoMenu.transform.rotation) as GameObject;
+        Instantiate(goYesNoMenu, transform.position,
+            goYesNoMenu.transform.rotation);
 
         Close();
     }
