@@ -118,7 +118,7 @@ public class Game_SHOOTER : MonoBehaviour
 	{
 		iTotalHealth = GameBalance_SHOOTER.GBS.Health[GLOBAL_SHOOTER.iLevel];
 		iHealth = iTotalHealth;
-		HB.SetHealth((float)iHealth / (float)iTotalHealth);
+		HB.SetHealth((float)iHealth / iTotalHealth);
 		tmHealth.text = "" + iHealth;
 	}
 	
@@ -474,7 +474,7 @@ public class Game_SHOOTER : MonoBehaviour
 	public void ResetHealth()
 	{
 		iHealth = iTotalHealth;
-		HB.SetHealth((float)iTotalHealth / (float)iTotalHealth);
+		HB.SetHealth((float)iTotalHealth / iTotalHealth);
 		tmHealth.text = "" + iHealth;
 	}
 	
@@ -503,7 +503,7 @@ public class Game_SHOOTER : MonoBehaviour
 		}
 		else
 		{
-			HB.SetHealth((float)iHealth / (float)iTotalHealth);
+			HB.SetHealth((float)iHealth / iTotalHealth);
 			tmHealth.text = "" + iHealth;
 		}
 		
