@@ -107,7 +107,6 @@ public class Enemy_SHOOTER : MonoBehaviour
 	public int iFreezeTriggersImTouching;
 	void OnTriggerEnter(Collider other)
 	{
-		bool b = true;
 		if (other.name == "EnemyCatcher")
 		{
 			// Reaching the catcher deals damage only in non-debug builds.
@@ -121,7 +120,7 @@ public class Enemy_SHOOTER : MonoBehaviour
 			{
 				TakeDamage(other.GetComponent<Transform>().position, GameBalance_SHOOTER.GBS.ExplosionDamage[GLOBAL_SHOOTER.iLevel], false);
 			}
-			else if (bMini == b)
+			else if (bMini == true)
 			{
 				TakeDamage(other.GetComponent<Transform>().position, 1, false);
 			}
@@ -138,11 +137,11 @@ public class Enemy_SHOOTER : MonoBehaviour
 	/// Death is deferred: when health hits zero, UnStun scores and destroys the enemy, so the stun
 	/// and death paths share one exit.
 	/// </summary>
-	public void TakeDamage(Vector3 v3, int i, bool star)
+	public void TakeDamage(Vector3 v3HitPos, int iDamage, bool star)
 	{
-		if (i >= 100)
+		if (iDamage >= 100)
 			goHeartHitFlash.SetActive(true);
-		iHealth -= i;
+		iHealth -= iDamage;
 		ShowHealth(iHealth);
 		if (iHealth > 0)
 		{
@@ -295,8 +294,8 @@ public class Enemy_SHOOTER : MonoBehaviour
 			if (spawntype != ShooterAbilityType.None)
 			{
 				//spawn PowerIcon prefab based on what's avail
-				GameObject PowerIcon = Instantiate(goChargePopUp, go.transform.position + new Vector3(0,2,0), goChargePopUp.transform.rotation) as GameObject;
-				PowerIcon.GetComponent<ChargePopUp>().CurrentType = spawntype;
+				GameObject goPowerIcon = Instantiate(goChargePopUp, go.transform.position + new Vector3(0,2,0), goChargePopUp.transform.rotation) as GameObject;
+				goPowerIcon.GetComponent<ChargePopUp>().CurrentType = spawntype;
 			}
 		}
 	}
