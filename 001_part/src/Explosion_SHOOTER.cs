@@ -16,14 +16,14 @@ public class Explosion_SHOOTER : MonoBehaviour
 		transform.localScale = new Vector3(0,0,0);
 		if (bMini == false)
 		{
-			float f = GameBalance_SHOOTER.GBS.ExplosionSize[GLOBAL_SHOOTER.iLevel];
-			v3EndScale = new Vector3(f,f,f);
+			float fSize = GameBalance_SHOOTER.GBS.ExplosionSize[GLOBAL_SHOOTER.iLevel];
+			v3EndScale = new Vector3(fSize,fSize,fSize);
 			Invoke("Die", fLifeSpan);
 		}
 		else if (bMini == true)
 		{
-			float f = GameBalance_SHOOTER.GBS.MiniExplosionSize[GLOBAL_SHOOTER.iLevel];
-			v3EndScale = new Vector3(f,f,f);
+			float fSize = GameBalance_SHOOTER.GBS.MiniExplosionSize[GLOBAL_SHOOTER.iLevel];
+			v3EndScale = new Vector3(fSize,fSize,fSize);
 			fLifeSpan = fLifeSpan/3;
 			Invoke("Die", fLifeSpan);
 		}
