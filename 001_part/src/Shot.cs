@@ -53,9 +53,9 @@ public class Shot : MonoBehaviour {
 				return;
 			}			
 			
-			int predamage = GameBalance_SHOOTER.GBS.ShotDamage[GLOBAL_SHOOTER.iLevel];
+			int iDamage = GameBalance_SHOOTER.GBS.ShotDamage[GLOBAL_SHOOTER.iLevel];
 		
-			Attack(predamage);	
+			Attack(iDamage);	
 		}
 	}
 	
@@ -80,9 +80,9 @@ public class Shot : MonoBehaviour {
 		
 		if (fTimer >= fAttackTime) {					
 			bAttack = true;
-			int playerdamage = GameBalance_SHOOTER.GBS.ShotDamage[GLOBAL_SHOOTER.iLevel];
+			int iDamage = GameBalance_SHOOTER.GBS.ShotDamage[GLOBAL_SHOOTER.iLevel];
 			if (ES != null) {										
-				Attack(playerdamage);			
+				Attack(iDamage);			
 			}
 				
 		}
@@ -93,11 +93,11 @@ public class Shot : MonoBehaviour {
 		
 	}
 	
-	void Attack(int i) {
+	void Attack(int iDamage) {
 		
 		// Charged shots never hit on contact; they only explode when they reach the ground.
 		if (bAttack == true && bChargedShot == false) {			
-				ES.TakeDamage(transform.position, i, true);				
+				ES.TakeDamage(transform.position, iDamage, true);				
 				CameraShake.CS.Shake(2);					
 				Die();				
 		}		
