@@ -267,8 +267,8 @@ public class SHOOTER_Mechanic : MonoBehaviour {
 					
 		SoundController.SC.Play("PlaceMine");
 		GameObject go = Instantiate(goLandMine, ms.transform.position, goLandMine.transform.rotation) as GameObject;	
-		LandMine_SHOOTER landmineshooter = go.GetComponent<LandMine_SHOOTER>();
-		landmineshooter.ms = ms;
+		LandMine_SHOOTER landMine = go.GetComponent<LandMine_SHOOTER>();
+		landMine.ms = ms;
 		
 		AbilityController_SHOOTER.ACS.AddLandMine(-1);
 		

@@ -24,14 +24,14 @@ public class Score_SHOOTER : MonoBehaviour {
 		
 		tmTotalScore.text = string.Empty+iTotalScore;
 		
-		int hs = 0;
+		int iBestScore = 0;
 		
 		// An empty stored best counts as 0, so the first result always becomes the best.
 		if (GLOBAL_SHOOTER.GetBestScore(GLOBAL_SHOOTER.iLevel) != string.Empty) {			
-			hs = int.Parse(GLOBAL_SHOOTER.GetBestScore(GLOBAL_SHOOTER.iLevel));	
+			iBestScore = int.Parse(GLOBAL_SHOOTER.GetBestScore(GLOBAL_SHOOTER.iLevel));	
 		}
 		
-		if (iTotalScore > hs) {
+		if (iTotalScore > iBestScore) {
 			GLOBAL_SHOOTER.SetBestScore(GLOBAL_SHOOTER.iLevel, iTotalScore);
 		}
 		
