@@ -140,18 +140,18 @@ public class AbilityController_SHOOTER : MonoBehaviour
 		{
 			// The split depends on which abilities are unlocked: 75/25 with two, 60/20/20 with
 			// three. The level checks can still fall through to None.
-			int itype = Random.Range(0, 100);
+			int iTypeRoll = Random.Range(0, 100);
 			if (bChargeShot == true && bLandMine == false && bTimeFreeze == false)
 			{
 				return ShooterAbilityType.ChargeShot;			
 			}
 			if (bChargeShot == true && bLandMine == true && bTimeFreeze == false)
 			{
-				if (itype >= 0 && itype < 75)//75
+				if (iTypeRoll >= 0 && iTypeRoll < 75)//75
 				{
 					return ShooterAbilityType.ChargeShot;
 				}
-				else if (itype >= 75 && itype < 100 && GLOBAL_SHOOTER.iLevel > 1)//25
+				else if (iTypeRoll >= 75 && iTypeRoll < 100 && GLOBAL_SHOOTER.iLevel > 1)//25
 				{
 					print("level = " + GLOBAL_SHOOTER.iLevel);
 					return ShooterAbilityType.LandMine;
@@ -159,15 +159,15 @@ public class AbilityController_SHOOTER : MonoBehaviour
 			}
 			if (bChargeShot == true && bLandMine == true && bTimeFreeze == true)
 			{
-				if (itype >= 0 && itype < 60)//60
+				if (iTypeRoll >= 0 && iTypeRoll < 60)//60
 				{
 					return ShooterAbilityType.ChargeShot;
 				}
-				else if (itype >= 60 && itype < 80)
+				else if (iTypeRoll >= 60 && iTypeRoll < 80)
 				{
 					return ShooterAbilityType.LandMine;
 				}
-				else if (itype >= 80 && itype < 100 && GLOBAL_SHOOTER.iLevel > 2)
+				else if (iTypeRoll >= 80 && iTypeRoll < 100 && GLOBAL_SHOOTER.iLevel > 2)
 				{
 					return ShooterAbilityType.TimeFreeze;
 				}
@@ -180,11 +180,11 @@ public class AbilityController_SHOOTER : MonoBehaviour
 	/// A pickup that would pass the level's limit is dropped whole, and the total label updates
 	/// only when something is added.
 	/// </summary>
-	public void AddCharge(int i)
+	public void AddCharge(int iAmount)
 	{
-		if (iChargeAmount+i <= GameBalance_SHOOTER.GBS.ChargeLimit[GLOBAL_SHOOTER.iLevel])
+		if (iChargeAmount+iAmount <= GameBalance_SHOOTER.GBS.ChargeLimit[GLOBAL_SHOOTER.iLevel])
 		{
-			iChargeAmount+= i;
+			iChargeAmount+= iAmount;
 			tmChargeCurrent.text = string.Empty + iChargeAmount;
 			tmChargeTotal.text = "/"+ GameBalance_SHOOTER.GBS.ChargeLimit[GLOBAL_SHOOTER.iLevel];
 		}
@@ -195,11 +195,11 @@ public class AbilityController_SHOOTER : MonoBehaviour
 		}
 	}
 	
-	public void AddLandMine(int i)
+	public void AddLandMine(int iAmount)
 	{
-		if (iLandMineAmount+i <= GameBalance_SHOOTER.GBS.LandMineLimit[GLOBAL_SHOOTER.iLevel])
+		if (iLandMineAmount+iAmount <= GameBalance_SHOOTER.GBS.LandMineLimit[GLOBAL_SHOOTER.iLevel])
 		{		
-			iLandMineAmount+= i;
+			iLandMineAmount+= iAmount;
 			tmLandMineCurrent.text = string.Empty + iLandMineAmount;
 			tmLandMineTotal.text = "/"+ GameBalance_SHOOTER.GBS.LandMineLimit[GLOBAL_SHOOTER.iLevel];
 		}
@@ -209,11 +209,11 @@ public class AbilityController_SHOOTER : MonoBehaviour
 		}
 	}
 	
-	public void AddTimeFreeze(int i)
+	public void AddTimeFreeze(int iAmount)
 	{
-		if (iTimeFreezeAmount+i <= GameBalance_SHOOTER.GBS.TimeFreezeLimit[GLOBAL_SHOOTER.iLevel])
+		if (iTimeFreezeAmount+iAmount <= GameBalance_SHOOTER.GBS.TimeFreezeLimit[GLOBAL_SHOOTER.iLevel])
 		{
-			iTimeFreezeAmount+= i;
+			iTimeFreezeAmount+= iAmount;
 			tmTimeFreezeCurrent.text = string.Empty + iTimeFreezeAmount;
 			tmTimeFreezeTotal.text = "/"+ GameBalance_SHOOTER.GBS.TimeFreezeLimit[GLOBAL_SHOOTER.iLevel];
 		}
