@@ -52,46 +52,46 @@ public class Spawner_SHOOTER : MonoBehaviour {
 	{
 		// Lane index 0 to 4, so goLanes must hold at least five entries.
 		int iRand = Random.Range(0, 5);
-		bool Done = false;
+		bool bDone = false;
 
-		while( ! Done )
+		while( ! bDone )
 		{
-			int iTemp = Random.Range(0, 100);
+			int iRoll = Random.Range(0, 100);
 
 			// The type is picked by rolling against each curve in turn, so earlier types win ties,
 			// and the loop retries until one roll passes; if all four curves evaluate to zero
 			// here, it never exits.
-			if( iTemp > -1 && iTemp < ( acEnemy_0.Evaluate( fGlobalTime ) * 100 ) )
+			if( iRoll > -1 && iRoll < ( acEnemy_0.Evaluate( fGlobalTime ) * 100 ) )
 			{
 				Instantiate( goEnemy[ 0 ], goLanes[ iRand ].transform.position, goEnemy[ 0 ].transform.rotation );
-				Done = true;
+				bDone = true;
 				break;
 			}
 
-			iTemp = Random.Range(0, 100);
+			iRoll = Random.Range(0, 100);
 
-			if( iTemp > -1 && iTemp < ( acEnemy_1.Evaluate( fGlobalTime ) * 100 ) )
+			if( iRoll > -1 && iRoll < ( acEnemy_1.Evaluate( fGlobalTime ) * 100 ) )
 			{
 				Instantiate( goEnemy[ 1 ], goLanes[ iRand ].transform.position, goEnemy[ 1 ].transform.rotation );
-				Done = true;
+				bDone = true;
 				break;
 			}
 
-			iTemp = Random.Range(0, 100);
+			iRoll = Random.Range(0, 100);
 
-			if( iTemp > -1 && iTemp < ( acEnemy_2.Evaluate( fGlobalTime ) * 100 ) )
+			if( iRoll > -1 && iRoll < ( acEnemy_2.Evaluate( fGlobalTime ) * 100 ) )
 			{
 				Instantiate( goEnemy[ 2 ], goLanes[ iRand ].transform.position, goEnemy[ 2 ].transform.rotation );
-				Done = true;
+				bDone = true;
 				break;
 			}
 
-			iTemp = Random.Range(0, 100);
+			iRoll = Random.Range(0, 100);
 
-			if( iTemp > -1 && iTemp < ( acEnemy_3.Evaluate( fGlobalTime ) * 100 ) )
+			if( iRoll > -1 && iRoll < ( acEnemy_3.Evaluate( fGlobalTime ) * 100 ) )
 			{
 				Instantiate( goEnemy[ 3 ], goLanes[ iRand ].transform.position, goEnemy[ 3 ].transform.rotation );
-				Done = true;
+				bDone = true;
 				break;
 			}
 		}

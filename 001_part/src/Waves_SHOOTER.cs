@@ -192,9 +192,9 @@ public class Waves_SHOOTER : MonoBehaviour {
 
     void Spawn () {
 
-        bool spawn = false;
+        bool bSpawned = false;
         int iRandSpawn = 0;
-        while ( !spawn ) {
+        while ( !bSpawned ) {
             // The integer Random.Range excludes the max, so this picks types 1..4, and slot 0 of
             // iEnemyAmount and goEnemy is never picked. It retries until it finds a type with
             // count left.
@@ -202,16 +202,16 @@ public class Waves_SHOOTER : MonoBehaviour {
             if ( CurrentWave.iEnemyAmount[iRandSpawn] > 0 ) {
                 CurrentWave.iEnemyAmount[iRandSpawn]--;  // Track number of spawns of enemy X
 
-                spawn = true;
+                bSpawned = true;
                 break;
             }
         }
 
         // Spawn
         int iRand = Random.Range ( 0, goLanes.Length );
-        GameObject eEnemy = Instantiate ( goEnemy[iRandSpawn], goLanes[iRand].transform.position, goEnemy[iRandSpawn].transform.rotation ) as GameObject;
-        TextureLayer tex = eEnemy.GetComponent<TextureLayer>();
+        GameObject goNewEnemy = Instantiate ( goEnemy[iRandSpawn], goLanes[iRand].transform.position, goEnemy[iRandSpawn].transform.rotation ) as GameObject;
+        TextureLayer textureLayer = goNewEnemy.GetComponent<TextureLayer>();
         // The lane index is passed on as the enemy's texture layer.
-        tex.iLayer = iRand;
+        textureLayer.iLayer = iRand;
     }
 }
