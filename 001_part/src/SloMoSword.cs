@@ -17,9 +17,9 @@ public class SloMoSword : MonoBehaviour
         trigger.dOnTriggerEnterTag += new TriggerCheck.DOnTriggerEnter(TagCheck);
     }
     
-    void TagCheck(string s)
+    void TagCheck(string sTag)
     {
-        if (s == "Player")
+        if (sTag == "Player")
         {
             // Touches during active slow time are ignored, so the pickup stays visible for later.
             if (SloMo.SM.bSloMo == true)

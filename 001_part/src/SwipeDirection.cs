@@ -28,11 +28,11 @@ public class SwipeDirection : MonoBehaviour
         {
             v3EndPos = Input.mousePosition;
             
-            float dist = Vector3.Distance(v3StartPos, v3EndPos);
+            float fDistance = Vector3.Distance(v3StartPos, v3EndPos);
 
             // Releases less than 30 screen pixels from the press count as taps and do not move the
             // player.
-            if (dist < 30)
+            if (fDistance < 30)
             {
                 return;
             }

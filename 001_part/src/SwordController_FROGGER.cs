@@ -40,16 +40,16 @@ public class SwordController_FROGGER : MonoBehaviour
         for (int i = 0; i < iAmountPerOrb; i++)
         {
             // Find random sword
-            int i2 = Random.Range(0, swords.Length);
+            int iSword = Random.Range(0, swords.Length);
 
             // Find a sword that is dead
-            while (swords[i2].bDead == false)
+            while (swords[iSword].bDead == false)
             {
-                i2 = Random.Range(0, swords.Length);
+                iSword = Random.Range(0, swords.Length);
             }
 
             // Is dead, turn on
-            swords[i2].TurnOn();
+            swords[iSword].TurnOn();
         }
     }
 }

@@ -38,7 +38,7 @@ public class WallSpawn : MonoBehaviour
 
     void IndexWalls() 
     {
-        int i = 0;
+        int iWallCount = 0;
 
         // The search includes this object's own Transform, which is skipped so that only children
         // are listed.
@@ -50,7 +50,7 @@ public class WallSpawn : MonoBehaviour
             {
                 lWall.Add(tWall.gameObject);
                 tWall.gameObject.SetActive(false);
-                i++;
+                iWallCount++;
             }
         }
     }
@@ -59,18 +59,18 @@ public class WallSpawn : MonoBehaviour
     {
         for (int i = 0; i < 10; i++)
         {
-            int i2 = Random.Range(0, lWall.Count);
+            int iWall = Random.Range(0, lWall.Count);
 
-            int i3 = 0;
+            int iTries = 0;
 
             // Tries up to lWall.Count more random picks for a hidden wall; after that it keeps the
             // last pick, which may already be shown.
-            while (lWall[i2].activeSelf == true)
+            while (lWall[iWall].activeSelf == true)
             {
-                i2 = Random.Range(0, lWall.Count); ;
-                i3++;
+                iWall = Random.Range(0, lWall.Count);
+                iTries++;
 
-                if (i3 >= lWall.Count)
+                if (iTries >= lWall.Count)
                 {
                     break;
                 }
@@ -78,7 +78,7 @@ public class WallSpawn : MonoBehaviour
 
             // Once all walls are shown, further reveals only re-activate walls that are already
             // visible.
-            lWall[i2].SetActive(true);
+            lWall[iWall].SetActive(true);
         }
     }
 }
