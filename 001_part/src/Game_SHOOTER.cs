@@ -480,9 +480,9 @@ public class Game_SHOOTER : MonoBehaviour
 	
 	
 	
-	public void TakeDamage(int i)
+	public void TakeDamage(int iDamage)
 	{
-		iHealth -= i;
+		iHealth -= iDamage;
 		
 		if(GLOBAL_OPTIONS.BVibrateOn)
 		{
