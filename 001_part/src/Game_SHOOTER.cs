@@ -118,7 +118,7 @@ public class Game_SHOOTER : MonoBehaviour
 	{
 		iTotalHealth = GameBalance_SHOOTER.GBS.Health[GLOBAL_SHOOTER.iLevel];
 		iHealth = iTotalHealth;
-		HB.SetHealth((float)iHealth / (float)iTotalHealth);
+		HB.SetHealth((float)iHealth / iTotalHealth);
 		tmHealth.text = "" + iHealth;
 	}
 	
@@ -474,15 +474,15 @@ public class Game_SHOOTER : MonoBehaviour
 	public void ResetHealth()
 	{
 		iHealth = iTotalHealth;
-		HB.SetHealth((float)iTotalHealth / (float)iTotalHealth);
+		HB.SetHealth((float)iTotalHealth / iTotalHealth);
 		tmHealth.text = "" + iHealth;
 	}
 	
 	
 	
-	public void TakeDamage(int i)
+	public void TakeDamage(int iDamage)
 	{
-		iHealth -= i;
+		iHealth -= iDamage;
 		
 		if(GLOBAL_OPTIONS.BVibrateOn)
 		{
@@ -503,7 +503,7 @@ public class Game_SHOOTER : MonoBehaviour
 		}
 		else
 		{
-			HB.SetHealth((float)iHealth / (float)iTotalHealth);
+			HB.SetHealth((float)iHealth / iTotalHealth);
 			tmHealth.text = "" + iHealth;
 		}
 		
