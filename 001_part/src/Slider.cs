@@ -54,19 +54,19 @@ public class Slider : MonoBehaviour {
 	}//Update
 	
 	public float GetSliderValue(){
-		float f1 = Vector3.Distance(trLeft.position,trRight.position);
-		float f2 = Vector3.Distance(trLeft.position,transform.position);
+		float fTrackLength = Vector3.Distance(trLeft.position,trRight.position);
+		float fHandleDistance = Vector3.Distance(trLeft.position,transform.position);
 		
-		float fsv = f2 / f1;
+		float fValue = fHandleDistance / fTrackLength;
 		
-		if(dSliderValueChanged != null) dSliderValueChanged(fsv);
-		return fsv;
+		if(dSliderValueChanged != null) dSliderValueChanged(fValue);
+		return fValue;
 	}//GetSliderValue
 	
 	public void SetSliderValue(float value){
-		float f1 = Vector3.Distance(trLeft.position,trRight.position);
+		float fTrackLength = Vector3.Distance(trLeft.position,trRight.position);
 		
-		transform.SetLocalPosition("x",value * f1);
+		transform.SetLocalPosition("x",value * fTrackLength);
 	}//SetSliderValue
 	
 }//Slider
