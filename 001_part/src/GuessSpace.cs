@@ -22,13 +22,13 @@ public class GuessSpace : MonoBehaviour
     void OnEnable()
     {
         E.OnNextWordEvent += Die;
-        E.OnClearWordEvent += Die2;
+        E.OnClearWordEvent += Kill;
     }
 
     void OnDisable()
     {
         E.OnNextWordEvent -= Die;
-        E.OnClearWordEvent -= Die2;
+        E.OnClearWordEvent -= Kill;
     }
 
     void ButtonUpEvent()
@@ -81,7 +81,7 @@ public class GuessSpace : MonoBehaviour
     }
 
     //Destory any rows that have been completed
-    private void Die2()
+    private void Kill()
     {
         Destroy(transform.parent.gameObject);
     }
