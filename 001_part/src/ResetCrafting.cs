@@ -36,9 +36,9 @@ public class ResetCrafting : MonoBehaviour {
 		
 		print ("result = " + deserializedDictionary["success"]);
 		
-		string	scheckIt = string.Empty + deserializedDictionary["success"];
+		string	sSuccess = string.Empty + deserializedDictionary["success"];
 		
-		if(scheckIt.ToLower() == "true"){
+		if(sSuccess.ToLower() == "true"){
 			print ("my true");
 			
 			Inventory.I.JsonDemo();

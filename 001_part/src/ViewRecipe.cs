@@ -207,9 +207,9 @@ public class ViewRecipe : MonoBehaviour {
 		
 		print ("result = " + deserializedDictionary["success"]);
 		
-		string	scheckIt = string.Empty + deserializedDictionary["success"];
+		string	sSuccess = string.Empty + deserializedDictionary["success"];
 		
-		if(scheckIt.ToLower() == "true"){
+		if(sSuccess.ToLower() == "true"){
 			print ("my true");
 			
 			Inventory.I.JsonDemo();
