@@ -40,8 +40,7 @@ public class Inventory : MonoBehaviour
 	public void JsonDemo ()
 	{
 		string url = string.Empty;
-		string id = SystemInfo.deviceUniqueIdentifier;
-		GLOBAL.UDID = id;
+		GLOBAL.UDID = SystemInfo.deviceUniqueIdentifier;
 
 		// Only release builds set a request address.
 		if (!Debug.isDebugBuild)
