@@ -40,9 +40,9 @@ public class IngredientButton : MonoBehaviour
     }
 
 	
-	public void SetVariables (Ingredient i)
+	public void SetVariables (Ingredient ingredient)
 	{
-		myIngredient = i;
+		myIngredient = ingredient;
 
         tmName.text = myIngredient.sName;
         tmTotalAmount.text = "" + myIngredient.sTotalAmount;

@@ -47,9 +47,9 @@ public class NeededIngredientButton : MonoBehaviour
 		}
 	}
 
-	public void SetVariables (Ingredient i)
+	public void SetVariables (Ingredient ingredient)
 	{
-		myIngredient = i;
+		myIngredient = ingredient;
 
 		// Overwrites the shared ingredient's total with the recipe's amount, and the inventory
 		// entry sees this change as well.
