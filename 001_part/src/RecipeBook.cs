@@ -55,12 +55,12 @@ public class RecipeBook : MonoBehaviour
 			myRecipe[i].sState 			= "" + recipe["state"];
 		}
 
-		IList ni = (IList)data["neededIngredients"];
+		IList neededIngredients = (IList)data["neededIngredients"];
 		// Needed ingredients past the length of myNeededIngredients are dropped; each is linked to
 		// its recipe by sRecipe_id.
-		for (int i = 0; i < ni.Count && i < myNeededIngredients.Length; i++)
+		for (int i = 0; i < neededIngredients.Count && i < myNeededIngredients.Length; i++)
 		{
-			IDictionary ingredient			= (IDictionary)ni[i];
+			IDictionary ingredient			= (IDictionary)neededIngredients[i];
 
 			myNeededIngredients[i].sId 			= "" + ingredient["id"];
 			myNeededIngredients[i].sAmount 		= "" + ingredient["amount"];
