@@ -19,11 +19,11 @@ public class ImageOverlay : MonoBehaviour
 	void OnEnable ()
 	{
 		print ("Show this image = " + GLOBAL.SIngredientToScan);
-		string name = GLOBAL.SIngredientToScan.Replace (" ", "_");
-		name += "_" + GLOBAL.IHintImageIndex;
-		print ("name = " + name);
+		string sImageName = GLOBAL.SIngredientToScan.Replace (" ", "_");
+		sImageName += "_" + GLOBAL.IHintImageIndex;
+		print ("name = " + sImageName);
 		// Resources.Load returns null when no such asset exists, and the texture is then cleared.
-		renderer.material.mainTexture = Resources.Load ("Crafting/" + name) as Texture;
+		renderer.material.mainTexture = Resources.Load ("Crafting/" + sImageName) as Texture;
 	}
 
 	/// <summary>
