@@ -106,60 +106,33 @@ public class MyDictionary : MonoBehaviour {
 	/// empty entry never matches a three-letter prefix.
 	/// </summary>
 	void CreateWordList(){
-		string s = taDictionary.text;
-		lDictionary = s.Split(',');
-		s = taAWords.text;
-		AWords = s.Split(',');
-		s = taBWords.text;
-		BWords = s.Split(',');
-		s = taCWords.text;
-		CWords = s.Split(',');
-		s = taDWords.text;
-		DWords = s.Split(',');
-		s = taEWords.text;
-		EWords = s.Split(',');
-		s = taFWords.text;
-		FWords = s.Split(',');
-		s = taGWords.text;
-		GWords = s.Split(',');
-		s = taHWords.text;
-		HWords = s.Split(',');
-		s = taIWords.text;
-		IWords = s.Split(',');
-		s = taJWords.text;
-		JWords = s.Split(',');
-		s = taKWords.text;
-		KWords = s.Split(',');
-		s = taLWords.text;
-		LWords = s.Split(',');
-		s = taMWords.text;
-		MWords = s.Split(',');
-		s = taNWords.text;
-		NWords = s.Split(',');
-		s = taOWords.text;
-		OWords = s.Split(',');
-		s = taPWords.text;
-		PWords = s.Split(',');
-		s = taQWords.text;
-		QWords = s.Split(',');
-		s = taRWords.text;
-		RWords = s.Split(',');
-		s = taSWords.text;
-		SWords = s.Split(',');
-		s = taTWords.text;
-		TWords = s.Split(',');
-		s = taUWords.text;
-		UWords = s.Split(',');
-		s = taVWords.text;
-		VWords = s.Split(',');
-		s = taWWords.text;
-		WWords = s.Split(',');
-		s = taXWords.text;
-		XWords = s.Split(',');
-		s = taYWords.text;
-		YWords = s.Split(',');
-		s = taZWords.text;
-		ZWords = s.Split(',');
+		lDictionary = taDictionary.text.Split(',');
+		AWords = taAWords.text.Split(',');
+		BWords = taBWords.text.Split(',');
+		CWords = taCWords.text.Split(',');
+		DWords = taDWords.text.Split(',');
+		EWords = taEWords.text.Split(',');
+		FWords = taFWords.text.Split(',');
+		GWords = taGWords.text.Split(',');
+		HWords = taHWords.text.Split(',');
+		IWords = taIWords.text.Split(',');
+		JWords = taJWords.text.Split(',');
+		KWords = taKWords.text.Split(',');
+		LWords = taLWords.text.Split(',');
+		MWords = taMWords.text.Split(',');
+		NWords = taNWords.text.Split(',');
+		OWords = taOWords.text.Split(',');
+		PWords = taPWords.text.Split(',');
+		QWords = taQWords.text.Split(',');
+		RWords = taRWords.text.Split(',');
+		SWords = taSWords.text.Split(',');
+		TWords = taTWords.text.Split(',');
+		UWords = taUWords.text.Split(',');
+		VWords = taVWords.text.Split(',');
+		WWords = taWWords.text.Split(',');
+		XWords = taXWords.text.Split(',');
+		YWords = taYWords.text.Split(',');
+		ZWords = taZWords.text.Split(',');
 	}
 
 
@@ -577,8 +550,7 @@ public class MyDictionary : MonoBehaviour {
 		letter = string.Empty;
 		while(index < word.Length){
 			var repeatStop = false;
-			char otherChar = word[index];
-			var can = CanUseLetter(otherChar.ToString());
+			var can = CanUseLetter(word[index].ToString());
 			if(!can){
 				letter = string.Empty;
 				index++;
