@@ -143,9 +143,9 @@ public class MyDictionary : MonoBehaviour {
 	/// </summary>
 	void SeparateWordsToFile(){
 		IList<string> lAWords = new List<string>();
-		for(int words = 0; words < lDictionary.Count; words++){
-			if( lDictionary[words].StartsWith("A") )
-				lAWords.Add(lDictionary[words]);
+		for(int wordIndex = 0; wordIndex < lDictionary.Count; wordIndex++){
+			if( lDictionary[wordIndex].StartsWith("A") )
+				lAWords.Add(lDictionary[wordIndex]);
 		}
 		ToFile(lAWords, "AWords");
 	}
@@ -157,12 +157,12 @@ public class MyDictionary : MonoBehaviour {
 			return;
 		}
 
-		var sr = File.CreateText(string.Empty+fileName+".txt");
+		var sw = File.CreateText(string.Empty+fileName+".txt");
 		for(int i=0; i<words.Count; i++){
-			sr.Write(string.Empty+words[i]+",");
+			sw.Write(string.Empty+words[i]+",");
 		}
 
-		sr.Close ();
+		sw.Close ();
 	}
 
 
@@ -425,92 +425,92 @@ public class MyDictionary : MonoBehaviour {
 			// this list staying fixed until the next three-letter prefix.
 			lGetWordsThatStartWith.Clear();
 
-			IList<string>	worlList = new List<string>();
+			IList<string>	wordList = new List<string>();
 			// Letters outside A to Z leave the list empty, so no words are found for them.
 			switch(firstLetter){
 			case "A":
-				worlList = AWords;
+				wordList = AWords;
 				break;
 			case "B":
-				worlList = BWords;
+				wordList = BWords;
 				break;
 			case "C":
-				worlList = CWords;
+				wordList = CWords;
 				break;
 			case "D":
-				worlList = DWords;
+				wordList = DWords;
 				break;
 			case "E":
-				worlList = EWords;
+				wordList = EWords;
 				break;
 			case "F":
-				worlList = FWords;
+				wordList = FWords;
 				break;
 			case "G":
-				worlList = GWords;
+				wordList = GWords;
 				break;
 			case "H":
-				worlList = HWords;
+				wordList = HWords;
 				break;
 			case "I":
-				worlList = IWords;
+				wordList = IWords;
 				break;
 			case "J":
-				worlList = JWords;
+				wordList = JWords;
 				break;
 			case "K":
-				worlList = KWords;
+				wordList = KWords;
 				break;
 			case "L":
-				worlList = LWords;
+				wordList = LWords;
 				break;
 			case "M":
-				worlList = MWords;
+				wordList = MWords;
 				break;
 			case "N":
-				worlList = NWords;
+				wordList = NWords;
 				break;
 			case "O":
-				worlList = OWords;
+				wordList = OWords;
 				break;
 			case "P":
-				worlList = PWords;
+				wordList = PWords;
 				break;
 			case "Q":
-				worlList = QWords;
+				wordList = QWords;
 				break;
 			case "R":
-				worlList = RWords;
+				wordList = RWords;
 				break;
 			case "S":
-				worlList = SWords;
+				wordList = SWords;
 				break;
 			case "T":
-				worlList = TWords;
+				wordList = TWords;
 				break;
 			case "U":
-				worlList = UWords;
+				wordList = UWords;
 				break;
 			case "V":
-				worlList = VWords;
+				wordList = VWords;
 				break;
 			case "W":
-				worlList = WWords;
+				wordList = WWords;
 				break;
 			case "X":
-				worlList = XWords;
+				wordList = XWords;
 				break;
 			case "Y":
-				worlList = YWords;
+				wordList = YWords;
 				break;
 			case "Z":
-				worlList = ZWords;
+				wordList = ZWords;
 				break;
 			}
 
-			for(int wordIndex = 0; wordIndex<worlList.Count; wordIndex++){
-				if(worlList[wordIndex].StartsWith(firstLetters)){
-					lGetWordsThatStartWith.Add(worlList[wordIndex]); 
+			for(int wordIndex = 0; wordIndex<wordList.Count; wordIndex++){
+				if(wordList[wordIndex].StartsWith(firstLetters)){
+					lGetWordsThatStartWith.Add(wordList[wordIndex]); 
 				}
 			}
 			if(lGetWordsThatStartWith.Count > 0){
@@ -617,7 +617,7 @@ public class MyDictionary : MonoBehaviour {
 	/// </summary>
 	bool CheckedWordBefore(string word, int letterCount){
 		IList<string> list = new List<string>();
-		var reset = false;
+		var found = false;
 		switch(letterCount){
 			case 3:
 				list = lCheckedWordBefore3;
@@ -652,11 +652,11 @@ public class MyDictionary : MonoBehaviour {
 		}
 		for(int i=0; i<list.Count; i++){
 			if(word == list[i]){
-				reset = true;
+				found = true;
 				return true;
 			}
 		}
-		if(!reset)
+		if(!found)
 			list.Add(word);
 		return false;
 	}
