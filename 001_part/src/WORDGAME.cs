@@ -334,26 +334,26 @@ public class WORDGAME : MonoBehaviour
 	}
 	
 	
-	public bool UsedWord(int num)
+	public bool UsedWord(int index)
 	{
-		print ("UsedWord() + " + num);
+		print ("UsedWord() + " + index);
 		switch (GM_Current)
 		{		
 			case GameMode.Easy:
-				// A num equal to the list length is treated as used; SetRootWord never draws that
+				// An index equal to the list length is treated as used; SetRootWord never draws that
 				// value.
-				if (num != sEQWords.Length)
+				if (index != sEQWords.Length)
 				{
 					for (int i=0 ; i < iGuessIndexes.Length ; i++)
 					{
-						if (num == iGuessIndexes[i])
+						if (index == iGuessIndexes[i])
 						{
 							return true;
 						}
 					}
 				}
 					
-				if (num == sEQWords.Length)
+				if (index == sEQWords.Length)
 				{
 					print ("Last EQ Word");
 					
@@ -362,18 +362,18 @@ public class WORDGAME : MonoBehaviour
 				break;
 				
 			case GameMode.Hard:
-				if (num != sEQWordsHard.Length)
+				if (index != sEQWordsHard.Length)
 				{
 					for (int i=0 ; i < iGuessIndexes.Length ; i++)
 					{
-						if (num == iGuessIndexes[i])
+						if (index == iGuessIndexes[i])
 						{
 							return true;
 						}
 					}
 				}
 					
-				if (num == sEQWordsHard.Length)
+				if (index == sEQWordsHard.Length)
 				{
 					print ("Last EQ Word");
 					
@@ -407,7 +407,7 @@ public class WORDGAME : MonoBehaviour
 			rl.sLetter = "" + sRootWord[i];
 			rl.iArrayPosition = i;
 			
-			Letters[i] = go.GetComponent<RootLetter>();
+			Letters[i] = rl;
 			
 			// goUnlockedLetters is made with 15 slots, so a hidden word longer than 15 letters
 			// goes past its end.
@@ -536,7 +536,7 @@ public class WORDGAME : MonoBehaviour
 		sRootLettersLeft = sRootLettersLeft.Shuffle();
 		
 		
-		char[] c = sRootLettersLeft.ToCharArray();
+		char[] letters = sRootLettersLeft.ToCharArray();
 		int count = 0;
 		
 		for (int i=0 ; i < Letters.Length ; i++)
@@ -545,7 +545,7 @@ public class WORDGAME : MonoBehaviour
 			{
 				// Each block that gave a letter takes one back, so the string has exactly as many
 				// characters as the loop uses.
-				Letters[i].Shuffle(c[count] + "", false);
+				Letters[i].Shuffle(letters[count] + "", false);
 				
 				count++;
 
@@ -574,14 +574,14 @@ public class WORDGAME : MonoBehaviour
 		sRootLettersLeft = sRootLettersLeft.Shuffle();
 		
 		
-		char[] c = sRootLettersLeft.ToCharArray();
+		char[] letters = sRootLettersLeft.ToCharArray();
 		int count = 0;
 		
 		for (int i=0 ; i < Letters.Length ; i++)
 		{
 			if (Letters[i] != null && !Letters[i].bUnlocked)
 			{
-				Letters[i].Shuffle(c[count] + "", true);
+				Letters[i].Shuffle(letters[count] + "", true);
 				
 				count++;
 
@@ -1202,21 +1202,21 @@ public class WORDGAME : MonoBehaviour
 	/// </summary>
 	void SetWordLetters(string word)
 	{
-		char[] c = word.ToCharArray();
+		char[] letters = word.ToCharArray();
 		int count = 0;
 		
 		
-		for (int i=0 ; i < c.Length ; i++)
+		for (int i=0 ; i < letters.Length ; i++)
 		{
-			string s = "" + c[i];
+			string letter = "" + letters[i];
 			
 			int times = 1;
 			
-			for (int j=0 ; j < c.Length ; j++)
+			for (int j=0 ; j < letters.Length ; j++)
 			{
 				if (i != j)
 				{
-					if (c[i] == c[j])
+					if (letters[i] == letters[j])
 					{
 						times ++;
 					}
@@ -1227,7 +1227,7 @@ public class WORDGAME : MonoBehaviour
 			if (times == 1)
 			{
 				// wl must have at least as many entries as the word has distinct letters.
-				wl[count].sLetter = s;
+				wl[count].sLetter = letter;
 				wl[count].iCount = times;
 				wl[count].iTotalCount = times;
 				
@@ -1237,20 +1237,20 @@ public class WORDGAME : MonoBehaviour
 			
 			if (times > 1)
 			{
-				bool letter = false;
+				bool found = false;
 				
 				
 				for (int k=0 ; k < count ; k++)
 				{
-					if (s == wl[k].sLetter)
+					if (letter == wl[k].sLetter)
 					{
-						letter = true;
+						found = true;
 					}
 				}
 				
-				if (!letter)
+				if (!found)
 				{
-					wl[count].sLetter = s;
+					wl[count].sLetter = letter;
 					wl[count].iCount = times;
 					wl[count].iTotalCount = times;
 
