@@ -140,14 +140,14 @@ public class RootLetter : MonoBehaviour {
 	}
 
 	public void LastLetterCheck( ) {
-		bool bLastLetter = true;
+		bool B_CHECK = true;
 		bool bTest = WORDGAME.WG.LastLetter(this);
 
 		if (!bTest) {
 			if (this.bLastLetter) {
 				this.bLastLetter = false;
 			}
-		} else if (bTest == bLastLetter) {
+		} else if (bTest == B_CHECK) {
 			this.bLastLetter = true;
 		}
 	}
