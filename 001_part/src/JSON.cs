@@ -272,18 +272,18 @@ public class JSON : MonoBehaviour
 	
 	void ParseJson ( string json, bool bSID ) 
 	{
-		IDictionary N = (IDictionary) Json.Deserialize (json);
+		IDictionary dictResponse = (IDictionary) Json.Deserialize (json);
 		
-		IDictionary I = (IDictionary)N["player_data"];
-		udid = I["udid"] as string;
+		IDictionary dictPlayerData = (IDictionary)dictResponse["player_data"];
+		udid = dictPlayerData["udid"] as string;
 		
 		if (bSID) {
-			sid = N["sid"] as string;
-			status = N["status"] as string;
-			msg = N["msg"] as string;
-			version = N["version"] as string;
-			latestVersion = N["latestVersion"] as string;
-			string sTmpQUAMEVIKLive = N["quamevikConnected"] as string;
+			sid = dictResponse["sid"] as string;
+			status = dictResponse["status"] as string;
+			msg = dictResponse["msg"] as string;
+			version = dictResponse["version"] as string;
+			latestVersion = dictResponse["latestVersion"] as string;
+			string sTmpQUAMEVIKLive = dictResponse["quamevikConnected"] as string;
 			switch (sTmpQUAMEVIKLive) {
 				case "true":
 					quamevikConnected = true;
@@ -295,7 +295,7 @@ public class JSON : MonoBehaviour
 			
 			/* UPDATE CHECK */
 			if (bPreGameOnly) {
-				string needToUpdate = N["update"] as string;
+				string needToUpdate = dictResponse["update"] as string;
 				print ("needToUpdate = " + needToUpdate);
 				switch (needToUpdate) {
 					case "0":
@@ -308,13 +308,12 @@ public class JSON : MonoBehaviour
 			}
 		}
 		
-		IList list = (IList)I["quest_lines"];
-		lQuestLine = list;
-		StartCoroutine (GetQuestLines (list) );
+		lQuestLine = (IList)dictPlayerData["quest_lines"];
+		StartCoroutine (GetQuestLines (lQuestLine) );
 		
-		IList list2 = (IList)I["quests"];
+		IList lQuests = (IList)dictPlayerData["quests"];
 		
-		StartCoroutine (GetQuests (list2) );
+		StartCoroutine (GetQuests (lQuests) );
 	}
 	
 	IEnumerator GetQuestLines ( IList quest_lines )
@@ -650,11 +649,11 @@ public class JSON : MonoBehaviour
 	
 	void ParseQuestion ( string json ) 
 	{
-		IDictionary N = (IDictionary) Json.Deserialize (json);
+		IDictionary dictResponse = (IDictionary) Json.Deserialize (json);
 		
-		IList list2 = (IList)N["questions"];
+		IList lQuestions = (IList)dictResponse["questions"];
 		
-		StartCoroutine (GetQuestions (list2) );
+		StartCoroutine (GetQuestions (lQuestions) );
 	}
 	
 	IEnumerator GetQuestions ( IList questions )
