@@ -5,10 +5,9 @@ public class BackButton : MonoBehaviour
 {
     private void ButtonUpEvent()
     {
-        string SQuestLine = GLOBAL.SQuestLine;
         // Quiz quest lines return to the menu scene; every other quest line returns to the quest
         // scene.
-        if (SQuestLine.Contains("QuizQuest"))
+        if (GLOBAL.SQuestLine.Contains("QuizQuest"))
         {
             E.e.EventCheck("MenuScene");
         }

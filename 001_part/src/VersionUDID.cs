@@ -68,8 +68,7 @@ public class VersionUDID : MonoBehaviour
         // Reads the device identifier only once; a stored non-empty GLOBAL.UDID is kept as it is.
         if (GLOBAL.UDID == string.Empty)
         {  
-            string sUDID = SystemInfo.deviceUniqueIdentifier;
-            GLOBAL.UDID = sUDID;
+            GLOBAL.UDID = SystemInfo.deviceUniqueIdentifier;
             print("DEVICE ID = " + GLOBAL.UDID);
         }
 
