@@ -242,15 +242,13 @@ public class UI : MonoBehaviour
     /// </summary>
     private void LoreState(bool onoff)
     {
-        bool on = true;
-
         goLoreActive.SetActive(onoff);
         //Hide
         if (onoff == false)
         {
             reLoreButton.material.mainTexture = txLoreState[1];
         }
-        else if (onoff == on)
+        else if (onoff == true)
         {
             reLoreButton.material.mainTexture = txLoreState[0];
         }
