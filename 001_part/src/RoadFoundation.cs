@@ -111,7 +111,7 @@ public class RoadFoundation : MonoBehaviour
 		Transform parent = GameObject.Find("Background_long").transform;
 		
 		// JSON.J.Question must hold at least 10 entries.
-		for(int i = 0; i < 10; i++)
+		for(int i = 0; i < numQuestions; i++)
 		{
 			Question q = JSON.J.Question[i];
 			
@@ -142,7 +142,7 @@ public class RoadFoundation : MonoBehaviour
 		
 		Transform parent = GameObject.Find("Background_long").transform;
 		
-		for(int i = 0; i < 10; i++)
+		for(int i = 0; i < numQuestions; i++)
 		{
 			Question q = JSON.J.Question[i];
 			
