@@ -82,9 +82,8 @@ public class Block : MonoBehaviour
 
     public void NumberDebug(int i)
     {
-        int iGemNumber = i;
-        this.iGemNumber = iGemNumber;
-        this.tmGemNum.text = string.Empty + iGemNumber;
+        this.iGemNumber = i;
+        this.tmGemNum.text = string.Empty + i;
     }
 
     private void OnEnable()
@@ -284,7 +283,7 @@ public class Block : MonoBehaviour
         if (this.iGemNumber >= 5)
         {
             this.goRareSparkle.SetActive(true);
-            this.goRareSparkle.GetComponent<Animation>()["RareSparkle"].time = (float)UnityEngine.Random.Range(0, 4);
+            this.goRareSparkle.GetComponent<Animation>()["RareSparkle"].time = UnityEngine.Random.Range(0, 4);
             this.goRareSparkle.GetComponent<Animation>().Play("RareSparkle");
         }
         this.goTexture.renderer.enabled = true;
@@ -334,8 +333,8 @@ public class Block : MonoBehaviour
         this.iArrayNumber = i;
         // Splits the flat index into row and column. With 8 columns, index 19 gives row 2 and
         // column 3. v2GridPos stores them as (row, column).
-        int num = Mathf.Abs(i / MATCHTHREE.M3.iColumns);
-        int num2 = i - num * MATCHTHREE.M3.iColumns;
-        this.v2GridPos = new Vector2((float)num, (float)num2);
+        int iRow = Mathf.Abs(i / MATCHTHREE.M3.iColumns);
+        int iColumn = i - iRow * MATCHTHREE.M3.iColumns;
+        this.v2GridPos = new Vector2(iRow, iColumn);
     }
 }
