@@ -56,17 +56,16 @@ public class MoveMode : MonoBehaviour {
 	/// always forced off, whatever the flip produced.
 	/// </summary>
 	public void MoveModeToggle() {
-				bool bMoveModeOn = true;			
 				Debug.Log("MoveModeToggle()");
 				RULES_MATCHTHREE RM3 = RULES_MATCHTHREE.RM3;
 				RM3.bMoveMode = !RM3.bMoveMode;
-				bool bCheck = RM3.bMoveMode;
+				bool bOn = RM3.bMoveMode;
 				
-				if (RM3.iMoveModeCurrent == 0) bCheck = false;
+				if (RM3.iMoveModeCurrent == 0) bOn = false;
 				
-				if (bCheck == false) {
+				if (bOn == false) {
 					MoveModeOff();
-				} else if (bCheck == bMoveModeOn) {
+				} else if (bOn) {
 				
 					// While on, the help button is blocked, the round clock is paused and the game
 					// music is paused under a drone loop.
@@ -221,11 +220,11 @@ public class MoveMode : MonoBehaviour {
 	/// touched.
 	/// </summary>
 	void Blink() {
-		Texture cotemp = renderer.material.mainTexture;
+		Texture txCurrent = renderer.material.mainTexture;
 		
-		if (cotemp == txButton[0]) {
+		if (txCurrent == txButton[0]) {
 			renderer.material.mainTexture = txButton[1];	
-		} else if (cotemp == txButton[1]) {
+		} else if (txCurrent == txButton[1]) {
 			renderer.material.mainTexture = txButton[0];
 		}
 		

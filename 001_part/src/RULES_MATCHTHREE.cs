@@ -125,8 +125,6 @@ public class RULES_MATCHTHREE : MonoBehaviour {
 	/// </summary>
 	public void StartGame(int level, bool bReplay) {
 		
-		bool bShowTutorial = true;
-		
 		Debug.Log("StartGame() " + level);
 		iLevel = level;
 		
@@ -137,13 +135,13 @@ public class RULES_MATCHTHREE : MonoBehaviour {
 		
 			Debug.Log("Not paused");
 			
-			bool bCheck = GLOBAL.BShowedTutorial;
+			bool bShowedTutorial = GLOBAL.BShowedTutorial;
 			
-			if (!bCheck) {
+			if (!bShowedTutorial) {
 				bTutorial = true;
 				GLOBAL.BShowedTutorial = true;
 				UI_MATCHTHREE.UIM3.OpenWindow(Windows_MATCHTHREE.WM3.goTutorial[1]);
-			} else if (bCheck == bShowTutorial) {
+			} else if (bShowedTutorial) {
 				Debug.Log("Tutorial has been shown");
 			
 				Reset(level);
@@ -375,28 +373,26 @@ public class RULES_MATCHTHREE : MonoBehaviour {
 	/// Gem numbers 5 and above count as rare. Example: iScoreReward[3] = 50, multiplier 2,
 	/// powered-up reward 20, and 1 power-up gives 50*2+20 = 120.
 	/// </summary>
-	public int GetScore(int chainlength, int iPowerUpCount, int igemnum) {
+	public int GetScore(int iChainLength, int iPowerUpCount, int iGemNumber) {
 		bool bIsGemRare = false;
-		if (igemnum >= 5) bIsGemRare= true;
+		if (iGemNumber >= 5) bIsGemRare= true;
 		
-		GameBalance_MATCHTHREE GBM3 = GameBalance_MATCHTHREE.GBM3;
-		
-		if (bIsGemRare) return (GameBalance_MATCHTHREE.GBM3.iScoreReward[chainlength] * GBM3.iRareMultiplier + GameBalance_MATCHTHREE.GBM3.iPoweredUpReward * iPowerUpCount);
-		if (!bIsGemRare) return (GameBalance_MATCHTHREE.GBM3.iScoreReward[chainlength] + GameBalance_MATCHTHREE.GBM3.iPoweredUpReward * iPowerUpCount);
+		if (bIsGemRare) return (GameBalance_MATCHTHREE.GBM3.iScoreReward[iChainLength] * GameBalance_MATCHTHREE.GBM3.iRareMultiplier + GameBalance_MATCHTHREE.GBM3.iPoweredUpReward * iPowerUpCount);
+		if (!bIsGemRare) return (GameBalance_MATCHTHREE.GBM3.iScoreReward[iChainLength] + GameBalance_MATCHTHREE.GBM3.iPoweredUpReward * iPowerUpCount);
 
 		return 0;
 	}
 	
 	/// <summary>
-	/// igemnum must index iChainTypes.
+	/// iGemNumber must index iChainTypes.
 	/// </summary>
-	public void AddPoints(int chainlength, int iPowerUpCount, int igemnum) {
+	public void AddPoints(int iChainLength, int iPowerUpCount, int iGemNumber) {
 		
 		// add a chain
-		iChainTypes[igemnum]++;
+		iChainTypes[iGemNumber]++;
 		
 		// add the points
-		int iPointsWon = GetScore(chainlength, iPowerUpCount, igemnum);
+		int iPointsWon = GetScore(iChainLength, iPowerUpCount, iGemNumber);
 		
 		iScore += iPointsWon;
 		tmScore.text = "" + iScore;

@@ -27,11 +27,10 @@ public class SelectionCross : MonoBehaviour {
 	/// </summary>
 	public void DisplayCheck(Vector2 v2) {
 		// All four arrows are shown first, so the edge checks below only ever hide arrows.
-		bool TRUE = true;
-		this.goUp.SetActive(TRUE);
-		this.goDown.SetActive(TRUE);
-		this.goLeft.SetActive(TRUE);
-		this.goRight.SetActive(TRUE);
+		this.goUp.SetActive(true);
+		this.goDown.SetActive(true);
+		this.goLeft.SetActive(true);
+		this.goRight.SetActive(true);
 		if(v2.x == 0) {
 			this.goLeft.SetActive(false);
 		}
@@ -45,8 +44,7 @@ public class SelectionCross : MonoBehaviour {
 			this.goDown.SetActive(false);
 		}	
 		// In move mode the arrows animate; otherwise they are frozen.
-		bool MODE = RULES_MATCHTHREE.RM3.bMoveMode;
-		switch(MODE){
+		switch(RULES_MATCHTHREE.RM3.bMoveMode){
 		case false:
 			StopAnimation();
 			break;
