@@ -89,25 +89,25 @@ public class LevelSelect_MATCHTHREE : MonoBehaviour {
 	#region highscore
 	public int GetHighScore(){
 		// Any level number outside 1 to 5 reads as a best score of 0.
-		int i = 0;
+		int iScore = 0;
 		switch(iLevelNumber){
 		case 1:
-			i = GLOBAL.IMatch3HighScore1;
+			iScore = GLOBAL.IMatch3HighScore1;
 			break;
 		case 2:
-			i = GLOBAL.IMatch3HighScore2;
+			iScore = GLOBAL.IMatch3HighScore2;
 			break;
 		case 3: 
-			i = GLOBAL.IMatch3HighScore3;
+			iScore = GLOBAL.IMatch3HighScore3;
 			break;
 		case 4: 
-			i = GLOBAL.IMatch3HighScore4;
+			iScore = GLOBAL.IMatch3HighScore4;
 			break;
 		case 5: 
-			i = GLOBAL.IMatch3HighScore5;
+			iScore = GLOBAL.IMatch3HighScore5;
 			break;
 		}
-		return i;
+		return iScore;
 	}
 	#endregion
 
