@@ -62,55 +62,54 @@ public class LoreChapters : MonoBehaviour {
     {
         // Neighbours wrap the same way as ShowLore. From chapter 14 next is 1, and from chapter 1
         // back is 14.
-        int x = iChapter + 1;
-        int y = iChapter - 1;
+        int iNext = iChapter + 1;
+        int iBack = iChapter - 1;
 
-        if(x >= 15)
-            x = 1;
+        if(iNext >= 15)
+            iNext = 1;
 
-        if(y <= 0)
-            y = 14;  
+        if(iBack <= 0)
+            iBack = 14;  
 
-        print(x);
+        print(iNext);
 
         // BOM_ChapterLock must cover indexes 1 to 14.
-        int chapterNext = GLOBAL.BOM_ChapterLock[x];
-        int chapterBack = GLOBAL.BOM_ChapterLock[y];
+        int iNextLock = GLOBAL.BOM_ChapterLock[iNext];
+        int iBackLock = GLOBAL.BOM_ChapterLock[iBack];
 
-        print(chapterNext);
-        print(chapterBack);
+        print(iNextLock);
+        print(iBackLock);
 
         // Buttons are changed only on the Lore page and outside the excerpt scene. Otherwise they
         // keep their current state.
         if(BOM_Pages.bom_pages.PS_Current == PageState.Lore)
         {
-            bool m = BOM_Pages.bom_pages.bLoreExcerptScene;
-            if(m == false)
+            if(BOM_Pages.bom_pages.bLoreExcerptScene == false)
             {
                 //NEXT BUTTON
-                if(chapterNext == 2)
+                if(iNextLock == 2)
                 {
                     goNextButton.SetActive(true);
                 }
-                if(chapterNext == 1)
+                if(iNextLock == 1)
                 {
                     goNextButton.SetActive(false);
                 }
-                if(chapterNext == 0)
+                if(iNextLock == 0)
                 {
                         goNextButton.SetActive(false);
                 }
 
                 //BACK BUTTON
-                if(chapterBack == 2)
+                if(iBackLock == 2)
                 {
                     goBackButton.SetActive(true);
                 }
-                if(chapterBack == 1)
+                if(iBackLock == 1)
                 {
                     goBackButton.SetActive(false);
                 }
-                if(chapterBack == 0)
+                if(iBackLock == 0)
                 {
                     goBackButton.SetActive(false);
                 }

@@ -48,10 +48,10 @@ public class LoreController : MonoBehaviour {
 		rtScrollContent.SetSizeWithCurrentAnchors (RectTransform.Axis.Vertical, rtChapter[chapter].sizeDelta.y);
 
 		// Move the panel down by half its height
-		var temp = rtScrollContent.sizeDelta.y / 2;
+		var fHalfHeight = rtScrollContent.sizeDelta.y / 2;
 		// Shifting down by half the height (e.g. 800 tall moves to -400) keeps the content's top
 		// at the viewport top.
-		rtScrollContent.SetLocalPosition ("y", -temp);
+		rtScrollContent.SetLocalPosition ("y", -fHalfHeight);
 
 		rtChapter [chapter].gameObject.SetActive (true);
 		// Reparent only after sizing and activating, so the chosen chapter lands in content
