@@ -214,23 +214,23 @@ public class BOM_Gameboard : MonoBehaviour
 		
 		for (int i = 0; i < Row_GT.Length; i++) 
 		{
-			int Random = 0;
+			int iColor = 0;
 			bool bTrueRandom = false;
 			// Chapters 1 and 2 draw distinct colours by redrawing until unused; from chapter 3
 			// colours may repeat.
 			if (chapter < 3) {
 				while (bTrueRandom == false) {
 					// Range(1, 7) on ints yields 1 to 6, one value per gem colour.
-					Random = UnityEngine.Random.Range (1, 7);
-					bTrueRandom = SameColorCheck (Random);
+					iColor = UnityEngine.Random.Range (1, 7);
+					bTrueRandom = SameColorCheck (iColor);
 				}
-				iUsedNumbers [i] = Random;
+				iUsedNumbers [i] = iColor;
 			} else if (chapter >= 3) {
-				Random = UnityEngine.Random.Range (1, 7);
+				iColor = UnityEngine.Random.Range (1, 7);
 			}
 
-			AddCodeColors (Random);
-			Code_GT [i] = Gem.gem.GetGemType (Random);
+			AddCodeColors (iColor);
+			Code_GT [i] = Gem.gem.GetGemType (iColor);
 			CodeGems [i].QuestionMark (true);
 		}
 	}
@@ -293,10 +293,10 @@ public class BOM_Gameboard : MonoBehaviour
 		}
 	}
 	
-	bool SameColorCheck (int num)
+	bool SameColorCheck (int iColor)
 	{
 		for (int i = 0; i < iUsedNumbers.Length; i++) {
-			if (num == iUsedNumbers [i]) {
+			if (iColor == iUsedNumbers [i]) {
 				return false;
 			}
 		}
@@ -532,14 +532,14 @@ public class BOM_Gameboard : MonoBehaviour
 		}
 		
 		Row_GT [pos] = gt;
-		int i = 0;
+		int iEmptySlots = 0;
 		for (int j = 0; j < Row_GT.Length; j++) {
 			if (Row_GT [j] == GemType.None) {
-				i++;
+				iEmptySlots++;
 			}
 		}
 		// Row is full when no slot is None; only then is the next button shown.
-		if (i == 0) {
+		if (iEmptySlots == 0) {
 			bRowFull = true;
 			if (iRowIndex < goRows.Length) {
 				if (bBonus == false) {

@@ -104,9 +104,7 @@ public class Hole : MonoBehaviour
 	{
 		print("SetColor()");
 		
-		string color = GLOBAL.CurrentColor;
-		
-		ColorSwitch(color);
+		ColorSwitch(GLOBAL.CurrentColor);
 		
 		// Hides the blinking marker and releases the global selection so another hole can be
 		// chosen.
