@@ -108,9 +108,7 @@ public class RewardButton : MonoBehaviour
 	/// </summary>
 	void NewCheck()
 	{
-		// bSeen never changes, so the else-if branches compare with true and cover every flag that
-		// was already set.
-		bool bSeen = true;
+		// The else-if branches compare with true and cover every flag that was already set.
 
 		print ("NewCheck()");
 		
@@ -129,7 +127,7 @@ public class RewardButton : MonoBehaviour
 					goNewReward.SetActive(true);
 					GLOBAL.BNewRewardBOM = true;
 				}
-				else if(hasBeenSeenBOM == bSeen)
+				else if(hasBeenSeenBOM == true)
 				{
 					goNewReward.SetActive(false);
 				}
@@ -147,7 +145,7 @@ public class RewardButton : MonoBehaviour
 					goNewReward.SetActive(true);
 					GLOBAL.BNewRewardQUAMEVIKLive_Q1 = true;
 				}
-				else if(hasBeenSeenS == bSeen)
+				else if(hasBeenSeenS == true)
 				{
 					goNewReward.SetActive(false);
 				}
@@ -165,7 +163,7 @@ public class RewardButton : MonoBehaviour
 					goNewReward.SetActive(true);
 					GLOBAL.BNewRewardQUAMEVIKLive_Q2 = true;
 				}
-				else if(hasBeenSeenS2 == bSeen)
+				else if(hasBeenSeenS2 == true)
 				{
 					goNewReward.SetActive(false);
 				}
@@ -184,7 +182,7 @@ public class RewardButton : MonoBehaviour
 					goNewReward.SetActive(true);
 					GLOBAL.BNewRewardWebQuests_Q1 = true;
 				}
-				else if(hasBeenSeenW == bSeen)
+				else if(hasBeenSeenW == true)
 				{
 					goNewReward.SetActive(false);
 				}
@@ -203,7 +201,7 @@ public class RewardButton : MonoBehaviour
 					goNewReward.SetActive(true);
 					GLOBAL.BNewRewardWebQuests_Q2 = true;
 				}
-				else if(hasBeenSeenW2 == bSeen)
+				else if(hasBeenSeenW2 == true)
 				{
 					goNewReward.SetActive(false);
 				}
@@ -229,7 +227,7 @@ public class RewardButton : MonoBehaviour
 							goNewReward.SetActive(true);
 							GLOBAL.BNewRewardQuizQuest_Q1_7 = true;
 						}
-						else if(hasBeenSeenQ1R7 == bSeen)
+						else if(hasBeenSeenQ1R7 == true)
 						{
 							goNewReward.SetActive(false);
 						}
@@ -248,7 +246,7 @@ public class RewardButton : MonoBehaviour
 							goNewReward.SetActive(true);
 							GLOBAL.BNewRewardQuizQuest_Q1_8 = true;
 						}
-						else if(hasBeenSeenQ1R8 == bSeen)
+						else if(hasBeenSeenQ1R8 == true)
 						{
 							goNewReward.SetActive(false);
 						}
@@ -267,7 +265,7 @@ public class RewardButton : MonoBehaviour
 							goNewReward.SetActive(true);
 							GLOBAL.BNewRewardQuizQuest_Q1_9 = true;
 						}
-						else if(hasBeenSeenQ1R9 == bSeen)
+						else if(hasBeenSeenQ1R9 == true)
 						{
 							goNewReward.SetActive(false);
 						}
@@ -286,7 +284,7 @@ public class RewardButton : MonoBehaviour
 							goNewReward.SetActive(true);
 							GLOBAL.BNewRewardQuizQuest_Q1_10 = true;
 						}
-						else if(hasBeenSeenQ1R10 == bSeen)
+						else if(hasBeenSeenQ1R10 == true)
 						{
 							goNewReward.SetActive(false);
 						}
@@ -314,7 +312,7 @@ public class RewardButton : MonoBehaviour
 							goNewReward.SetActive(true);
 							GLOBAL.BNewRewardQuizQuest_Q2_7 = true;
 						}
-						else if(hasBeenSeenQ2R7 == bSeen)
+						else if(hasBeenSeenQ2R7 == true)
 						{
 							goNewReward.SetActive(false);
 						}
@@ -333,7 +331,7 @@ public class RewardButton : MonoBehaviour
 							goNewReward.SetActive(true);
 							GLOBAL.BNewRewardQuizQuest_Q2_8 = true;
 						}
-						else if(hasBeenSeenQ2R8 == bSeen)
+						else if(hasBeenSeenQ2R8 == true)
 						{
 							goNewReward.SetActive(false);
 						}
@@ -352,7 +350,7 @@ public class RewardButton : MonoBehaviour
 							goNewReward.SetActive(true);
 							GLOBAL.BNewRewardQuizQuest_Q2_9 = true;
 						}
-						else if(hasBeenSeenQ2R9 == bSeen)
+						else if(hasBeenSeenQ2R9 == true)
 						{
 							goNewReward.SetActive(false);
 						}
@@ -371,7 +369,7 @@ public class RewardButton : MonoBehaviour
 							goNewReward.SetActive(true);
 							GLOBAL.BNewRewardQuizQuest_Q2_10 = true;
 						}
-						else if(hasBeenSeenQ2R10 == bSeen)
+						else if(hasBeenSeenQ2R10 == true)
 						{
 							goNewReward.SetActive(false);
 						}
@@ -392,7 +390,7 @@ public class RewardButton : MonoBehaviour
 					goNewReward.SetActive(true);
 					GLOBAL.BNewRewardPhase2_Q1 = true;
 				}
-				else if(hasBeenSeenPhase2_1 == bSeen)
+				else if(hasBeenSeenPhase2_1 == true)
 				{
 					goNewReward.SetActive(false);
 				}
@@ -410,7 +408,7 @@ public class RewardButton : MonoBehaviour
 					goNewReward.SetActive(true);
 					GLOBAL.BNewRewardPhase2_Q2 = true;
 				}
-				else if(hasBeenSeenPhase2_2 == bSeen)
+				else if(hasBeenSeenPhase2_2 == true)
 				{
 					goNewReward.SetActive(false);
 				}

@@ -140,14 +140,13 @@ public class RootLetter : MonoBehaviour {
 	}
 
 	public void LastLetterCheck( ) {
-		bool B_CHECK = true;
 		bool bTest = WORDGAME.WG.LastLetter(this);
 
 		if (!bTest) {
 			if (this.bLastLetter) {
 				this.bLastLetter = false;
 			}
-		} else if (bTest == B_CHECK) {
+		} else if (bTest == true) {
 			this.bLastLetter = true;
 		}
 	}

@@ -32,8 +32,6 @@ public class TwitterFollowQuest : SpawnedQuest {
 		StateCheck ();
 	}
 	public void StateCheck(){
-		// Constant
-		bool _bLoggedIn = true;
 
 		print ("StateCheck()");
 		print ("logged in = " +TwitterAndroid.isLoggedIn());
@@ -47,7 +45,7 @@ public class TwitterFollowQuest : SpawnedQuest {
 		}
 		
 		// Logged IN
-		else if (_statusRes == _bLoggedIn)
+		else if (_statusRes == true)
 		{
 			StartState ();
 		}

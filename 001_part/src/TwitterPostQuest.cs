@@ -30,8 +30,6 @@ public class TwitterPostQuest : SpawnedQuest {
 		StateCheck ();
 	}
 	public void StateCheck(){
-		// Constant
-		bool _bLoggedIn = true;
 		
 		print ("StateCheck()");
 		print ("logged in = " +TwitterAndroid.isLoggedIn());
@@ -45,7 +43,7 @@ public class TwitterPostQuest : SpawnedQuest {
 		}
 		
 		// Logged IN
-		else if (_statusRes == _bLoggedIn)
+		else if (_statusRes == true)
 		{
 			StartState ();
 		}		

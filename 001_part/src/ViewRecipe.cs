@@ -108,7 +108,6 @@ public class ViewRecipe : MonoBehaviour {
 	}//ShowHint
 	
 	void ShowNeededIngredients(){
-		bool bActivateCraftButton = true;
 		goLockedGroup.SetActive(false);
 		goRewardGroup.SetActive(false);
 		goCraftingGroup.SetActive(false);
@@ -130,7 +129,7 @@ public class ViewRecipe : MonoBehaviour {
 		if(bCanCraft == false){
 			CraftButton.renderer.material.mainTexture = txCraftButtonTexture[0];
 			CraftButton.bInput = false;
-		}else if(bCanCraft == bActivateCraftButton){
+		}else if(bCanCraft == true){
 			CraftButton.renderer.material.mainTexture = txCraftButtonTexture[1];
 			CraftButton.bInput = true;
 		}//else

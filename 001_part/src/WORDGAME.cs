@@ -664,7 +664,6 @@ public class WORDGAME : MonoBehaviour
 	/// </summary>
 	public void LockChosenLetter(int index)
 	{
-		bool B_CheckScore = true;
 		
 		goUnlockedLetters[index].GetComponent<RootLetter>().Unlock();
 		goGuessSpaces[index].GetComponentInChildren<GuessSpace>().ShowLockedLetter(goUnlockedLetters[index].GetComponent<RootLetter>().sLetter);
@@ -711,7 +710,7 @@ public class WORDGAME : MonoBehaviour
 		{
 			Shuffle();
 		}
-		else if (bCheckEntireWord == B_CheckScore) // if entire word has been uncovered, go to Score screen
+		else if (bCheckEntireWord == true) // if entire word has been uncovered, go to Score screen
 		{
 			StartScore();
 		}
@@ -725,7 +724,6 @@ public class WORDGAME : MonoBehaviour
 	/// </summary>
 	void LockRandomLetter()
 	{
-		bool B_CheckScore = true;
 		
 		// A clock tick or a delayed reveal can come after the whole word is shown; then there is
 		// nothing left to reveal.
@@ -787,7 +785,7 @@ public class WORDGAME : MonoBehaviour
 		{
 			Shuffle();
 		}
-		else if (bCheckEntireWord == B_CheckScore) // if entire word has been uncovered, go to Score screen
+		else if (bCheckEntireWord == true) // if entire word has been uncovered, go to Score screen
 		{
 			StartScore();
 		}
@@ -825,7 +823,6 @@ public class WORDGAME : MonoBehaviour
 	
 	public void WordCheck()
 	{
-		bool B_CHECK = true;
 		
 		bool B_PreviousGuess = PreviousGuess();
 		
@@ -854,7 +851,7 @@ public class WORDGAME : MonoBehaviour
 						{
 							Alert ("Word Not Found");
 						}
-						else if (B_FoundWord == B_CHECK)
+						else if (B_FoundWord == true)
 						{
 							// The guess is saved before reveal, and the reveal waits 0.75 seconds.
 							Score();
@@ -863,7 +860,7 @@ public class WORDGAME : MonoBehaviour
 						}
 					}
 				}
-				else if (B_EverquestWord == B_CHECK)
+				else if (B_EverquestWord == true)
 				{
 					// Guessing the whole hidden word ends the word at once without a dictionary
 					// lookup.
@@ -875,7 +872,7 @@ public class WORDGAME : MonoBehaviour
 				Alert ("3 or more letters!");
 			}
 		}
-		else if (B_PreviousGuess == B_CHECK)
+		else if (B_PreviousGuess == true)
 		{
 			Alert ("Already Guessed!");
 		}
