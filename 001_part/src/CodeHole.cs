@@ -5,10 +5,6 @@ public class CodeHole : MonoBehaviour {
 	//This is to script to handle the black codehole code. The little black peg represented in the UI
 	
 	public GemType GT;
-	/// <summary>
-	/// Only the first selected block follows the finger; the strings must match these case labels
-	/// exactly.
-	/// </summary>
 	public Renderer reTexture;							//To change the tetxure of the Code Hole
 	public Renderer reQuestionMark;						//Something in future buzz over math add on
 	
@@ -27,6 +23,7 @@ public class CodeHole : MonoBehaviour {
 	public void ColorSwitch (string color)
 	{
 		//Cases that dictate color and the associated texture.
+		// The strings must match these case labels exactly.
 		switch(color)
 		{
 		case "Red":
