@@ -234,11 +234,7 @@ public class GameStates : MonoBehaviour
 	/// </summary>
 	public virtual void NextLevel()
 	{
-		int t_level;
-		
-		t_level = iLevel+1;
-		
-		StartGame(t_level);
+		StartGame(iLevel+1);
 	}
 	
 	public virtual void Pause()

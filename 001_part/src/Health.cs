@@ -50,10 +50,9 @@ public class Health : MonoBehaviour {
 		// iTotalHealh is indexed by the current level, so it needs one entry per level or this
 		// throws.
 		iCurrentHealth = iTotalHealh[GameStates.GS.iLevel];
-		int iTemp = iTotalHealh[GameStates.GS.iLevel];
 		// The bar takes a 0..1 fraction; the float cast keeps it from being integer division, e.g.
 		// 3/5 gives 0.6 rather than 0.
-		HB.SetHealth(iCurrentHealth/(float)iTemp);
+		HB.SetHealth(iCurrentHealth/(float)iTotalHealh[GameStates.GS.iLevel]);
 		tmHealthText.text = "" + iCurrentHealth;
 		iFallen = 0;
 	}
