@@ -75,11 +75,11 @@ public class FallerSpawner : MonoBehaviour {
         if(GameStates.GS.CurrentState != GameState.Tutorial) return;
         if(BounceObject.iAmountInLevel >= this.iMaxFallersInLevel[GameStates.GS.iLevel]) return;
         
-        float f = UnityEngine.Random.Range(trLeft.position.x, trRight.position.x);
+        float fSpawnX = UnityEngine.Random.Range(trLeft.position.x, trRight.position.x);
         // The upper bound is exclusive, so only the first two tutorial prefabs are used.
         int fallerType = Random.Range(0, 2);
 
-        GameObject go = UnityEngine.Object.Instantiate(goFallerTutorial[fallerType], new Vector3(f, trLeft.position.y, 0f), goFallerTutorial[fallerType].transform.rotation) as GameObject;
+        UnityEngine.Object.Instantiate(goFallerTutorial[fallerType], new Vector3(fSpawnX, trLeft.position.y, 0f), goFallerTutorial[fallerType].transform.rotation);
     }
 
     /// <summary>
@@ -137,7 +137,7 @@ public class FallerSpawner : MonoBehaviour {
         if(this.iSpawned >= this.iSpawnMax[GameStates.GS.iLevel]) { DoneSpawning(); return; }
         if(BounceObject.iAmountInLevel >= this.iMaxFallersInLevel[GameStates.GS.iLevel]) return;
 
-        float f = UnityEngine.Random.Range(trLeft.position.x, trRight.position.x);
+        float fSpawnX = UnityEngine.Random.Range(trLeft.position.x, trRight.position.x);
         int fallerType = 0;
 
         // Prefab 3 is the health faller, used only on chosen spawn numbers; otherwise a random one
@@ -153,7 +153,7 @@ public class FallerSpawner : MonoBehaviour {
         }
         else { fallerType = Random.Range(0, 3); }
 
-        GameObject go = UnityEngine.Object.Instantiate(goFaller[fallerType], new Vector3(f, trLeft.position.y, 0f), goFaller[fallerType].transform.rotation) as GameObject;
+        UnityEngine.Object.Instantiate(goFaller[fallerType], new Vector3(fSpawnX, trLeft.position.y, 0f), goFaller[fallerType].transform.rotation);
         iSpawned++;
     }
 

@@ -123,7 +123,7 @@ public class FallerSpawnerEndless : MonoBehaviour {
         
         if(BounceObject.iAmountInLevel >= this.iMaxFallersInLevel) return;
 
-        float f = UnityEngine.Random.Range(trLeft.position.x, trRight.position.x);
+        float fSpawnX = UnityEngine.Random.Range(trLeft.position.x, trRight.position.x);
         int fallerType = 0;
 
         // Every iFallersBeforeHealth plus one spawns includes a health faller.
@@ -136,7 +136,7 @@ public class FallerSpawnerEndless : MonoBehaviour {
             iFallers++;
         }
 
-        UnityEngine.Object.Instantiate(goFaller[fallerType], new Vector3(f, trLeft.position.y, 0f), goFaller[fallerType].transform.rotation);
+        UnityEngine.Object.Instantiate(goFaller[fallerType], new Vector3(fSpawnX, trLeft.position.y, 0f), goFaller[fallerType].transform.rotation);
         iSpawned++;
 
         if(iAddHutIndex < iAddHutLevel.Length) {
