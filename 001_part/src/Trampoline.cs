@@ -48,18 +48,18 @@ public class Trampoline : MonoBehaviour {
 			if(CurrentState == TrampolineState.Ready)
 			{
 				//Stretch sound pitch
-				float temp = dist;
+				float fClampedDist = dist;
 				// Distance is clamped to 10..30 and then divided by 15, so pitch ranges from about
 				// 0.67 to 2.
-				if(temp < 10)
+				if(fClampedDist < 10)
 				{
-					temp = 10;
+					fClampedDist = 10;
 				}
-				if(temp > 30)
+				if(fClampedDist > 30)
 				{
-					temp = 30;
+					fClampedDist = 30;
 				}
-				AS.pitch = temp/15.0f;
+				AS.pitch = fClampedDist/15.0f;
 			}
 
 			if(CurrentState != TrampolineState.Ready)
