@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// A falling character; the static counters are shared by every live instance and track how many
@@ -32,7 +31,6 @@ public class BounceObject : MonoBehaviour {
     public bool bStopped;
     public float myVelocity;
     public bool bFallen;
-    private static Dictionary<string, int> jk;
 
 
 	private void Start ()
