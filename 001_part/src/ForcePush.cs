@@ -11,7 +11,7 @@ public class ForcePush : MonoBehaviour
     public AnimationCurve acEffectDist;
     public AnimationCurve acDistStrength;
 
-    Vector2 vector;
+    Vector2 v2ToForce;
 
     public bool bPush;
     
@@ -53,7 +53,7 @@ public class ForcePush : MonoBehaviour
      
         // The direction is measured in world XY, and the offset below is its negation, so the
         // object moves away from v3.
-        vector = new Vector2(v3Force.x, v3Force.y) - new Vector2(_transform.position.x, _transform.position.y);
+        v2ToForce = new Vector2(v3Force.x, v3Force.y) - new Vector2(_transform.position.x, _transform.position.y);
         
         // The Vector3 values are converted to Vector2, so z is ignored. For a distance of 8, fDist
         // is 0.5. With strength 2, the curve is read at 0.25.
@@ -82,13 +82,13 @@ public class ForcePush : MonoBehaviour
     {
         if(bPush)
         {
-            float fX = acEffectDist.Evaluate(timer) * fDistMultiplier;
+            float fOffset = acEffectDist.Evaluate(timer) * fDistMultiplier;
             // The timer advances at 1/fTimeMultiplier speed, so the push lasts about 3 ×
             // fTimeMultiplier seconds. A multiplier of 0 makes the timer infinite.
             timer += Time.deltaTime / fTimeMultiplier;
 
 
-            _transform.localPosition = new Vector3(-vector.normalized.x,-vector.normalized.y,0) * fX;
+            _transform.localPosition = new Vector3(-v2ToForce.normalized.x,-v2ToForce.normalized.y,0) * fOffset;
             
             // After the timer passes 3, the object snaps back to its cached start position.
             if(timer > 3)

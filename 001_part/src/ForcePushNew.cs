@@ -10,7 +10,7 @@ public class ForcePushNew : MonoBehaviour
 	public float timer;
 	public float fDistMultiplier;
 	public float fTimeMultiplier;
-	private Vector2 vector;
+	private Vector2 v2ToForce;
 	
 	public bool bPush;
 	public float fDist;
@@ -37,7 +37,7 @@ public class ForcePushNew : MonoBehaviour
 	public void Push(Vector3 v3, float strength, float time)
 	{
 		v3Force = v3;
-		vector = new Vector2(v3Force.x,v3Force.y) - new Vector2(_transform.position.x, _transform.position.y);
+		v2ToForce = new Vector2(v3Force.x,v3Force.y) - new Vector2(_transform.position.x, _transform.position.y);
 		fDist = Vector2.Distance(v3, _transform.position);
 		fDist = fDist/fHighestDist;
 		fDistMultiplier = strength;
@@ -59,9 +59,9 @@ public class ForcePushNew : MonoBehaviour
 		{
 			// The offset follows acEffectDist over a timer sped up by dividing by time. It ends
 			// when timer passes 3 and snaps back to the local start position.
-			float currentveloc = acEffectDist.Evaluate(timer) * fDistMultiplier;
+			float fOffset = acEffectDist.Evaluate(timer) * fDistMultiplier;
 			timer += Time.deltaTime/fTimeMultiplier;
-			_transform.localPosition = new Vector3(-vector.normalized.x, -vector.normalized.y, 0) * currentveloc;
+			_transform.localPosition = new Vector3(-v2ToForce.normalized.x, -v2ToForce.normalized.y, 0) * fOffset;
 			if (timer > 3)
 			{
 				timer = 0;
