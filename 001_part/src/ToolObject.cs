@@ -58,9 +58,6 @@ public class ToolObject : MonoBehaviour
 	}
 	private void ButtonUp()
 	{
-		bool bt = true;
-		bool bf = false;
-
 		if (TOOLS_TD.TTD.bToolMode)
 		{
 			bButtonDown = false;
@@ -79,15 +76,15 @@ public class ToolObject : MonoBehaviour
 						switch (BSelected ? 1 : 0)
 						{
 							case 0:
-								BSelected = bt;
+								BSelected = true;
 								break;
 							case 1:
-								BSelected = bf;
+								BSelected = false;
 								break;
 						}
 						break;
 					case 1:
-						BSelected = bf;
+						BSelected = false;
 						break;
 				}
 			}
@@ -140,11 +137,11 @@ public class ToolObject : MonoBehaviour
 					
 					if (TOOLS.MouseSelectedObject == this)
 					{
-						Ray ours = Camera.main.ScreenPointToRay(Input.mousePosition);
+						Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 						
 						// The object follows the cursor along a ray 10 units from the camera,
 						// keeping its own height.
-						transform.position = new Vector3 (ours.GetPoint(10).x, transform.position.y, ours.GetPoint(10).z);
+						transform.position = new Vector3 (ray.GetPoint(10).x, transform.position.y, ray.GetPoint(10).z);
 					}
 				}
 			}
