@@ -105,7 +105,7 @@ public class TOOLS_TD : MonoBehaviour
 
 	public float fScaleAmount;
 	
-	float iNavIndex;
+	float fNavIndex;
 	
 	// Use this for initialization
 	void Awake ()
@@ -313,7 +313,7 @@ public class TOOLS_TD : MonoBehaviour
 		goNavigationArrows.SetActive (true);
 		goEnemyStats [0].SetActive (true);
 		goCurrent = goEnemyStats [0];
-		iNavIndex = 0;
+		fNavIndex = 0;
 	}
 	public void ShowTowerStats()
 	{
@@ -324,7 +324,7 @@ public class TOOLS_TD : MonoBehaviour
 		goNavigationArrows.SetActive (true);
 		goTowerStats [0].SetActive (true);
 		goCurrent = goTowerStats [0];
-		iNavIndex = 0;
+		fNavIndex = 0;
 	}
 	public void ShowLevelStats()
 	{
@@ -337,7 +337,7 @@ public class TOOLS_TD : MonoBehaviour
 		// starts counting from it.
 		goLevelStats [iLevel - 1].SetActive (true);
 		goCurrent = goLevelStats [iLevel - 1];
-		iNavIndex = iLevel - 1;
+		fNavIndex = iLevel - 1;
 	}
 	public void ShowGlobalStats()
 	{
@@ -348,18 +348,18 @@ public class TOOLS_TD : MonoBehaviour
 		goNavigationArrows.SetActive (true);
 		goGlobalStats [0].SetActive (true);
 		goCurrent = goGlobalStats [0];
-		iNavIndex = 0;
+		fNavIndex = 0;
 	}
 	/// <summary>
 	/// Arrow buttons pass a signed step; going below 0 closes the page and reopens the menu, and
 	/// going past the end stays on the last page.
 	/// </summary>
-	public void Navigation(float index)
+	public void Navigation(float step)
 	{
-		iNavIndex += index;
-		if (iNavIndex < 0)
+		fNavIndex += step;
+		if (fNavIndex < 0)
 		{
-			iNavIndex = 0;
+			fNavIndex = 0;
 			goCurrent.SetActive (false);
 			MenuToggle ();
 			return;
@@ -368,16 +368,16 @@ public class TOOLS_TD : MonoBehaviour
 		switch (TS_Current)
 		{
 			case ToolsState.EnemyStats:
-				if (iNavIndex >= goEnemyStats.Length)
+				if (fNavIndex >= goEnemyStats.Length)
 				{
-					iNavIndex = goEnemyStats.Length - 1;
+					fNavIndex = goEnemyStats.Length - 1;
 				}
 				
 				for (int i = 0; i < goEnemyStats.Length; i++)
 				{
-					// iNavIndex is a float and is compared to the int index, so only whole steps
+					// fNavIndex is a float and is compared to the int index, so only whole steps
 					// ever match a page.
-					if (i == iNavIndex)
+					if (i == fNavIndex)
 					{
 						goEnemyStats[i].SetActive (true);
 						goCurrent = goEnemyStats[i];
@@ -389,14 +389,14 @@ public class TOOLS_TD : MonoBehaviour
 				}
 				break;
 			case ToolsState.TowerStats:
-				if (iNavIndex >= goTowerStats.Length)
+				if (fNavIndex >= goTowerStats.Length)
 				{
-					iNavIndex = goTowerStats.Length - 1;
+					fNavIndex = goTowerStats.Length - 1;
 				}
 				
 				for (int i = 0; i < goTowerStats.Length; i++)
 				{
-					if (i == iNavIndex)
+					if (i == fNavIndex)
 					{
 						goTowerStats[i].SetActive (true);
 						goCurrent = goTowerStats[i];
@@ -408,14 +408,14 @@ public class TOOLS_TD : MonoBehaviour
 				}
 				break;
 			case ToolsState.LevelStats:
-				if (iNavIndex >= goLevelStats.Length)
+				if (fNavIndex >= goLevelStats.Length)
 				{
-					iNavIndex = goLevelStats.Length - 1;
+					fNavIndex = goLevelStats.Length - 1;
 				}
 				
 				for (int i = 0; i < goLevelStats.Length; i++)
 				{
-					if (i == iNavIndex)
+					if (i == fNavIndex)
 					{
 						goLevelStats[i].SetActive (true);
 						goCurrent = goLevelStats[i];
@@ -427,14 +427,14 @@ public class TOOLS_TD : MonoBehaviour
 				}
 				break;
 			case ToolsState.GlobalStats:
-				if (iNavIndex >= goGlobalStats.Length)
+				if (fNavIndex >= goGlobalStats.Length)
 				{
-					iNavIndex = goGlobalStats.Length - 1;
+					fNavIndex = goGlobalStats.Length - 1;
 				}
 				
 				for (int i = 0; i < goGlobalStats.Length; i++)
 				{
-					if (i == iNavIndex)
+					if (i == fNavIndex)
 					{
 						goGlobalStats[i].SetActive (true);
 						goCurrent = goGlobalStats[i];
