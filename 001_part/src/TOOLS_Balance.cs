@@ -161,32 +161,32 @@ public class TOOLS_Balance : MonoBehaviour
 	{
 		iPositionsIndex = 0;
 		// Loop through save data - apply to variables, add to v3Positions[]
-		string[] SsaveLine = save.Split(new char[] {'(',')'});
-		foreach (string SsaveObject in SsaveLine)
+		string[] sEntries = save.Split(new char[] {'(',')'});
+		foreach (string sEntry in sEntries)
 		{
-			if (SsaveObject.Trim() != string.Empty)
+			if (sEntry.Trim() != string.Empty)
 			{
-				v3Positions[iPositionsIndex] = StringToV3(SsaveObject);
+				v3Positions[iPositionsIndex] = StringToV3(sEntry);
 				iPositionsIndex++;
 			}
 		}
 		
 		// LOOP order IS IMPORTANT
-		int iindex = 0;
+		int iIndex = 0;
 		for (int i = 0; i < enemy.Length; i++)
 		{
-			enemy[i].health = (int)v3Positions[iindex].x;
-			iindex++;
-			enemy[i].armor = (int)v3Positions[iindex].x;
-			iindex++;
-			enemy[i].weakness = (int)v3Positions[iindex].x;
-			iindex++;
-			enemy[i].goldValue = (int)v3Positions[iindex].x;
-			iindex++;
-			enemy[i].speed = (int)v3Positions[iindex].x;
-			iindex++;
-			enemy[i].damageToPlayer = (int)v3Positions[iindex].x;
-			iindex++;
+			enemy[i].health = (int)v3Positions[iIndex].x;
+			iIndex++;
+			enemy[i].armor = (int)v3Positions[iIndex].x;
+			iIndex++;
+			enemy[i].weakness = (int)v3Positions[iIndex].x;
+			iIndex++;
+			enemy[i].goldValue = (int)v3Positions[iIndex].x;
+			iIndex++;
+			enemy[i].speed = (int)v3Positions[iIndex].x;
+			iIndex++;
+			enemy[i].damageToPlayer = (int)v3Positions[iIndex].x;
+			iIndex++;
 		}
 		for (int i = 0; i < tower.Length; i++)
 		{
@@ -194,90 +194,90 @@ public class TOOLS_Balance : MonoBehaviour
 			// and iUpgradeCost must be at least that long.
 			for (int t = 0; t < tower[i].fRadius.Length; t++)
 			{
-				tower[i].fRadius[t] = v3Positions[iindex].x;
-				iindex++;
-				tower[i].fAttackSpeed[t] = v3Positions[iindex].x;
-				iindex++;
-				tower[i].iAttackPower[t] = (int)v3Positions[iindex].x;
-				iindex++;
-				tower[i].iUpgradeCost[t] = (int)v3Positions[iindex].x;
-				iindex++;
+				tower[i].fRadius[t] = v3Positions[iIndex].x;
+				iIndex++;
+				tower[i].fAttackSpeed[t] = v3Positions[iIndex].x;
+				iIndex++;
+				tower[i].iAttackPower[t] = (int)v3Positions[iIndex].x;
+				iIndex++;
+				tower[i].iUpgradeCost[t] = (int)v3Positions[iIndex].x;
+				iIndex++;
 			}
-			tower[i].DamageType = (int)v3Positions[iindex].x;
-			iindex++;
+			tower[i].DamageType = (int)v3Positions[iIndex].x;
+			iIndex++;
 		}
 		for (int i = 0; i < iNumberOfWaves.Length; i++)
 		{
-			iNumberOfWaves[i] = (int)v3Positions[iindex].x;
-			iindex++;
+			iNumberOfWaves[i] = (int)v3Positions[iIndex].x;
+			iIndex++;
 		}
 		for (int i = 0; i < iEnemiesPerWave.Length; i++)
 		{
-			iEnemiesPerWave[i] = (int)v3Positions[iindex].x;
-			iindex++;
+			iEnemiesPerWave[i] = (int)v3Positions[iIndex].x;
+			iIndex++;
 		}
 		for (int i = 0; i < iEnemyTypes.Length; i++)
 		{
-			iEnemyTypes[i] = (int)v3Positions[iindex].x;
-			iindex++;
+			iEnemyTypes[i] = (int)v3Positions[iIndex].x;
+			iIndex++;
 		}
 		for (int i = 0; i < iTimeBtwnWaves.Length; i++)
 		{
-			iTimeBtwnWaves[i] = (int)v3Positions[iindex].x;
-			iindex++;
+			iTimeBtwnWaves[i] = (int)v3Positions[iIndex].x;
+			iIndex++;
 		}
 		for (int i = 0; i < iPlayerHealth.Length; i++)
 		{
-			iPlayerHealth[i] = (int)v3Positions[iindex].x;
-			iindex++;
+			iPlayerHealth[i] = (int)v3Positions[iIndex].x;
+			iIndex++;
 		}
 		for (int i = 0; i < fEnemySpeed.Length; i++)
 		{
-			fEnemySpeed[i] = v3Positions[iindex].x;
-			iindex++;
+			fEnemySpeed[i] = v3Positions[iIndex].x;
+			iIndex++;
 		}
 		for (int i = 0; i < fShotSpeed.Length; i++)
 		{
-			fShotSpeed[i] = v3Positions[iindex].x;
-			iindex++;
+			fShotSpeed[i] = v3Positions[iIndex].x;
+			iIndex++;
 		}
 		for (int i = 0; i < fRadius.Length; i++)
 		{
-			fRadius[i] = v3Positions[iindex].x;
-			iindex++;
+			fRadius[i] = v3Positions[iIndex].x;
+			iIndex++;
 		}
 
 		// Set trPathStart.position
-		trPathStart.position = v3Positions[iindex];
-		iindex++;
+		trPathStart.position = v3Positions[iIndex];
+		iIndex++;
 		// Set trPathEnd.position
-		trPathEnd.position = v3Positions[iindex];
-		iindex++;
+		trPathEnd.position = v3Positions[iIndex];
+		iIndex++;
 
 		// The last parsed entry is the trailer "(towers,obstacles,0)", giving the counts for the
 		// two loops below.
-		int itIndex = (int)v3Positions[iPositionsIndex-1].x;
-		int ipoIndex = (int)v3Positions[iPositionsIndex-1].y;
+		int iTowerCount = (int)v3Positions[iPositionsIndex-1].x;
+		int iObstacleCount = (int)v3Positions[iPositionsIndex-1].y;
 
-		for (int i = 0; i < itIndex; i++)
+		for (int i = 0; i < iTowerCount; i++)
 		{
 			// The identity rotation is used here, unlike the obstacle loop which takes the prefab
 			// rotation.
-			GameObject go = Instantiate(TOOLS_TD.TTD.goTowerPost, v3Positions[iindex], Quaternion.identity) as GameObject;
+			GameObject go = Instantiate(TOOLS_TD.TTD.goTowerPost, v3Positions[iIndex], Quaternion.identity) as GameObject;
 
-			iindex++;
+			iIndex++;
 			// Assign go to |goTowers|
 			AssignToGoTowers(go);
 		}
 		
-		for (int i = 0; i < ipoIndex; i++)
+		for (int i = 0; i < iObstacleCount; i++)
 		{
-			GameObject go = Instantiate(TOOLS_TD.TTD.goPathObstacle, v3Positions[iindex], TOOLS_TD.TTD.goPathObstacle.transform.rotation) as GameObject;
+			GameObject go = Instantiate(TOOLS_TD.TTD.goPathObstacle, v3Positions[iIndex], TOOLS_TD.TTD.goPathObstacle.transform.rotation) as GameObject;
 			// Obstacle yaws are stored after all obstacle positions, so the yaw for the current
-			// obstacle sits ipoIndex entries ahead.
-			go.transform.Rotate(0, v3Positions[iindex+ipoIndex].x, 0);
+			// obstacle sits iObstacleCount entries ahead.
+			go.transform.Rotate(0, v3Positions[iIndex+iObstacleCount].x, 0);
 			
-			iindex++;
+			iIndex++;
 			// Assign go to |goPathObstacles|
 			AssignToGoPathObstacle(go);
 		}
@@ -318,25 +318,25 @@ public class TOOLS_Balance : MonoBehaviour
 	{
 		Vector3 v3Save = new Vector3(0,0,0);
 		
-		int x = 1;
-		string[] Ss = s.Split(new char[] {','});
-		foreach (string S in Ss)
+		int iAxis = 1;
+		string[] sNumbers = s.Split(new char[] {','});
+		foreach (string sNumber in sNumbers)
 		{
-			if (S.Trim() != string.Empty)
+			if (sNumber.Trim() != string.Empty)
 			{
-				switch (x)
+				switch (iAxis)
 				{
 					case 1:
-						v3Save.x = float.Parse(S, CultureInfo.InvariantCulture);
-						x++;
+						v3Save.x = float.Parse(sNumber, CultureInfo.InvariantCulture);
+						iAxis++;
 						break;
 					case 2:
-						v3Save.y = float.Parse(S, CultureInfo.InvariantCulture);
-						x++;
+						v3Save.y = float.Parse(sNumber, CultureInfo.InvariantCulture);
+						iAxis++;
 						break;
 					case 3:
-						v3Save.z = float.Parse(S, CultureInfo.InvariantCulture);
-						x++;
+						v3Save.z = float.Parse(sNumber, CultureInfo.InvariantCulture);
+						iAxis++;
 						break;
 				}
 			}
@@ -444,8 +444,8 @@ public class TOOLS_Balance : MonoBehaviour
 			save = save + "(" + fRadius[i].ToString (CultureInfo.InvariantCulture) + ")";
 		}
 		
-		int index = 0;
-		int Tindex = 0;
+		int iTowerCount = 0;
+		int iObstacleCount = 0;
 
 		// V3ToString gives "(x, y, z)", which fits the bracket format; it is rounded to one
 		// decimal, so saved positions lose precision.
@@ -459,7 +459,7 @@ public class TOOLS_Balance : MonoBehaviour
 			if (goTowers[i] != null)
 			{
 				save = save + V3ToString (goTowers[i].transform.position);
-				index++;
+				iTowerCount++;
 			}
 		}
 		for (i = 0; i < goPathObstacles.Length; i++)
@@ -467,7 +467,7 @@ public class TOOLS_Balance : MonoBehaviour
 			if (goPathObstacles[i] != null)
 			{
 				save = save + V3ToString (goPathObstacles[i].transform.position);
-				Tindex++;
+				iObstacleCount++;
 			}
 		}
 		// Yaws use the same null filter and order as the obstacle positions so RebuildData can
@@ -482,7 +482,7 @@ public class TOOLS_Balance : MonoBehaviour
 
 		// The trailer must stay the last entry; RebuildData reads the counts from the final parsed
 		// slot.
-		save = save + "(" + index + "," + Tindex + "," + 0 + ")";
+		save = save + "(" + iTowerCount + "," + iObstacleCount + "," + 0 + ")";
 
 		print ("save = " + save);
 
@@ -532,48 +532,48 @@ public class TOOLS_Balance : MonoBehaviour
 	/// A level with a saved record is cleared and rebuilt; otherwise the scene returns to the
 	/// initial layout.
 	/// </summary>
-	public void OpenLevel(int i)
+	public void OpenLevel(int level)
 	{
-		bool bLevel = false;
-		switch (i)
+		bool bSaved = false;
+		switch (level)
 		{
 			case 1:
 				if (SLevel1Design != string.Empty)
 				{
-					bLevel = true;
+					bSaved = true;
 				}
 				break;
 			case 2:
 				if (SLevel2Design != string.Empty)
 				{
-					bLevel = true;
+					bSaved = true;
 				}
 				break;
 			case 3:
 				if (SLevel3Design != string.Empty)
 				{
-					bLevel = true;
+					bSaved = true;
 				}
 				break;
 			case 4:
 				if (SLevel4Design != string.Empty)
 				{
-					bLevel = true;
+					bSaved = true;
 				}
 				break;
 			case 5:
 				if (SLevel5Design != string.Empty)
 				{
-					bLevel = true;
+					bSaved = true;
 				}
 				break;
 		}
 		
-		switch (bLevel ? 1 : 0)
+		switch (bSaved ? 1 : 0)
 		{
 			case 1:
 				ClearLevel ();
-				ApplyData (i);
+				ApplyData (level);
 				break;
 			case 0:
 				ClearAndResetLevel ();
