@@ -31,13 +31,13 @@ public class Bullet : MonoBehaviour {
 	}
 
 	void Bomb() {
-		GameObject Exp = Instantiate(goExplosion, transform.position, goExplosion.transform.rotation) as GameObject;
-		Explosion e = Exp.GetComponent<Explosion>();
-		e.fRadius =1;
-		e.fLifeTime = 0.5f;
-		e.fDamage = fDamage;
-		e.iDamageType = 2;
-		e.T = T;
+		GameObject goExp = Instantiate(goExplosion, transform.position, goExplosion.transform.rotation) as GameObject;
+		Explosion explosion = goExp.GetComponent<Explosion>();
+		explosion.fRadius =1;
+		explosion.fLifeTime = 0.5f;
+		explosion.fDamage = fDamage;
+		explosion.iDamageType = 2;
+		explosion.T = T;
 	}
 
 	void Die() {

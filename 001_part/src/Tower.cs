@@ -165,10 +165,10 @@ public class Tower : MonoBehaviour {
 		TP.Tower_Current = null;
 		
 		GameObject goExp 		= Instantiate(goExplosion, transform.position, goExplosion.transform.rotation) as GameObject;
-		Explosion E 			= goExp.GetComponent<Explosion>();
+		Explosion explosion 	= goExp.GetComponent<Explosion>();
 		// The blast uses the current trigger scale, so a range-crafted tower explodes wider.
-		E.fRadius 				= RadiusTrigger.transform.localScale.x;
-		E.fDamage 				= TOOLS_Balance.TB.iSelfDestructDamage;
+		explosion.fRadius 		= RadiusTrigger.transform.localScale.x;
+		explosion.fDamage 		= TOOLS_Balance.TB.iSelfDestructDamage;
 
 		Die();
 	}
@@ -181,18 +181,18 @@ public class Tower : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// type is the sacrificed tower's type, not this tower's. 0 adds a magic damage type, 1 fixes
-	/// damage to fCraftDamage, 2 sets the craft radius. Any other value only marks the tower as
-	/// crafted.
+	/// sacrificedType is the sacrificed tower's type, not this tower's. 0 adds a magic damage type,
+	/// 1 fixes damage to fCraftDamage, 2 sets the craft radius. Any other value only marks the tower
+	/// as crafted.
 	/// </summary>
-	public void CraftUpgrade(int type)
+	public void CraftUpgrade(int sacrificedType)
 	{
 		print("CraftUpgrade()");
 		bCrafted = true;
-		switch(type){
+		switch(sacrificedType){
 			case 0:
 				bMaxMagic 		= true;
-				iDamageType2	= type + 1;
+				iDamageType2	= sacrificedType + 1;
 			break;
 			case 1:
 				bMaxDamage 		= true;
