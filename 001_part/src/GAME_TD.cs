@@ -107,7 +107,7 @@ public class GAME_TD : MonoBehaviour {
 				case 4: enemy = goEnemyType5; break;
 			}
 			
-			GameObject go = Instantiate(enemy, trSpawnPos.position, trSpawnPos.rotation) as GameObject;
+			Instantiate(enemy, trSpawnPos.position, trSpawnPos.rotation);
 			
 			iTotalEnemiesThisWave--;
 		}
