@@ -133,10 +133,10 @@ public class TowerUI : MonoBehaviour {
 		if( level < 3){
 			UpgradeButton.gameObject.SetActive(true);
 			
-			int iTypeCost		= TowerPost_Current.Tower_Current.type;
+			int iType		= TowerPost_Current.Tower_Current.type;
 			
 			// Shows the next level's price: at level 0 this is iUpgradeCost[1].
-			tmUpgradeCost.text 	= "" + TOOLS_Balance.TB.tower[iTypeCost].iUpgradeCost[level + 1] + "g";
+			tmUpgradeCost.text 	= "" + TOOLS_Balance.TB.tower[iType].iUpgradeCost[level + 1] + "g";
 		}
 		
 	}
