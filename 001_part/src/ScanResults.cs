@@ -112,9 +112,9 @@ public class ScanResults : MonoBehaviour {
 		
 		print ("result = " + deserializedDictionary["success"]);
 		
-		string	scheckIt = string.Empty + deserializedDictionary["success"];
+		string	sSuccess = string.Empty + deserializedDictionary["success"];
 		
-		if(scheckIt.ToLower() == "true"){
+		if(sSuccess.ToLower() == "true"){
 			print ("my true");
 			Invoke ("ShowWindow",1f);
 		}
