@@ -167,7 +167,7 @@ public class BounceObject : MonoBehaviour {
     /// </summary>
     private void Bounce(Transform tr) {
         Instantiate(goBounceFlash, transform.position, tr.rotation);
-        rigidbody.velocity += (new Vector3(tr.up.x, tr.up.y, tr.up.z) * Mathf.Abs(fBounceAmount * rigidbody.velocity.y) );
+        rigidbody.velocity += (tr.up * Mathf.Abs(fBounceAmount * rigidbody.velocity.y) );
 
         // Sound pitch follows vertical speed divided by 20 with a floor of 0.5, e.g. 6 units gives
         // 0.5, 30 gives 1.5.
@@ -181,7 +181,7 @@ public class BounceObject : MonoBehaviour {
     /// </summary>
     private void BounceBoost(Transform tr) {
         Instantiate(goBounceFlash, transform.position, tr.rotation);
-        rigidbody.velocity += (new Vector3(tr.up.x, tr.up.y, tr.up.z) * Mathf.Abs(fBounceAmount * 30));
+        rigidbody.velocity += (tr.up * Mathf.Abs(fBounceAmount * 30));
 
         float speed = Mathf.Abs(rigidbody.velocity.y) / 20;
         if(speed < 0.5f) { speed = 0.5f; }
