@@ -1,9 +1,9 @@
 using UnityEngine;
 
-/// <summary>
-/// Static handle set in Awake; only the last instance to wake is reachable through it.
-/// </summary>
 public class LetterMagnifier : MonoBehaviour {
+	/// <summary>
+	/// Static handle set in Awake; only the last instance to wake is reachable through it.
+	/// </summary>
 	public static LetterMagnifier LM;
 
 	public GameObject goLetterMagnifier;
