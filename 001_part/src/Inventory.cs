@@ -114,9 +114,9 @@ public class Inventory : MonoBehaviour
 
 		switch (GLOBAL.SScanType)
 		{
-		// After a recipe scan the recipe book opens in place of the inventory, once.
 		case "Ingredient":
 			break;
+		// After a recipe scan the recipe book opens in place of the inventory, once.
 		case "Recipe":
 			GLOBAL.SScanType = string.Empty;
 			CraftingStates.CS.RecipeBook ();
