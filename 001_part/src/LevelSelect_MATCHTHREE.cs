@@ -24,9 +24,9 @@ public class LevelSelect_MATCHTHREE : MonoBehaviour {
 		iHighScore = GetHighScore();
 
 		iUnlockNumber = GameBalance_MATCHTHREE.GBM3.iLevelLock[iLevelNumber];
+		// Level 1 has no unlock flag here, so its tile keeps whatever LS the Inspector sets.
 		switch(iLevelNumber){
 		case 2:
-			// Level 1 has no unlock flag here, so its tile keeps whatever LS the Inspector sets.
 			if(GLOBAL.BUnlockedLevel2){
 				LS = M3LevelState.Unlocked;
 			}
