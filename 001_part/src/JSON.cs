@@ -283,8 +283,8 @@ public class JSON : MonoBehaviour
 			msg = dictResponse["msg"] as string;
 			version = dictResponse["version"] as string;
 			latestVersion = dictResponse["latestVersion"] as string;
-			string sTmpQUAMEVIKLive = dictResponse["quamevikConnected"] as string;
-			switch (sTmpQUAMEVIKLive) {
+			string sQuamevikConnected = dictResponse["quamevikConnected"] as string;
+			switch (sQuamevikConnected) {
 				case "true":
 					quamevikConnected = true;
 					break;
@@ -321,15 +321,15 @@ public class JSON : MonoBehaviour
 		yield return new WaitForSeconds (0);
 		for (int x = 0; x < quest_lines.Count && x < my_QuestLine.Length; x++) 
 		{
-			IDictionary quest_lines_id = (IDictionary)quest_lines[x];
+			IDictionary dictQuestLine = (IDictionary)quest_lines[x];
 			if (my_QuestLine[x] != null)
 			{
-				my_QuestLine[x].quest_line_id 		= quest_lines_id["quest_line_id"] as string;
-				my_QuestLine[x].quest_line_name 	= quest_lines_id["quest_line_name"] as string;
-				my_QuestLine[x].enabled 			= quest_lines_id["enabled"] as string;
-				my_QuestLine[x].scan_data_set 		= quest_lines_id["scan_data_set"] as string;
-				my_QuestLine[x].mini_game_scene 	= quest_lines_id["mini_game_scene"] as string;
-				my_QuestLine[x].open_scene 			= quest_lines_id["open_scene"] as string;
+				my_QuestLine[x].quest_line_id 		= dictQuestLine["quest_line_id"] as string;
+				my_QuestLine[x].quest_line_name 	= dictQuestLine["quest_line_name"] as string;
+				my_QuestLine[x].enabled 			= dictQuestLine["enabled"] as string;
+				my_QuestLine[x].scan_data_set 		= dictQuestLine["scan_data_set"] as string;
+				my_QuestLine[x].mini_game_scene 	= dictQuestLine["mini_game_scene"] as string;
+				my_QuestLine[x].open_scene 			= dictQuestLine["open_scene"] as string;
 			}
 		}
 	}
@@ -340,26 +340,26 @@ public class JSON : MonoBehaviour
 		for (int x = 0; x < quests.Count && x < Quests.Length; x++) 
 		{
 
-			IDictionary quests_id = (IDictionary)quests[x];
+			IDictionary dictQuest = (IDictionary)quests[x];
 			iQuestCount = quests.Count;
 			
 			if (Quests[x] != null)
 			{
-				Quests[x].type 					= quests_id["quest_type"] as string;
+				Quests[x].type 					= dictQuest["quest_type"] as string;
 					
-					Quests[x].url					= quests_id["quest_url"] as string;
-					Quests[x].type_extra 			= quests_id["type_extra"] as string;
-					Quests[x].enabled 				= quests_id["enabled"] as string;
-	            	Quests[x].quest_id 				= quests_id["quest_id"] as string;
-					Quests[x].quest_line 			= quests_id["quest_line"] as string;
-	            	Quests[x].name 					= quests_id["name"] as string;
-	            	Quests[x].description 			= quests_id["description"] as string;
-	            	Quests[x].completion_lore 		= quests_id["completion_lore"] as string;
-					Quests[x].locked 				= quests_id["locked"] as string;
-					Quests[x].badge_id 				= quests_id["badge_id"] as string;
-					Quests[x].target_id				= quests_id["target_id"] as string;
-					Quests[x].dependency 			= quests_id["dependency"] as string;
-					Quests[x].completed				= quests_id["completed"] as string;
+					Quests[x].url					= dictQuest["quest_url"] as string;
+					Quests[x].type_extra 			= dictQuest["type_extra"] as string;
+					Quests[x].enabled 				= dictQuest["enabled"] as string;
+	            	Quests[x].quest_id 				= dictQuest["quest_id"] as string;
+					Quests[x].quest_line 			= dictQuest["quest_line"] as string;
+	            	Quests[x].name 					= dictQuest["name"] as string;
+	            	Quests[x].description 			= dictQuest["description"] as string;
+	            	Quests[x].completion_lore 		= dictQuest["completion_lore"] as string;
+					Quests[x].locked 				= dictQuest["locked"] as string;
+					Quests[x].badge_id 				= dictQuest["badge_id"] as string;
+					Quests[x].target_id				= dictQuest["target_id"] as string;
+					Quests[x].dependency 			= dictQuest["dependency"] as string;
+					Quests[x].completed				= dictQuest["completed"] as string;
 			}
 		}
 		if (dJSONParsed != null) {
@@ -664,16 +664,16 @@ public class JSON : MonoBehaviour
 		{
 			if (Question[x] != null)
 			{
-				IDictionary questions_id = (IDictionary)questions[x];
+				IDictionary dictQuestion = (IDictionary)questions[x];
 				
-				Question[x].question_id 	= questions_id["question_id"] as string;
-				Question[x].question 		= questions_id["question"] as string;
-				Question[x].c 				= questions_id["c"] as string;
-				Question[x].a1 				= questions_id["a1"] as string;
-				Question[x].a2 				= questions_id["a2"] as string;
-				Question[x].a3 				= questions_id["a3"] as string;
-				Question[x].a4 				= questions_id["a4"] as string;
-				Question[x].game_code		= questions_id["game_code"] as string;
+				Question[x].question_id 	= dictQuestion["question_id"] as string;
+				Question[x].question 		= dictQuestion["question"] as string;
+				Question[x].c 				= dictQuestion["c"] as string;
+				Question[x].a1 				= dictQuestion["a1"] as string;
+				Question[x].a2 				= dictQuestion["a2"] as string;
+				Question[x].a3 				= dictQuestion["a3"] as string;
+				Question[x].a4 				= dictQuestion["a4"] as string;
+				Question[x].game_code		= dictQuestion["game_code"] as string;
 			}
 		}
 		if (dOnGotQuestions != null) {
