@@ -187,14 +187,14 @@ public class Game_SHOOTER : MonoBehaviour
 		
 		if(GLOBAL_SHOOTER.iLevel == 1)
 		{
-			bool bTutorial = GLOBAL.BShowedTutorial_SHOOTER;
+			bool bShowedTutorial = GLOBAL.BShowedTutorial_SHOOTER;
 			
-			if(bTutorial == false)
+			if(bShowedTutorial == false)
 			{	
 				Tutorial_SHOOTER.TS.StartTutorial();
 				SS_Current = ShooterState.Tutorial;
 			}
-			else if(bTutorial == true)
+			else if(bShowedTutorial == true)
 			{
 				Play();
 			}
