@@ -127,13 +127,13 @@ public class Inventory : MonoBehaviour
 	void SpawnButton (int i, string name)
 	{
 		GameObject go = Instantiate (goIngredientButton, trSpawnPos.position, goIngredientButton.transform.rotation) as GameObject;
-		IngredientButton ir = go.GetComponent <IngredientButton> ();
+		IngredientButton ingredientButton = go.GetComponent <IngredientButton> ();
 
 		for (int ii = 0; ii < myIngredient.Length; ii++)
 		{
 			if (name == myIngredient[ii].sName)
 			{
-				ir.SetVariables (myIngredient[ii]);
+				ingredientButton.SetVariables (myIngredient[ii]);
 				break;
 			}			
 		}
