@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Holds the window objects. Tutorial page 0 is the pause screen and page 1 the first page, so
-/// paging starts at 2.
+/// Holds the window objects.
 /// </summary>
 public class Windows_MATCHTHREE : MonoBehaviour {
 
@@ -18,6 +17,9 @@ public class Windows_MATCHTHREE : MonoBehaviour {
 	public GameObject goMoveModeInfo;
 	public GameObject goRewardMenu;
 	
+	/// <summary>
+	/// Tutorial page 0 is the pause screen and page 1 the first page, so paging starts at 2.
+	/// </summary>
 	public int iTutorialPage = 2;
 
 	
