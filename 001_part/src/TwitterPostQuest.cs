@@ -34,16 +34,16 @@ public class TwitterPostQuest : SpawnedQuest {
 		print ("StateCheck()");
 		print ("logged in = " +TwitterAndroid.isLoggedIn());
 		
-		bool _statusRes = TwitterAndroid.isLoggedIn();
+		bool bLoggedIn = TwitterAndroid.isLoggedIn();
 		
 		// Not logged IN
-		if (_statusRes == false)
+		if (bLoggedIn == false)
 		{
 			LoginState ();
 		}
 		
 		// Logged IN
-		else if (_statusRes == true)
+		else if (bLoggedIn == true)
 		{
 			StartState ();
 		}		
