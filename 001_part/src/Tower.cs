@@ -229,25 +229,25 @@ public class Tower : MonoBehaviour {
 			}
 			
 			GameObject go = Instantiate(goBullet, transform.position, goBullet.transform.rotation) as GameObject;
-			Bullet B = go.GetComponent<Bullet>();
-			B.E = closestEnemy;
-			B.T = this;
+			Bullet bullet = go.GetComponent<Bullet>();
+			bullet.E = closestEnemy;
+			bullet.T = this;
 			
 			// Bullet Speed
-			B.fSpeed = TOOLS_Balance.TB.fShotSpeed[(int) TLS_Current.fAttackSpeed[iUpgradeLevel]];
+			bullet.fSpeed = TOOLS_Balance.TB.fShotSpeed[(int) TLS_Current.fAttackSpeed[iUpgradeLevel]];
 			
 			// Damage
 			if(bMaxDamage == false){
-				B.fDamage = TOOLS_Balance.TB.tower[type].iAttackPower[iUpgradeLevel];
+				bullet.fDamage = TOOLS_Balance.TB.tower[type].iAttackPower[iUpgradeLevel];
 			}
 			else if(bMaxDamage == true){
-				B.fDamage = TOOLS_Balance.TB.fCraftDamage;
+				bullet.fDamage = TOOLS_Balance.TB.fCraftDamage;
 			}
 			
 			// Damagetype
-			B.iDamageType1 = type + 1;
+			bullet.iDamageType1 = type + 1;
 			if(iDamageType2 > 0){
-				B.iDamageType2 = iDamageType2;
+				bullet.iDamageType2 = iDamageType2;
 			}
 		
 		}
