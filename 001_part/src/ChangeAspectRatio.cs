@@ -23,13 +23,13 @@ public class ChangeAspectRatio : MonoBehaviour {
 		Camera camera = GetComponent<Camera>();
 		
 		print ("pillarbox");
-		// A window narrower than the target is letterboxed instead: full width, the height shrunk and centred.
 		float scalewidth = 1f/scaleheight;
 		Rect rect = camera.rect;
 		rect.width = scalewidth;
 		rect.height = 1f;
 		rect.x = (1f - scalewidth)/2f;
 		rect.y = 0;
+		// A window narrower than the target is letterboxed instead: full width, the height shrunk and centred.
 		if (scaleheight < 1f){
 			rect = new Rect(0, (1f - scaleheight)/2f, 1f, scaleheight);
 		}
