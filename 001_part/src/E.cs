@@ -234,9 +234,9 @@ public class E : MonoBehaviour {
 		Debug.Log("EventCheck: no event named " + sEvent);
 	}
 
-	//Gives input to (or takes it from) every Button3D in the scene.
 	bool bToggling;
 
+	//Gives input to (or takes it from) every Button3D in the scene.
 	public void InputToggle(bool onoff)
 	{
 		if (bToggling) return;
