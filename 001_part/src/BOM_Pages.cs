@@ -63,9 +63,9 @@ public class BOM_Pages : MonoBehaviour
     {
         if (this.PS_Current == PageState.Tutorial3)
         {
-            ChangeState(PageState.Game);
             // Tutorial3 leaves iStateIndex unchanged, so the cycle cannot be used here. The jump
             // to Game is made directly instead.
+            ChangeState(PageState.Game);
             E.e.EventCheck("StartBonusGame");
         }
         else
