@@ -39,10 +39,10 @@ public class BounceObject : MonoBehaviour {
         rigidbody.angularVelocity = new Vector3(0, 0, fInitialAngularVelocity);
     }
     private void OnEnable() {
-        // Each live faller subscribes itself, so a level select or new game destroys every faller
-        // still on screen.
         ++iAmountInLevel;
         renderer.material.color = cColor;
+        // Each live faller subscribes itself, so a level select or new game destroys every faller
+        // still on screen.
         GameStates.GS.dOnLevelSelect += Die;
         GameStates.GS.dOnStartGame += Die;
         GameStates.GS.dOnLevelSelect += Reset;
