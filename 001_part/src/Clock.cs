@@ -56,8 +56,8 @@ public class Clock : MonoBehaviour
         if (OnClockStart != null) { OnClockStart(); }
         DisplayTime();
 
-        CancelInvoke("CountDown");
         // Cancelling first prevents a second repeating invoke when StartClock is called again.
+        CancelInvoke("CountDown");
         InvokeRepeating("CountDown", 1.0f, 1.0f);
     }
 
