@@ -160,15 +160,15 @@ namespace ALCHEMY
 				gpGrid[i].bUsed = true;
 				gpGrid[i].iPotionNumber = ponum;
 			}
-			GameObject goTemp = Object.Instantiate (goPotion, trPotionPosition_Create.position, goPotion.transform.rotation) as GameObject;
-			Potion poTemp = goTemp.GetComponent<Potion> ();
-			poTemp.iPotionNumber = ponum;
-			poTemp.bComboPotion = bCombo;
-			poTemp.bBasePotion = true;
+			GameObject goNewPotion = Object.Instantiate (goPotion, trPotionPosition_Create.position, goPotion.transform.rotation) as GameObject;
+			Potion poNewPotion = goNewPotion.GetComponent<Potion> ();
+			poNewPotion.iPotionNumber = ponum;
+			poNewPotion.bComboPotion = bCombo;
+			poNewPotion.bBasePotion = true;
 			// Start puts a new potion at rest; it sets off once that has run.
 			yield return null;
-			poTemp.trPotionPos = trPotionPosition_Create;
-			poTemp.PS_Current = PotionState.Created;
+			poNewPotion.trPotionPos = trPotionPosition_Create;
+			poNewPotion.PS_Current = PotionState.Created;
 			if (bCombo == true) {
 				for (int i = 0; i < Combos.Length; i++) {
 					if (Combos[i].iPotion1 > 0 && Combos[i].bCombinationFound == false) {yield break;}
