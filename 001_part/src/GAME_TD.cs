@@ -155,9 +155,9 @@ public class GAME_TD : MonoBehaviour {
 	/// Health may go below zero; the display shows the negative value, and any value at or below
 	/// zero ends the game.
 	/// </summary>
-	public void PlayerTakeDamage(int i)
+	public void PlayerTakeDamage(int iDamage)
 	{
-		iPlayerHealth -= i;
+		iPlayerHealth -= iDamage;
 		tmPlayerHealth.text = "" + iPlayerHealth + " / " + iTotalPlayerHealth;
 		if(iPlayerHealth <= 0)
 		{
