@@ -80,10 +80,10 @@ public class Block : MonoBehaviour
         ChangeState(this.BS_Current, 0f);
     }
 
-    public void NumberDebug(int i)
+    public void NumberDebug(int gemnum)
     {
-        this.iGemNumber = i;
-        this.tmGemNum.text = string.Empty + i;
+        this.iGemNumber = gemnum;
+        this.tmGemNum.text = string.Empty + gemnum;
     }
 
     private void OnEnable()
