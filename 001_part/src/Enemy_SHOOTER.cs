@@ -158,11 +158,11 @@ public class Enemy_SHOOTER : MonoBehaviour
 	/// Only the block whose index equals the health is shown. Health of zero or less, or above the
 	/// array length, hides every block.
 	/// </summary>
-	public void ShowHealth(int iNum)
+	public void ShowHealth(int iCurrentHealth)
 	{
 		for (int i = 0; i < goHealthBlocks.Length; i++)
 		{
-			if (iNum == i)
+			if (iCurrentHealth == i)
 			{	
 				goHealthBlocks[i].SetActive(true);
 			}
