@@ -118,14 +118,14 @@ public class BundleLoader : MonoBehaviour {
 		print ("Done now");
 	}
 
-	void UpdateProgress (float p)
+	void UpdateProgress (float progress)
 	{
-		print ("UpdateProgress = "+p);
+		print ("UpdateProgress = "+progress);
 
 		// A cutoff of zero is never set, so at full progress the circle keeps its last value.
-		if(1-p != 0)
+		if(1-progress != 0)
 		{
-			reDownloadCircle.material.SetFloat("_Cutoff", (1-p));
+			reDownloadCircle.material.SetFloat("_Cutoff", (1-progress));
 		}
 	}
 
