@@ -56,10 +56,10 @@ public class BOM_Pages : MonoBehaviour
     }
 
     /// <summary>
-    /// Steps the page index by i and wraps it within 1..7. From 7, +1 gives 1, and from 1, -1 gives
+    /// Steps the page index by step and wraps it within 1..7. From 7, +1 gives 1, and from 1, -1 gives
     /// 7. Tutorial3 is a branch off this cycle, and any step from it goes to Game.
     /// </summary>
-    private void CycleState(int i)
+    private void CycleState(int step)
     {
         if (this.PS_Current == PageState.Tutorial3)
         {
@@ -72,7 +72,7 @@ public class BOM_Pages : MonoBehaviour
         {
             // This index is only a request; ChangeState sets iStateIndex again from the state it
             // picks.
-            this.iStateIndex = this.iStateIndex + i;
+            this.iStateIndex = this.iStateIndex + step;
             if (this.iStateIndex < 1)
             {
                 this.iStateIndex = 7;
