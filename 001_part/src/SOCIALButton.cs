@@ -2,12 +2,12 @@ using UnityEngine;
 using System.Collections.Generic;
 using Prime31;
 
-/// <summary>
-/// Static singleton set in Awake; only the last enabled instance is reachable through SB, so keep
-/// one per scene.
-/// </summary>
 public class SOCIALButton : MonoBehaviour {
 	
+	/// <summary>
+	/// Static singleton set in Awake; only the last enabled instance is reachable through SB, so keep
+	/// one per scene.
+	/// </summary>
 	public static SOCIALButton	SB;
 	public MissionWindow			AMW;
 	public Button3D				DebugButton;
