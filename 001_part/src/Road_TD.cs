@@ -65,16 +65,16 @@ public class Road_TD : MonoBehaviour {
 	/// </summary>
 	public float GetDistance(int index)
 	{
-		float tempDist = 0;
+		float fDistance = 0;
 		
 		for(int i = 1; i < index; i++)
 		{
 			fDist[i] = Vector3.Distance(trMarker[i].position, trMarker[(i-1)].position);
 			fDistFromStart[i] = fDistFromStart[(i-1)] + fDist[i];
-			tempDist += fDist[i];
+			fDistance += fDist[i];
 		}
 		
-		return tempDist;
+		return fDistance;
 	}
 	
 }
