@@ -140,13 +140,13 @@ public class RootLetter : MonoBehaviour {
 	}
 
 	public void LastLetterCheck( ) {
-		bool bTest = WORDGAME.WG.LastLetter(this);
+		bool bIsLast = WORDGAME.WG.LastLetter(this);
 
-		if (!bTest) {
+		if (!bIsLast) {
 			if (this.bLastLetter) {
 				this.bLastLetter = false;
 			}
-		} else if (bTest == true) {
+		} else if (bIsLast == true) {
 			this.bLastLetter = true;
 		}
 	}
