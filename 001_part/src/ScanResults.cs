@@ -34,7 +34,7 @@ public class ScanResults : MonoBehaviour {
 	}//Recipes
 	
 	void Ingredients(string name){
-		int number = 0;
+		int iScannedIndex = 0;
 		
 		print ("ingredient name = " + name);
 		print ("SIngredientToScan = " + GLOBAL.SIngredientToScan);
@@ -44,13 +44,13 @@ public class ScanResults : MonoBehaviour {
 			return;
 		}
 		
-		string snumber = name.Replace(GLOBAL.SIngredientToScan + "_",string.Empty);
+		string sScannedIndex = name.Replace(GLOBAL.SIngredientToScan + "_",string.Empty);
 		
-		print ("number = " + snumber);
+		print ("number = " + sScannedIndex);
 		
-		if(!int.TryParse(snumber, out number)) return;
+		if(!int.TryParse(sScannedIndex, out iScannedIndex)) return;
 		
-		if(number == GLOBAL.IHintImageIndex){
+		if(iScannedIndex == GLOBAL.IHintImageIndex){
 			print ("Success!!!");
 			
 			TargetFound.TF.FoundTarget();
