@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using System.Collections.Generic;
 
 /// <summary>
 /// Button for one ingredient: shows name and counts, shows the tap hint while any are still
@@ -18,8 +17,6 @@ public class IngredientButton : MonoBehaviour
 	public Renderer reThumbnail;
     public GameObject goTapText;
     public Texture[] txThumbnailLocal;
-	
-	static Dictionary<string, int> hs;
 	
 	
 	void Start ()

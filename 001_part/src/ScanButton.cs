@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 public class ScanButton : MonoBehaviour {
 	
@@ -12,8 +11,6 @@ public class ScanButton : MonoBehaviour {
 
 	public bool bLoading = false;
 	public AsyncOperation async;
-	
-	private static Dictionary<string, int> jr;
 	
 	
 	// The Button3D on this object sends ButtonUpEvent when the button is tapped.
