@@ -546,7 +546,6 @@ public class MyDictionary : MonoBehaviour {
 	/// none remains up to the end of the word, letter stays empty.
 	/// </summary>
 	void SetLetter(string word, out string letter, int index){
-		var repeat = true;
 		letter = string.Empty;
 		while(index < word.Length){
 			var repeatStop = false;
@@ -555,8 +554,8 @@ public class MyDictionary : MonoBehaviour {
 				letter = string.Empty;
 				index++;
 			}
-			// repeat is always true, so this stops as soon as a letter is reserved.
-			if(can == repeat){
+			// This stops as soon as a letter is reserved.
+			if(can == true){
 				letter = word[index].ToString();
 				repeatStop = true;
 			}
