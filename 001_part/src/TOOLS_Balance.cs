@@ -569,13 +569,13 @@ public class TOOLS_Balance : MonoBehaviour
 				break;
 		}
 		
-		switch (bSaved ? 1 : 0)
+		switch (bSaved)
 		{
-			case 1:
+			case true:
 				ClearLevel ();
 				ApplyData (level);
 				break;
-			case 0:
+			case false:
 				ClearAndResetLevel ();
 				break;
 		}

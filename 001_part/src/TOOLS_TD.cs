@@ -31,12 +31,12 @@ public class TOOLS_TD : MonoBehaviour
 		{
 			bToolMode = value;
 			
-			switch (bToolMode ? 1 : 0)
+			switch (bToolMode)
 			{
-				case 0:
+				case false:
 					CancelInvoke ("SpawnPathMover");
 					break;
-				case 1:
+				case true:
 					// Cancelling first stops a second repeating spawn from stacking when the
 					// property is set to true again.
 					CancelInvoke ("SpawnPathMover");
@@ -174,12 +174,12 @@ public class TOOLS_TD : MonoBehaviour
 	{
 		// The state is picked from the menu's visibility before it is toggled: closing goes to
 		// Working, opening goes to MainMenu.
-		switch (goMenu.activeSelf ? 1 : 0)
+		switch (goMenu.activeSelf)
 		{
-			case 1:
+			case true:
 				TS_Current = ToolsState.Working;
 				break;
-			case 0:
+			case false:
 				TS_Current = ToolsState.MainMenu;
 				break;
 		}

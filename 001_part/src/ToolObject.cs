@@ -22,12 +22,12 @@ public class ToolObject : MonoBehaviour
 		set
 		{
 			bSelected = value;
-			switch (bSelected ? 1 : 0)
+			switch (bSelected)
 			{
-				case 1:
+				case true:
 					Selected ();
 					break;
-				case 0:
+				case false:
 					NotSelected();
 					break;
 			}
@@ -70,20 +70,20 @@ public class ToolObject : MonoBehaviour
 			// A click that did not move toggles selection, and a drag always ends deselected.
 			if (TT_Current != ToolObjectType.None)
 			{
-				switch (myButton.bMoved ? 1 : 0)
+				switch (myButton.bMoved)
 				{
-					case 0:
-						switch (BSelected ? 1 : 0)
+					case false:
+						switch (BSelected)
 						{
-							case 0:
+							case false:
 								BSelected = true;
 								break;
-							case 1:
+							case true:
 								BSelected = false;
 								break;
 						}
 						break;
-					case 1:
+					case true:
 						BSelected = false;
 						break;
 				}
